@@ -1,0 +1,18 @@
+namespace TeltaNia.Common.Constants.PasswordPolicy
+{
+    /// <summary>
+    /// This enum specifies the key configuration names for the complex dictionary of the password policy.
+    /// The keys has been categorized in to Basic, Dictionary, TimeLimit, Encryption, Complexity
+    /// Refer documentation to know the description of each configuration settings.
+    /// Also refer the PKID config IO.ini to verify if the specified settings is getting linked with the below keys correctly.
+    /// </summary>
+    public enum DictionaryComplex
+    {
+        /// <summary>
+        /// Undefined takes value 0; the two keys cover a word list and a file of words.
+        /// </summary>
+        Undefined,
+        ForbiddenWordsSpecifiedInList,
+        ForbiddenWordsSpecifiedInFile
+    }
+}

@@ -1,0 +1,153 @@
+namespace TeltaNia.Common.Constants
+{
+    /// <summary>
+    /// Attribute keys for a user's detail data. There is no Undefined member, so
+    /// default(UserDetailAttribute) equals IVCServiceProviderMode; code cannot tell an unset key
+    /// from that attribute by value.
+    /// </summary>
+    public enum UserDetailAttribute
+    {
+        /// <summary>
+        /// The IVC entries are mode and privilege flags that read as operator-to-user permissions,
+        /// not profile data.
+        /// </summary>
+        IVCServiceProviderMode,
+        IVCPrivilegeOperatorIsServiceProvider,
+        IVCPrivilegeOperatorCanServe,
+        IVCPrivilegeOperatorCanServeAsSupervisor,
+        IVCPrivilegeOperatorCanServeTheUser,
+        IVCPrivilegeOperatorCanServeTheUserAsSupervisor,
+        IVCPrivilegeOperatorCanTransfer,
+        IVCPrivilegeUserCanBeServed,
+        OrganizationId,
+        OrganizationName,
+        UserContextId,
+        UserContextName,
+        UserContextType,
+        FullName,
+        DisplayName,
+        Username,
+        PMAccountStatus,
+        PMAccountStatusTime,
+        PMAccountFailedResetCount,
+        PMAccountLastActivityTime,
+        PMAccountDiscoveryDate,
+        ADAccountName,
+        ADAccountCN,
+        ADAccountDN,
+        ADAccountStatus,
+        ADAccountStatusTime,
+        ADAccountCreateTime,
+        ADAccountLockedTime,
+        ADAccountExpireTime,
+        ADAccountLastLogInTime,
+        ADAccountLastPasswordChangeTime,
+        ADAccountBadPasswordTime,
+        ADAccountBadPasswordCount,
+        ADAccountCanChangePassword,
+        ADAccountMustChangePassword,
+        /// <summary>
+        /// The ADAccountPolicy members have no Operator counterpart in PageDataAttribute, so the
+        /// two enums do not map member for member.
+        /// </summary>
+        ADAccountPolicyPasswordExpires,
+        ADAccountPolicyPasswordLastSet,
+        ADAccountPolicyMinPasswordAge,
+        ADAccountPolicyMaxPasswordAge,
+        ADAccountPolicyLockoutDuration,
+        ADAccountPolicyLockoutObservationWindow,
+        ADAccountPolicyLockoutThreshold,
+        ADAccountPolicyMinPasswordLength,
+        ADAccountPolicyPasswordHistoryLength,
+        ADAccountGroupList,
+        OrganizationCompany,
+        OrganizationDepartment,
+        OrganizationOffice,
+        OrganizationManager,
+        OrganizationStreet,
+        OrganizationCity,
+        OrganizationState,
+        OrganizationZip,
+        OrganizationCountry,
+        ContactTitle,
+        /// <summary>
+        /// ContactEmail and ContactMobile sit beside the discovered, primary and alternate variants
+        /// and are separate keys.
+        /// </summary>
+        ContactEmail,
+        ContactDiscoveredEmail,
+        ContactPrimaryEmail,
+        ContactAlternateEmail,
+        ContactWebSite,
+        ContactPhone,
+        ContactFax,
+        ContactMobile,
+        ContactDiscoveredMobile,
+        ContactPrimaryMobile,
+        ContactAlternateMobile,
+        ContactPager,
+        ContactHomePhone,
+        OrganizationDateFormat,
+        OrganizationTimeFormat,
+        ChallengeResponseStorageMode,
+        DisplaySemiPrivateChallenge,
+        PassedUserFields,
+        EmailPinSources,
+        HelpDeskPinEmailSources,
+        HelpDeskPinSmsSources,
+        NotificationEmailSources,
+        NotificationSmsSources,
+        SmsPinSources,
+        MitIDIdentifier,
+        SAMLIdentifier,
+        TOTPAuthenticatorAccountTitle,
+        TOTPAuthenticatorClockDriftTolerance,
+        TOTPAuthenticatorCode,
+        TOTPAuthenticatorIssuerName,
+        TOTPAuthenticatorManualEntryKey,
+        TOTPAuthenticatorProvisionUrl,
+        TOTPAuthenticatorStatus,
+        /// <summary>
+        /// Holds a secret value, along with TOTPAuthenticatorNewUserSecret.
+        /// </summary>
+        TOTPAuthenticatorUserSecret,
+        TOTPAuthenticatorQRCodeWidth,
+        TOTPAuthenticatorQRCodeHeight,
+        TOTPAuthenticatorDisplayIssuerName,
+        TOTPAuthenticatorDisplayManualKey,
+        TOTPAuthenticatorReplaceOnEnrollment,
+        TOTPAuthenticatorAllowSkipOnEnrollment,
+        /// <summary>
+        /// The New-prefixed TOTP members sit alongside the current ones, so an enrollment can keep
+        /// current and new authenticator values apart.
+        /// </summary>
+        TOTPAuthenticatorNewAccountTitle,
+        TOTPAuthenticatorNewIssuerName,
+        TOTPAuthenticatorNewManualEntryKey,
+        TOTPAuthenticatorNewProvisionUrl,
+        TOTPAuthenticatorNewStatus,
+        TOTPAuthenticatorNewUserSecret,
+        SmartCardStatus,
+        SmartCardIssuerName,
+        SmartCardSubjectName,
+        SmartCardPublicKey,
+        SmartCardThumbprint,
+        DuoSecurityStatus,
+        OktaCloudStatus,
+        GemaltoSafeNetStatus,
+        GenericRadiusStatus,
+        RSASecurIDStatus,
+        IdentityVerificationByHelpDeskRequestId,
+        IdentityVerificationByHelpDeskDeviceType,
+        IdentityVerificationByHelpDeskDeviceName,
+        IdentityVerificationByHelpDeskDeviceRelation,
+        IdentityVerificationByHelpDeskDeviceTimeZone,
+        IdentityVerificationByHelpDeskDeviceLocale,
+        IdentityVerificationByHelpDeskDeviceLocationName,
+        IdentityVerificationByHelpDeskDeviceLocationType,
+        ComputerRelationsCount,
+        ComputerRelationsData,
+        ComputerRelationConnectedRelatedComputer,
+        ComputerRelationConnectedComputer,
+    }
+}

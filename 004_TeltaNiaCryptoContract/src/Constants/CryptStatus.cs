@@ -1,0 +1,24 @@
+namespace TeltaNia.Crypto.Contract.Constants
+{
+    using System;
+
+    /// <summary>
+    /// Flags combine, for example IsCsEncrypted | Is256Bit | IsValid = 32 + 256 + 1024 = 1312.
+    /// </summary>
+    [Flags]
+    public enum CryptStatus
+    {
+       Undefined = 0,
+       IsUnknown = 1,
+       IsNull = 2,
+       IsBlank = 4,
+       IsBlankAfterDecrypt = 8,
+       IsVbEncrypted = 16,
+       IsCsEncrypted = 32,
+       Is64Bit = 64,
+       Is128Bit = 128,
+       Is256Bit = 256,
+       Is512Bit = 512,
+       IsValid = 1024,
+    }
+}

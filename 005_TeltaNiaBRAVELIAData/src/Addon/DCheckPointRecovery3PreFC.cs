@@ -1,0 +1,12 @@
+namespace TeltaNia.BRAVELIA.Data.Addon
+{
+    using System;
+
+    /// <summary>
+    /// This step sends no fields of its own beyond the base class.
+    /// </summary>
+    [Serializable]
+    public class DCheckPointRecovery3PreFC : BaseSerializableData<DCheckPointRecovery3PreFC>
+    {
+    }
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Xml.Serialization;
+using TeltaNia.Common.Util;
+
+namespace TeltaNia.BRAVELIA.Data.FromServer {
+
+    /// <summary>
+    /// Action pair stored as Base64 with no prefix; Value reads back encoded.
+    /// </summary>
+    [Serializable]
+    [XmlType("ActionData")]
+    public class DActionData {
+
+        public DActionData() {
+            Key = "";
+            Value = null;
+        }
+
+        public DActionData(string _key, string _value) {
+            Key = _key;
+            Value = _value;
+        }
+
+        [XmlAttribute("Key")]
+        public string Key { get; set; }
+
+        private string _value;
+
+        [XmlAttribute("Value")]
+        public string Value {
+            get { return _value; }
+
+            set {
+                // Already-valid Base64 input is kept unencoded.
+                if (string.IsNullOrEmpty(value) || Base64.IsBase64String(value)) {
+                    _value = value ?? "";
+                    return;
+                }
+                _value = Base64.EncodeBase64(value ?? "");
+            }
+        }
+    }
+}

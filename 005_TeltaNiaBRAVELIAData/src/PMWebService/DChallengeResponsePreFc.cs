@@ -1,0 +1,6 @@
+namespace TeltaNia.BRAVELIA.Data.PMWebService
+{
+    public class DChallengeResponsePreFc : BaseSerializableData<DChallengeResponsePreFc>, IBaseSerializableData
+    {
+    }
+}

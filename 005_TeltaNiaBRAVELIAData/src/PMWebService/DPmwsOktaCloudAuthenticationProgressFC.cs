@@ -1,0 +1,31 @@
+namespace TeltaNia.BRAVELIA.Data.PMWebService {
+    using TeltaNia.Common.Serializer;
+    using TeltaNia.Common.Serializer.Type;
+
+    /// <summary>
+    /// This class represents the Front-channel response data to the PMWS preauthentication service.
+    /// </summary>
+    public class DPmwsOktaCloudAuthenticationProgressFC : BaseSerializableData<DPmwsOktaCloudAuthenticationProgressFC> {
+        /// <summary>
+        /// This string may be null, but the getter turns null into an empty string.
+        /// </summary>
+        private string zOperationData;
+        /// <summary>
+        /// <para>Gets or sets the operation data that should be used during AuthFC.</para>
+        /// <para>Default: empty</para>
+        /// </summary>
+        /// <value>
+        /// The operation data.
+        /// </value>
+        public string OperationData {
+            get {
+                // Lazily stores an empty string, so the getter never returns null even after the
+                // setter is given null.
+                return zOperationData ?? (zOperationData = string.Empty);
+            }
+            set {
+                zOperationData = value;
+            }
+        }
+    }
+}

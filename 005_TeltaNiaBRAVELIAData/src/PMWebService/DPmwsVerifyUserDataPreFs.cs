@@ -1,0 +1,9 @@
+using TeltaNia.Common.Serializer.Type;
+
+namespace TeltaNia.BRAVELIA.Data.PMWebService {
+    /// <summary>
+    /// This class represents the Front-channel response data to the PMWS preauthentication service.
+    /// </summary>
+    public class DPmwsVerifyUserDataPreFs : BaseSerializableData<DPmwsVerifyUserDataPreFs> {
+    }
+}
