@@ -18,7 +18,7 @@ namespace TeltaNia.BRAVELIA.Data
 /// <summary>
 /// Base class for SerializableData
 /// </summary>
-    public abstract class BaseSerializableData<T> where T: IBaseSerializableData, new()
+    public abstract class BaseSerializableData<T> : IBaseSerializableData where T: IBaseSerializableData, new()
     {
         // Log4Net
         private readonly static IALog Logger = ALogManager.GetLogger(typeof(BaseSerializableData<T>));

@@ -60,20 +60,20 @@ namespace TeltaNia.InstallerTools.RegistryTool
                         // shorter name inside it.
                         for (int i = 1; i < args.Length; i++)
                         {
-                            // Removing the name and every "=" leaves the bare value. For example,
+                            // The text after the first "=" is the value. For example,
                             // keyname="HKEY_USERS\\S" becomes HKEY_USERS\\S after Trim.
                             if (args[i].Contains(NEWKEYNAME))
-                                newKeyName = args[i].Replace(NEWKEYNAME, "").Replace("=", "").Trim();
+                                newKeyName = args[i].Substring(args[i].IndexOf('=') + 1).Trim();
                             else if (args[i].Contains(KEYNAME))
-                                keyName = args[i].Replace(KEYNAME, "").Replace("=", "").Trim();
+                                keyName = args[i].Substring(args[i].IndexOf('=') + 1).Trim();
                             else if (args[i].Contains(NEWVALUENAME))
-                                newValueName = args[i].Replace(NEWVALUENAME, "").Replace("=", "").Trim();
+                                newValueName = args[i].Substring(args[i].IndexOf('=') + 1).Trim();
                             else if (args[i].Contains(VALUENAME))
-                                valueName = args[i].Replace(VALUENAME, "").Replace("=", "").Trim();
+                                valueName = args[i].Substring(args[i].IndexOf('=') + 1).Trim();
                             else if (args[i].Contains(VALUETYPE))
-                                valueType = args[i].Replace(VALUETYPE, "").Replace("=", "").Trim();
+                                valueType = args[i].Substring(args[i].IndexOf('=') + 1).Trim();
                             else if (args[i].Contains(VALUE))
-                                value = args[i].Replace(VALUE, "").Replace("=", "").Trim();
+                                value = args[i].Substring(args[i].IndexOf('=') + 1).Trim();
                         }
 
                         // Every handler splits keyName at a backslash, so a name without one is

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using TeltaNia.Common.Constants.CodeTags;
-using TeltaNia.Common.Constants.CodeValues;
 using TeltaNia.Common.Constants.Localization;
 using TeltaNia.Common.Exceptions;
 using TeltaNia.Common.Util;

@@ -1,8 +1,5 @@
 using TeltaNia.Common.Config;
 using TeltaNia.Common.Exceptions;
-using TeltaNia.Common.Logging;
-using TeltaNia.Common.License;
-using TeltaNia.Common.Security;
 using TeltaNia.Common.Util;
 using Microsoft.Win32;
 

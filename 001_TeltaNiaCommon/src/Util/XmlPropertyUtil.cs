@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using TeltaNia.Common.Exceptions;
-using TeltaNia.Common.Json;
 
 namespace TeltaNia.Common.Util
 {

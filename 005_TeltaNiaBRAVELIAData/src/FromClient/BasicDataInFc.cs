@@ -10,7 +10,7 @@ namespace TeltaNia.BRAVELIA.Data.FromClient
 	/// The type BasicDataInFc is the base class for all InFC data objects.
 	/// </summary>
 	/// <typeparam name="T">The type argument specifies the real type of the InFC data object.</typeparam>
-	public class BasicDataInFc<T> : BaseSerializableData<T>, IIdentityUser, IIdentityUserContext, IIdentityOrganization
+	public class BasicDataInFc<T> : BaseSerializableData<T>, IBasicDataInFc, IIdentityUser, IIdentityUserContext, IIdentityOrganization
 		where T : IBasicDataInFc, IBaseSerializableData, new()
 	{
 		#region Methods

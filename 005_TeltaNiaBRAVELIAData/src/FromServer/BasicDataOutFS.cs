@@ -12,7 +12,7 @@ namespace TeltaNia.BRAVELIA.Data.FromServer {
     /// user info. T is the concrete response type, so base serialization works on the derived
     /// class.
     /// </summary>
-    public abstract class BasicDataOutFS<T> : BaseSerializableData<T> where T : IBasicDataOutFS, IBaseSerializableData, new() {
+    public abstract class BasicDataOutFS<T> : BaseSerializableData<T>, IBasicDataOutFS where T : IBasicDataOutFS, IBaseSerializableData, new() {
 
         private static readonly IALog Logger = ALogManager.GetLogger(typeof (BasicDataOutFS<T>));
 
