@@ -566,7 +566,7 @@ namespace TeltaNia.Common.Logging
                 oHierarchyLogger.Hierarchy.Root.AddAppender(oRollingFileAppender);
                 
                 // evaluate log level
-                Level level = null;
+                log4net.Core.Level level = null;
                 string sLogLevel = ConfigurationManager.AppSettings[ALogManager.Keyword_Loglevel];
                 if (StringUtil.IsValid(sLogLevel))
                 {
@@ -598,7 +598,7 @@ namespace TeltaNia.Common.Logging
                 }
                 if (level == null)
                 {
-                    level = Level.Info;
+                    level = log4net.Core.Level.Info;
                 }
                 oHierarchyLogger.Hierarchy.Root.Level = level;
 

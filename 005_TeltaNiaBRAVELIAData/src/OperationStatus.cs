@@ -3,7 +3,7 @@ namespace TeltaNia.BRAVELIA.Data
     using System;
 
     /// <summary>
-    /// Values are implicit, from 0 to 5. Reordering or inserting members changes the numbers
+    /// Values are implicit, from 0 to 10. Reordering or inserting members changes the numbers
     /// already exchanged.
     /// </summary>
     [Serializable]
@@ -14,6 +14,11 @@ namespace TeltaNia.BRAVELIA.Data
         Fail_Retry,
         Fail_Abort,
         Fail_Restart,
-        Fail_Fatal
+        Fail_Fatal,
+        FailedUnknownError,
+        ExpectedSystemError,
+        UnexpectedSystemError,
+        ErrorUser,
+        Failure
     }
 }

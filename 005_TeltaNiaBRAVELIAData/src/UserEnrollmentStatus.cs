@@ -3,7 +3,8 @@ namespace TeltaNia.BRAVELIA.Data
     using System;
 
     /// <summary>
-    /// Implicit values run from 0 to 13. Members must be added at the end to keep existing numbers.
+    /// Implicit values run from 0 to 21; NotSet and NotEnrolled are second names of Undefined and
+    /// UserIsNotEnrolled. Members must be added at the end to keep existing numbers.
     /// </summary>
     [Serializable]
     public enum UserEnrollmentStatus
@@ -21,6 +22,16 @@ namespace TeltaNia.BRAVELIA.Data
         UserShallReEnroll,
         UserMustEnroll,
         UserMustReEnroll,
-        EnrollmentEnforcementIsDisabled
+        EnrollmentEnforcementIsDisabled,
+        Default,
+        AwaitingEnrollmentViaWindowsGrace,
+        AwaitingEnrollmentViaWindowsStrong,
+        AwaitingEnrollmentViaWebServiceGrace,
+        UserIsExpired,
+        UserIsSuspended,
+        UserCannotReEnroll,
+        UserIsGuest,
+        NotSet = Undefined,
+        NotEnrolled = UserIsNotEnrolled
     }
 }

@@ -10,9 +10,6 @@ using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.Log;
-using TeltaNia.PasswordManager.WindowsClient.Common.Resource;
-using Telerik.WinControls.UI;
 
 namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 {
@@ -130,7 +127,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 			{
 				string sNewUrl = string.Empty;
 
-				if (Config.RequestedTrack != TrackManagement.TrackIdX.Unknown)
+				if (Config.RequestedTrack != TrackManagement.TrackIdX.Undefined)
 				{
 					// Url contains Arguments
 					if (sInputUrl.IndexOf("?") != -1)
@@ -143,7 +140,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 						int iLastForwardSlash = sNewUrl.LastIndexOf("/");
 						sNewUrl = sNewUrl.Substring(0, (iLastForwardSlash));
 
-						if (!Config.RequestedTrack.Equals(TrackManagement.TrackIdX.Unknown))
+						if (!Config.RequestedTrack.Equals(TrackManagement.TrackIdX.Undefined))
 						{
 							sNewUrl = sNewUrl + "/InitiateTrack.aspx" + "?CurrentTrackID=" + Config.RequestedTrack.ToString();
 
@@ -197,7 +194,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 						int iLastForwardSlash = sInputUrl.LastIndexOf("/");
 						sNewUrl = sInputUrl.Substring(0, (iLastForwardSlash));
 
-						if (!Config.RequestedTrack.Equals(TrackManagement.TrackIdX.Unknown))
+						if (!Config.RequestedTrack.Equals(TrackManagement.TrackIdX.Undefined))
 						{
 							sNewUrl = sNewUrl + "/InitiateTrack.aspx" + "?CurrentTrackID=" + Config.RequestedTrack.ToString();
 

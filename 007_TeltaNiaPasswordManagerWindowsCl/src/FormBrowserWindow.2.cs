@@ -11,7 +11,6 @@ using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.BrowserCommon;
 using TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.Objects;
 
 namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 {
@@ -87,6 +86,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomAudioHandler)WebBrowser.AudioHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomAudioHandler)WebBrowser.AudioHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomAudioHandler)WebBrowser.AudioHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomAudioHandler)WebBrowser.AudioHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDialogHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomDialogHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -97,6 +97,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomDialogHandler)WebBrowser.DialogHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomDialogHandler)WebBrowser.DialogHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomDialogHandler)WebBrowser.DialogHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomDialogHandler)WebBrowser.DialogHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDisplayHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomDisplayHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -107,6 +108,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomDisplayHandler)WebBrowser.DisplayHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomDisplayHandler)WebBrowser.DisplayHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomDisplayHandler)WebBrowser.DisplayHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomDisplayHandler)WebBrowser.DisplayHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDownloadHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomDownloadHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -117,6 +119,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomDownloadHandler)WebBrowser.DownloadHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomDownloadHandler)WebBrowser.DownloadHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomDownloadHandler)WebBrowser.DownloadHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomDownloadHandler)WebBrowser.DownloadHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDragHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomDragHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -127,6 +130,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomDragHandler)WebBrowser.DragHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomDragHandler)WebBrowser.DragHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomDragHandler)WebBrowser.DragHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomDragHandler)WebBrowser.DragHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFindHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomFindHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -137,6 +141,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomFindHandler)WebBrowser.FindHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomFindHandler)WebBrowser.FindHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomFindHandler)WebBrowser.FindHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomFindHandler)WebBrowser.FindHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFocusHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomFocusHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -147,6 +152,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomFocusHandler)WebBrowser.FocusHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomFocusHandler)WebBrowser.FocusHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomFocusHandler)WebBrowser.FocusHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomFocusHandler)WebBrowser.FocusHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFrameHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomFrameHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -157,6 +163,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomFrameHandler)WebBrowser.FrameHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomFrameHandler)WebBrowser.FrameHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomFrameHandler)WebBrowser.FrameHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomFrameHandler)WebBrowser.FrameHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -167,6 +174,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomJsDialogHandler)WebBrowser.JsDialogHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomJsDialogHandler)WebBrowser.JsDialogHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomJsDialogHandler)WebBrowser.JsDialogHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomJsDialogHandler)WebBrowser.JsDialogHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomKeyboardHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomKeyboardHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -177,6 +185,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomKeyboardHandler)WebBrowser.KeyboardHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomKeyboardHandler)WebBrowser.KeyboardHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomKeyboardHandler)WebBrowser.KeyboardHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomKeyboardHandler)WebBrowser.KeyboardHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomLifeSpanHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomLifeSpanHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -187,6 +196,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomLifeSpanHandler)WebBrowser.LifeSpanHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomLifeSpanHandler)WebBrowser.LifeSpanHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomLifeSpanHandler)WebBrowser.LifeSpanHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomLifeSpanHandler)WebBrowser.LifeSpanHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomLoadHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomLoadHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -197,6 +207,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomLoadHandler)WebBrowser.LoadHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomLoadHandler)WebBrowser.LoadHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomLoadHandler)WebBrowser.LoadHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomLoadHandler)WebBrowser.LoadHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomMenuHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomMenuHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -209,6 +220,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomContextMenuHandler)WebBrowser.MenuHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomContextMenuHandler)WebBrowser.MenuHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomContextMenuHandler)WebBrowser.MenuHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomContextMenuHandler)WebBrowser.MenuHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -219,6 +231,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomPermissionHandler)WebBrowser.PermissionHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomPermissionHandler)WebBrowser.PermissionHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomPermissionHandler)WebBrowser.PermissionHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomPermissionHandler)WebBrowser.PermissionHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomRenderProcessMessageHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomRenderProcessMessageHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -229,6 +242,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomRenderProcessMessageHandler)WebBrowser.RenderProcessMessageHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomRenderProcessMessageHandler)WebBrowser.RenderProcessMessageHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomRenderProcessMessageHandler)WebBrowser.RenderProcessMessageHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomRenderProcessMessageHandler)WebBrowser.RenderProcessMessageHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomRequestHandler-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomRequestHandler-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -239,6 +253,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomRequestHandler)WebBrowser.RequestHandler).SetProgressBarCallback += SetProgressBar;
                         ((CustomRequestHandler)WebBrowser.RequestHandler).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomRequestHandler)WebBrowser.RequestHandler).CloseBrowserCallback += CloseBrowser;
+                        ((CustomRequestHandler)WebBrowser.RequestHandler).LogToAuditSystemCallback += LogToAuditSystem;
                     }
                     if (!Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomResourceRequestHandlerFactory-FeatureEnabled") ||
                         !Config.WindowsClientConfigOptions["BrowserWindow-CustomResourceRequestHandlerFactory-FeatureEnabled"].Equals("False", StringComparison.OrdinalIgnoreCase))
@@ -251,6 +266,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         ((CustomResourceRequestHandlerFactory)WebBrowser.ResourceRequestHandlerFactory).SetProgressBarCallback += SetProgressBar;
                         ((CustomResourceRequestHandlerFactory)WebBrowser.ResourceRequestHandlerFactory).DisplayMessageBoxCallback += DisplayMessageBox;
                         ((CustomResourceRequestHandlerFactory)WebBrowser.ResourceRequestHandlerFactory).CloseBrowserCallback += CloseBrowser;
+                        ((CustomResourceRequestHandlerFactory)WebBrowser.ResourceRequestHandlerFactory).LogToAuditSystemCallback += LogToAuditSystem;
                     }
 
                     // Display settings are applied after all handlers are attached and before the

@@ -17,7 +17,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
     {
         #region IALog 
 
-        private static readonly IALog Logger;
+        private static readonly IALog Logger = ALogManager.GetLogger(typeof(FormBrowserWindow));
 
         #endregion IALog
 

@@ -8,16 +8,10 @@ using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Windows.Forms;
 using Microsoft.Security.Extensions;
-using Telerik.WinControls;
 using Telerik.WinControls.UI;
-using TeltaNia.Common.EventProcessor;
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.MethodExtensions;
-using TeltaNia.PasswordManager.WindowsClient.Common.ProcessExtensions;
-using TeltaNia.PasswordManager.WindowsClient.Common.SecureStringHandling;
-using Std=TeltaNia.PasswordManager.WindowsClient.Common.Std;
 using WindowsApi=TeltaNia.PasswordManager.WindowsClient.Common.WindowsApi;
 
 #pragma warning disable 1591

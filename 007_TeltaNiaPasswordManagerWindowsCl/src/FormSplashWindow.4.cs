@@ -1,7 +1,5 @@
-using TeltaNia.Common.Interop;
 using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;
-using TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Util;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using TeltaNia.PasswordManager.WindowsClient.Common.Util;
@@ -18,7 +16,6 @@ using System.Management;
 using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Threading;
-using Telerik.WinControls.Enumerations;
 using Telerik.WinControls.UI;
 using System.Security.Cryptography.X509Certificates;
 using System.IO;
@@ -347,16 +344,22 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
         }
 
         /// <summary>
-        /// Scaling changes start the same check as display changes. The base handler runs first so
-        /// the framework's own rescaling has been applied.
+        /// Scaling changes (WM_DPICHANGED) start the same check as display changes. The base handler
+        /// runs first so the framework's own rescaling has been applied. Taken from WndProc rather
+        /// than an OnDpiChanged override, which keeps the form from loading under Mono.
         /// </summary>
-        protected override void OnDpiChanged(DpiChangedEventArgs e)
+        protected override void WndProc(ref Message m)
         {
+            base.WndProc(ref m);
+            if (m.Msg != 0x02E0)
+            {
+                return;
+            }
+
             using (Logger.GetTracer())
             {
                 try
                 {
-                    base.OnDpiChanged(e);
 
                     if (CheckScreenSizeAndScalingTimer.Enabled == false)
                     {

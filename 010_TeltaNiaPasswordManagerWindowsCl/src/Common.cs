@@ -6,11 +6,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
     using TeltaNia.Common.Logging;
     using log4net;
 
-    internal static class Common
+    internal static class CredentialProviderCommon
     {
         #region Private Static Fields
 
-        private static readonly IALog Logger = ALogManager.GetLogger(typeof(Common));
+        private static readonly IALog Logger = ALogManager.GetLogger(typeof(CredentialProviderCommon));
 
         #endregion
 

@@ -643,6 +643,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
 
                     this.usage = cpus;
 
+                    // The view that answers the field and credential calls is made for this
+                    // scenario.
+                    this.view = Initialize(cpus, dwFlags);
+
                     // If a window from an earlier scenario still exists, it is flagged for first
                     // display again. A new thread and form are then still created below when the
                     // scenario is supported.
@@ -917,8 +921,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
         {
             using (Tracer tracer = Tracer.GetTracer(Logger))
             {
-                // view is never assigned in this class, so this and the other view-based members
-                // depend on it being set elsewhere.
+                // view is assigned by SetUsageScenario, which the logon UI calls first.
                 pdwCount = (uint)this.view.DescriptorCount;
                 Logger.Debug($"Returning field count: {pdwCount}");
 

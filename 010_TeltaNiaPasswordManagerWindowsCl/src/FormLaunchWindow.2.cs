@@ -7,14 +7,11 @@ using TeltaNia.Common.Logging;
 using Telerik.WinControls.UI;
 using System.Security.Cryptography;
 using TeltaNia.PasswordManager.WindowsClient.Common;
-using TeltaNia.PasswordManager.WindowsClient.Common.Ipc.Pipes;
-using TeltaNia.PasswordManager.WindowsClient.Common.Native;
 using System.Net.NetworkInformation;
 using System.Net.Security;
 using System.Security.Cryptography.X509Certificates;
 using TeltaNia.Common;
 using System.Security.Principal;
-using TeltaNia.PasswordManager.WindowsClient.CredentialProvider.GetFileSigInfoWrapper;
 
 namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
 {

@@ -381,13 +381,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                         }
                         else
                         {
-                            // The restrictConfigSource argument limits where this switch may be
+                            // The source argument limits where this switch may be
                             // read from; defaultValue false rejects a different thumbprint.
                             return
                                 new TeltaNia.Common.Config.ConfigBoolean(
                                     key: "LaunchWindow_CheckAuthenticodeOfBrowserMain_AcceptWrongThumbprint",
                                     defaultValue: false,
-                                    restrictConfigSource: TeltaNia.Common.Config.ConfigBase.ConfigSource.DEFAULT_VALUE
+                                    source: TeltaNia.Common.Config.ConfigBase.ConfigSource.DEFAULT_VALUE
                                 )
                                 .Value();
                         }
@@ -398,7 +398,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                             new TeltaNia.Common.Config.ConfigBoolean(
                                 key: "LaunchWindow_CheckAuthenticodeOfBrowserMain_AcceptNoAuthenticode",
                                 defaultValue: false,
-                                restrictConfigSource: TeltaNia.Common.Config.ConfigBase.ConfigSource.DEFAULT_VALUE
+                                source: TeltaNia.Common.Config.ConfigBase.ConfigSource.DEFAULT_VALUE
                             )
                             .Value();
                     }
@@ -666,9 +666,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
             return supportedResolutions;
         }
 
-        private static List<(int, int)> GetSupportedScreenResolutions()
+        private static List<(int Width, int Height)> GetSupportedScreenResolutions()
         {
-            List<(int, int)> supportedResolutions = new List<(int, int)>();
+            List<(int Width, int Height)> supportedResolutions = new List<(int Width, int Height)>();
             DEVICEMODE displaySettings = new DEVICEMODE();
             // EnumDisplaySettings returns false past the last mode index, which ends the loop. The
             // same width and height can appear several times, because modes also differ by depth

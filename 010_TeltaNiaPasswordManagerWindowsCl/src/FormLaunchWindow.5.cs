@@ -48,15 +48,23 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
         /// <summary>
         /// After the base handling, a DPI change starts the screen check timer, but only if it is
         /// not already running. The no-changes counter is reset so that the timer runs its full
-        /// course from this change.
+        /// course from this change. The change is taken from WndProc (WM_DPICHANGED, whose base
+        /// handling raises OnDpiChanged on Windows) rather than from an OnDpiChanged override,
+        /// which Mono's WinForms lacks and which keeps the form from loading there.
         /// </summary>
-        protected override void OnDpiChanged(DpiChangedEventArgs e)
+        protected override void WndProc(ref Message m)
         {
+            if (m.Msg != 0x02E0)
+            {
+                base.WndProc(ref m);
+                return;
+            }
+
             using (Tracer.GetTracer(Logger))
             {
                 try
                 {
-                    base.OnDpiChanged(e);
+                    base.WndProc(ref m);
 
                     if (CheckScreenSizeAndScalingTimer.Enabled == false)
                     {

@@ -1,4 +1,5 @@
 using TeltaNia.PasswordManager.WindowsClient.Common;
+using Configuration = TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using System;
 using System.Drawing;
 using System.Linq;

@@ -562,6 +562,32 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
 
 
                     // Execute the DalneNor Windows Client
+                    this.StartBrowserMain(Component2BaseDirectory, Component2ProgramFilePath);
+                }
+                catch (System.Exception ex)
+                {
+                    Logger.Error("An Exception occurred!", ex);
+                }
+                finally
+                {
+                    // Clearing the flag here on every path, including early returns and errors,
+                    // keeps later clicks from being blocked.
+                    this.BrowserWindowOpening = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Starts BrowserMain from the given path with the argument "LogonUI" and, with the browser
+        /// process monitor on, hides the window until that process ends. The click runs this once
+        /// the installed files have passed their checks.
+        /// </summary>
+        internal void StartBrowserMain(string Component2BaseDirectory, string Component2ProgramFilePath)
+        {
+            using (var trace = TeltaNia.Common.Logging.Tracer.GetTracer(Logger))
+            {
+                try
+                {
                     var processStartInfo = new System.Diagnostics.ProcessStartInfo();
                     if (Logger.IsDebugEnabled)
                     {
@@ -705,12 +731,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                 {
                     Logger.Error("An Exception occurred!", ex);
                 }
-                finally
-                {
-                    // Clearing the flag here on every path, including early returns and errors,
-                    // keeps later clicks from being blocked.
-                    this.BrowserWindowOpening = false;
-                }
             }
         }
 
@@ -727,7 +747,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                 {
                     // The indexer is read without an existence check, so a missing option key
                     // falls into the catch and Escape does nothing.
-                    if (e.KeyCode == System.Windows.Forms.Keys.Escape && Common.Configuration.Config.WindowsClientConfigOptions["LaunchWindow-DisplayOptions-CancelOnEscapeKey"].Equals("True", System.StringComparison.OrdinalIgnoreCase))
+                    if (e.KeyCode == System.Windows.Forms.Keys.Escape && Common.Configuration.Config.WindowsClientConfigOptions["LaunchWindow-DisplayOptions-Window-CancelOnEscapeKey"].Equals("True", System.StringComparison.OrdinalIgnoreCase))
                     {
                         // Abort as the dialog result lets the caller tell an Escape close apart
                         // from other closes.

@@ -13,7 +13,6 @@ using TeltaNia.BRAVELIA.Data.OpenService;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using TeltaNia.PasswordManager.WindowsClient.Common.Util;
-using TeltaNia.PasswordManager.WindowsClient.Common.Wireless;
 using Microsoft.Win32;
 
 namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient {

@@ -14,7 +14,7 @@ using TeltaNia.Crypto.CryptoInterface;
 using TeltaNia.BRAVELIA.Data;
 using TeltaNia.BRAVELIA.Data.OpenService;
 using TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection;
-using Configuration = TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using CommonConfiguration = TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 
 namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
 {
@@ -45,29 +45,29 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         XmlPropertyUtil myAdditionalDataXml = new XmlPropertyUtil("<Data />", false);
 
                         // - MicrosoftAD
-                        if (Configuration.Config.ComputerIsInMicrosoftAdDomain)
+                        if (CommonConfiguration.Config.ComputerIsInMicrosoftAdDomain)
                         {
                             // Domain facts are added only for the domain types the configuration
                             // reports. If both apply, the Azure AD values for DomainType,
                             // ComputerName and UserPrincipalName overwrite the AD ones.
                             myAdditionalDataXml.Set("DomainType", "AD");
-                            myAdditionalDataXml.Set("ComputerDomain", Configuration.Config.MicrosoftAdDomainInfo.ComputerDomainName);
-                            myAdditionalDataXml.Set("ComputerNetbiosDomain", Configuration.Config.MicrosoftAdDomainInfo.ComputerDomainNetbiosName);
-                            myAdditionalDataXml.Set("ComputerName", Configuration.Config.MicrosoftAdDomainInfo.ComputerName);
-                            myAdditionalDataXml.Set("UserDnsDomain", Configuration.Config.MicrosoftAdDomainInfo.UserDomainName);
-                            myAdditionalDataXml.Set("UserNetbiosDomain", Configuration.Config.MicrosoftAdDomainInfo.UserDomainNetbiosName);
-                            myAdditionalDataXml.Set("UserPrincipalName", Configuration.Config.MicrosoftAdDomainInfo.UserPrincipalName);
+                            myAdditionalDataXml.Set("ComputerDomain", CommonConfiguration.Config.MicrosoftAdDomainInfo.ComputerDomainName);
+                            myAdditionalDataXml.Set("ComputerNetbiosDomain", CommonConfiguration.Config.MicrosoftAdDomainInfo.ComputerDomainNetbiosName);
+                            myAdditionalDataXml.Set("ComputerName", CommonConfiguration.Config.MicrosoftAdDomainInfo.ComputerName);
+                            myAdditionalDataXml.Set("UserDnsDomain", CommonConfiguration.Config.MicrosoftAdDomainInfo.UserDomainName);
+                            myAdditionalDataXml.Set("UserNetbiosDomain", CommonConfiguration.Config.MicrosoftAdDomainInfo.UserDomainNetbiosName);
+                            myAdditionalDataXml.Set("UserPrincipalName", CommonConfiguration.Config.MicrosoftAdDomainInfo.UserPrincipalName);
                         }
 
                         // - MicrosoftAzureAD
-                        if (Configuration.Config.ComputerIsInMicrosoftAzureAdDomain)
+                        if (CommonConfiguration.Config.ComputerIsInMicrosoftAzureAdDomain)
                         {
                             myAdditionalDataXml.Set("DomainType", "AzureAD");
-                            myAdditionalDataXml.Set("TenantId", Configuration.Config.MicrosoftAzureAdDomainInfo.TenantId);
-                            myAdditionalDataXml.Set("TenantDisplayName", Configuration.Config.MicrosoftAzureAdDomainInfo.TenantDisplayName);
-                            myAdditionalDataXml.Set("ComputerName", Configuration.Config.MicrosoftAzureAdDomainInfo.DeviceDisplayName);
-                            myAdditionalDataXml.Set("UserDomain", Configuration.Config.MicrosoftAzureAdDomainInfo.UserDomainName);
-                            myAdditionalDataXml.Set("UserPrincipalName", Configuration.Config.MicrosoftAzureAdDomainInfo.UserPrincipalName);
+                            myAdditionalDataXml.Set("TenantId", CommonConfiguration.Config.MicrosoftAzureAdDomainInfo.TenantId);
+                            myAdditionalDataXml.Set("TenantDisplayName", CommonConfiguration.Config.MicrosoftAzureAdDomainInfo.TenantDisplayName);
+                            myAdditionalDataXml.Set("ComputerName", CommonConfiguration.Config.MicrosoftAzureAdDomainInfo.DeviceDisplayName);
+                            myAdditionalDataXml.Set("UserDomain", CommonConfiguration.Config.MicrosoftAzureAdDomainInfo.UserDomainName);
+                            myAdditionalDataXml.Set("UserPrincipalName", CommonConfiguration.Config.MicrosoftAzureAdDomainInfo.UserPrincipalName);
                         }
 
                         // - Attach the additional data
@@ -93,14 +93,14 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             // proxy selection always sees the same id for this client. An option
                             // that is missing or not a valid GUID is replaced with a new
                             // upper-case GUID and written back.
-                            if (Configuration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-ExecutionId") && Guid.TryParse(Configuration.Config.WindowsClientConfigOptions["BrowserWindow-ExecutionId"], out savedExecutionId))
+                            if (CommonConfiguration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-ExecutionId") && Guid.TryParse(CommonConfiguration.Config.WindowsClientConfigOptions["BrowserWindow-ExecutionId"], out savedExecutionId))
                             {
                                 TargetExecutionId = savedExecutionId.ToString().ToUpper();
                             }
                             else
                             {
                                 TargetExecutionId = Guid.NewGuid().ToString().ToUpper();
-                                Configuration.Config.WindowsClientConfigOptions["BrowserWindow-ExecutionId"] = TargetExecutionId;
+                                CommonConfiguration.Config.WindowsClientConfigOptions["BrowserWindow-ExecutionId"] = TargetExecutionId;
                             }
 
                             tap.Process("FetchUserInformation", TargetExecutionId, null);
@@ -111,7 +111,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         }
 
                         // Set OpenService URL
-                        o.Url = Configuration.Config.SelectedServer.Url.Substring(0, Configuration.Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
+                        o.Url = CommonConfiguration.Config.SelectedServer.Url.Substring(0, CommonConfiguration.Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
                         if (Logger.IsDebugEnabled)
                             Logger.Debug("Defined OpenServiceUrl as: " + o.Url);
 
@@ -121,7 +121,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
 
 
                         // Do the webservice request
-                        var operationStr = Operation.GetEnrUserInformation.ToString();
+                        var operationStr = Operation.GetUserInformation.ToString();
                         string response = string.Empty;
 
                         using (var t = Tracer.GetTracer(String.Format("Calling webservice Service({0},'***')", operationStr), Logger))
@@ -620,7 +620,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             // The machine-level install location is tried first, then the current
                             // directory. If neither has the executable, FileName stays empty and
                             // nothing is launched.
-                            var installationDirectory = Path.Combine(new ConfigString("InstallLocation", defaultConfigSource: ConfigBase.ConfigSource.Machine).Value(), "TeltaNia\\PMWindowsClient");
+                            var installationDirectory = Path.Combine(new ConfigString("InstallLocation", "", ConfigBase.ConfigSource.Machine).Value(), "TeltaNia\\PMWindowsClient");
                             var installationDirectoryFullPath = Path.Combine(installationDirectory, executableFileName);
 
                             if (File.Exists(installationDirectoryFullPath))
@@ -651,11 +651,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             if (!String.IsNullOrEmpty(processStartInfo.FileName) && File.Exists(processStartInfo.FileName))
                             {
                                 // Check for the existence of a configuration option for this tool
-                                if (Configuration.Config.ConfigOptionExist("EnrollmentEnforcementClient-UrlModificationVariant"))
+                                if (CommonConfiguration.Config.ConfigOptionExist("EnrollmentEnforcementClient-UrlModificationVariant"))
                                 {
                                     // There is a configuration option which defines which variant of the Browser Window the current EnrollmentEnforcementClient instance will open because of this deliberate action
                                     processStartInfo.Arguments = "EnforcementClient " +
-                                                                 Configuration.Config.WindowsClientConfigOptions[
+                                                                 CommonConfiguration.Config.WindowsClientConfigOptions[
                                                                      "EnrollmentEnforcementClient-UrlModificationVariant"];
                                 }
                                 else

@@ -277,11 +277,20 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
 
 
         /// <summary>
-        /// This runs when the window moves to a monitor with a different DPI, so the layout and
-        /// images are resized for that DPI.
+        /// This runs when the window moves to a monitor with a different DPI (WM_DPICHANGED), so
+        /// the layout and images are resized for that DPI. It is taken from WndProc, not from an
+        /// OnDpiChanged override: Mono's WinForms has no DpiChangedEventArgs, and such an override
+        /// keeps the form from loading there. The framework's own scaling stays left out.
         /// </summary>
-        protected override void OnDpiChanged(DpiChangedEventArgs e)
+        protected override void WndProc(ref Message m)
         {
+            if (m.Msg != 0x02E0)
+            {
+                base.WndProc(ref m);
+                return;
+            }
+
+            DefWndProc(ref m);
             using (Tracer tr = Tracer.GetTracer(Logger))
             {
                 try

@@ -39,8 +39,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
         [DllImport("Kernel32.dll", CharSet = CharSet.Auto)]
         private static extern ushort GetUserDefaultUILanguage();
 
-        private static readonly IALog Logger;
-
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private ICryptoEngine _cryptoEngine;
 

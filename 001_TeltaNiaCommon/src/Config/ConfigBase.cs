@@ -46,7 +46,26 @@ namespace TeltaNia.Common.Config
             /// RegistryTools and RegistryOther are pinned at 99 and 100. Numbers 29 to 89 and 92 to
             /// 98 are unused.
             /// </summary>
-            RegistrySQL, RegistryCrypto, RegistryDomainService,RegistryMonitoringService = 90,RegistryInformationVault, RegistryTools =99, RegistryOther = 100
+            RegistrySQL, RegistryCrypto, RegistryDomainService,RegistryMonitoringService = 90,RegistryInformationVault, RegistryTools =99, RegistryOther = 100,
+            /// <summary>
+            /// Other names that callers use for the sources above (one source, two names): no
+            /// source at all, the item's own default, the application's configuration file, the
+            /// installation key and the Windows client key.
+            /// </summary>
+            Uninitialized = Undefined, None = Undefined, DEFAULT_VALUE = Undefined, DevDefault = Undefined,
+            Default = WebConfig, AppConfig = WebConfig, ConfigFile = WebConfig, ApplicationConfigurationAccepted = WebConfig, SourceFlag_002_ConfigFile = WebConfig,
+            Registry = Installation, REGISTRY_INSTALL = Installation, Machine = Installation,
+            REGISTRY = RegistryWindowsClient, MachineRegistry = RegistryWindowsClient, RegistryAccepted = RegistryWindowsClient,
+            ApplicationConfigurationOverridedByRegistry = RegistryWindowsClient, SourceFlag_001_Registry = RegistryWindowsClient,
+            ConfigFilesAndRegistry = RegistryWindowsClient, BothNonCriticalAndCritical = RegistryWindowsClient, Any = RegistryWindowsClient,
+            /// <summary>
+            /// Sources that ConfigBase cannot read (server configuration data, database, agent
+            /// parameters, command line, user profile, resources) are single bits from 0x1000 up.
+            /// Alone they give the default value like Undefined; combined with a readable source
+            /// (e.g. Machine | Resource) ValueNoDefault reads that source.
+            /// </summary>
+            ConfigurationData = 0x1000, DatabaseCompanyWebservices = 0x2000, AgentParameter = 0x4000, SourceFlag_016_CommandLine = 0x8000,
+            USER_CONFIG = 0x10000, Local = 0x20000, Roaming = 0x40000, Resource = 0x80000
            }
         /// <summary>
         /// Settings is pinned at 4, leaving 3 unused. Keep these numbers stable for the same reason
@@ -205,7 +224,7 @@ namespace TeltaNia.Common.Config
         {
             object result = null;
 
-            switch (Source)
+            switch ((ConfigSource)((int)Source & 0xFFF))
             {
                 case ConfigSource.WebConfig:
                     result = GetWebConfigValue(ValueName);

@@ -50,8 +50,8 @@ namespace TeltaNia.Common.Config
         {
         }
 
-        public ConfigBoolean(string _valueName, bool _defaultValue, ConfigSource _source, string _extraInfo = null)
-            : base(_valueName, _defaultValue ? "True" : "False", _source, _extraInfo)
+        public ConfigBoolean(string key, bool defaultValue, ConfigSource source, string _extraInfo = null)
+            : base(key, defaultValue ? "True" : "False", source, _extraInfo)
         {
         }
         #endregion

@@ -30,7 +30,7 @@ namespace TeltaNia.Common.Config
         public ConfigString(string _valueName, string _defaultValue)
             : base(_valueName, _defaultValue) { }
 
-        public ConfigString(string _valueName, string _defaultValue, ConfigSource _source, string _extraInfo = null)
-            : base(_valueName, _defaultValue, _source, _extraInfo) { }
+        public ConfigString(string _valueName, string _defaultValue = null, ConfigSource defaultConfigSource = ConfigSource.WebConfig, string _extraInfo = null)
+            : base(_valueName, _defaultValue, defaultConfigSource, _extraInfo) { }
     }
 }

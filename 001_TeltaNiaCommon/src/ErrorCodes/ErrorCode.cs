@@ -18,9 +18,9 @@ namespace TeltaNia.Common.ErrorCodes
 
         public static readonly ErrorCode ecWS_UnknownProblem;
         public static readonly ErrorCode ecWS_InputDataNotTrusted;
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecWS_InputDataNotDecoded;
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecWS_OutputDataNotEncoded;
         public static readonly ErrorCode ecNotAnError;
         public static readonly ErrorCode ecSession_Timeout;
@@ -139,7 +139,7 @@ namespace TeltaNia.Common.ErrorCodes
 
         //Invitation PIN Authentication
         public static readonly ErrorCode ecInvitationPin_Send_Fail;
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecInvitationPin_Authenticate_IsLocked;
         public static readonly ErrorCode ecInvitationPin_Authenticate_IsExpired;
         public static readonly ErrorCode ecInvitationPin_Authenticate_Fail;
@@ -442,9 +442,9 @@ namespace TeltaNia.Common.ErrorCodes
         public static readonly ErrorCode ecRemoteDeviceUnreachable;
 
         //'700-799 Repository errors
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecRepository_Cleanup;
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecRepository_Generic; // (700)
         public static readonly ErrorCode ecRepository_AuthorizationTicket;
 
@@ -452,17 +452,17 @@ namespace TeltaNia.Common.ErrorCodes
 
         public static readonly ErrorCode ecLicenseActionNotAllowed; // (407)
         public static readonly ErrorCode ecBadConfig; // (451)
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecFPHelpDeskGroupFail; //480
 
         public static readonly ErrorCode ecRepository_UserNotAuthenticated; //  = 738,
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecRepository_LoginFailed; //  = 732,
 
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecRepository_AlreadyAuthenticated; //= 733,
 
-        [Obsolete("not used", true)]
+        [Obsolete("not used")]
         public static readonly ErrorCode ecUserGroupNotMember; // 821
         public static readonly ErrorCode ecRepository_UserNotAuthorized;
         //--------------------------------------------------------------------------------------------------------

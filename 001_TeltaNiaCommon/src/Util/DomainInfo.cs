@@ -1041,7 +1041,9 @@ namespace TeltaNia.Common.Util
         {
             Unknown = 0,
             DeviceJoin = 1,
-            WorkplaceJoin = 2
+            WorkplaceJoin = 2,
+            // Another name for Unknown (not joined); the join type is kept as the value's text.
+            NotSet = Unknown
         }
         public enum MicrosoftAzureAdInfoKeys
         {

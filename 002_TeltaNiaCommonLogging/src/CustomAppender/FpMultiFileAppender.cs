@@ -8,7 +8,7 @@ using log4net.Util;
 
 namespace TeltaNia.Common.Logging.CustomAppender
 {
-    public class FpMultiFileAppender : FpRollingFileAppender, IDisposable
+    public class FpMultiFileAppender : RollingFileAppender, IDisposable
     {
         #region · IDisposable ·
 

@@ -1,11 +1,9 @@
 using TeltaNia.Common.Exceptions;
 using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;
-using TeltaNia.Crypto.Application.Exceptions;
 using TeltaNia.Crypto.Contract.Constants;
 using TeltaNia.Crypto.Contract.Data;
 using TeltaNia.Crypto.Contract.Interface;
-using Newtonsoft.Json;
 using System;
 using System.Security;
 using System.Text.RegularExpressions;

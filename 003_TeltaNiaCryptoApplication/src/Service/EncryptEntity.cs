@@ -1,6 +1,5 @@
 using TeltaNia.Common.Exceptions;
 using TeltaNia.Crypto.Contract.Constants;
-using TeltaNia.Crypto.Contract.Service;
 using System;
 using System.Linq;
 using System.Security.Cryptography;

@@ -20,5 +20,19 @@ namespace TeltaNia.Crypto.Contract.Constants
        Is256Bit = 256,
        Is512Bit = 512,
        IsValid = 1024,
+
+       /// <summary>
+       /// Names that 003 uses for the same flags.
+       /// </summary>
+       NOT_FOUND = IsNull,
+       MISSING_CRYPT = IsBlank,
+       MISSING_CRYPT_META = IsUnknown,
+       NULL = IsBlankAfterDecrypt,
+       NO_SERVER = IsVbEncrypted,
+       OK_SERVER = IsCsEncrypted,
+       OK_NATIVE = IsValid,
+       OK_NATIVE_TYPE = IsValid,
+       OK = IsValid,
+       Success = IsValid,
     }
 }

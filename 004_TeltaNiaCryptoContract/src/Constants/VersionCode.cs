@@ -26,6 +26,31 @@ namespace TeltaNia.Crypto.Contract.Constants
        /// <summary>
        ///    Silent reject security token since ciphertext is not apiloaded
     /// </summary>
-       V4 = '4'
+       V4 = '4',
+
+       /// <summary>
+       ///    Names that 003 uses for the same codes: V0, VDEFAULT and None are Undefined (the engine keeps its own
+       ///    version); V50, V51 and V52 are the formats '2', '3' and '4'.
+       /// </summary>
+       V0 = Undefined,
+       VDEFAULT = Undefined,
+       None = Undefined,
+       V50 = V2,
+       V51 = V3,
+       V52 = V4,
+
+       /// <summary>
+       ///    Names used by the callers in 005-011: Default and the "version 1" names leave the version to the
+       ///    engine; the current, latest, 2016, AES (v4.1) and RSA names ask for the newest format, V4.
+       /// </summary>
+       Default = Undefined,
+       Version1 = Undefined,
+       VERSION_1 = Undefined,
+       VersionCode1 = Undefined,
+       CurrentVersion = V4,
+       Latest = V4,
+       Version2016V1 = V4,
+       v41_AESfromFips = V4,
+       RSA = V4
     }
 }

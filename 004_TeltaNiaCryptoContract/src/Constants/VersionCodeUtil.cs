@@ -2,7 +2,7 @@ namespace TeltaNia.Crypto.Contract.Constants
 {
     using System;
 
-    public class VersionCodeUtil
+    public static class VersionCodeUtil
     {
        public static char MapToChar(VersionCode _Version)
        {
@@ -40,7 +40,7 @@ namespace TeltaNia.Crypto.Contract.Constants
           return result;
        }
 
-       public static VersionCode MapToVersionCode(char _VersionChar)
+       public static VersionCode MapToVersionCode(this char _VersionChar)
        {
           var result = VersionCode.Undefined;
           // This is a reverse lookup through MapToChar. Undefined maps to '0' first, so the loop
@@ -54,10 +54,6 @@ namespace TeltaNia.Crypto.Contract.Constants
              }
           }
           return result;
-       }
-
-       public VersionCodeUtil()
-       {
        }
     }
 }

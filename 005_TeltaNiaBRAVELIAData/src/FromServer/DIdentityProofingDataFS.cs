@@ -12,7 +12,7 @@ namespace TeltaNia.BRAVELIA.Data.FromServer
   /// </summary>
   [System.Serializable]
   [XmlTypeAttribute(TypeName="IdentityProofingDataFS")]
-  public class DIdentityProofingDataFS : BasicDataOutFS<DIdentityProofingDataFS>, IBasicDataOutFS
+  public class DIdentityProofingDataFS : BasicDataOutFS<DIdentityProofingDataFS>, IBasicDataOutFS, IBaseSerializableData
   {
     #region Properties
     List<DIdentityProofingData> m_identityProofingData;

@@ -1,5 +1,4 @@
 using TeltaNia.Crypto.Contract.Interface;
-using TeltaNia.BRAVELIA.Data.Binary;
 
 namespace TeltaNia.BRAVELIA.Data.FromServer
 {

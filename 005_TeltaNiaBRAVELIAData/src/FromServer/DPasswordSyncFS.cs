@@ -2,7 +2,6 @@ using System.Collections.Generic;
 
 using TeltaNia.Common.Util;
 using TeltaNia.Crypto.Contract.Interface;
-using TeltaNia.BRAVELIA.Data.Binary;
 
 namespace TeltaNia.BRAVELIA.Data.FromServer
 {

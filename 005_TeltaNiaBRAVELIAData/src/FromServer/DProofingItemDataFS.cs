@@ -8,7 +8,7 @@ namespace TeltaNia.BRAVELIA.Data.FromServer
   /// Message carrying proofing steps; it has no XML attributes, so any XmlSerializer use falls back
   /// to default member names.
   /// </summary>
-  public class DProofingItemDataFS : BasicDataOutFS<DProofingItemDataFS>, IBasicDataOutFS
+  public class DProofingItemDataFS : BasicDataOutFS<DProofingItemDataFS>, IBasicDataOutFS, IBaseSerializableData
   {
     #region Properties
     DProofingItem[] m_items;

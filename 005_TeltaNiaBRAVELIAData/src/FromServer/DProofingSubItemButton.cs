@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using TeltaNia.Actor;
 using TeltaNia.Common.Util;
 
 namespace TeltaNia.BRAVELIA.Data.FromServer

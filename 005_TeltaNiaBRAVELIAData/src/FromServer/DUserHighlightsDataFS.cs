@@ -12,7 +12,7 @@ namespace TeltaNia.BRAVELIA.Data.FromServer
   /// </summary>
   [System.Serializable]
   [XmlTypeAttribute(TypeName="UserHighlightsDataFS")]
-  public class DUserHighlightsDataFS : BasicDataOutFS<DUserHighlightsDataFS>, IBasicDataOutFS
+  public class DUserHighlightsDataFS : BasicDataOutFS<DUserHighlightsDataFS>, IBasicDataOutFS, IBaseSerializableData
   {
     #region Properties
     List<DUserHighlightsData> m_userHighlightsData;

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 
 using TeltaNia.Crypto.Contract.Interface;
-using TeltaNia.BRAVELIA.Data.Binary;
 
 namespace TeltaNia.BRAVELIA.Data.FromServer
 {

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 
 using TeltaNia.Common.Util;
 using TeltaNia.Crypto.Contract.Interface;
-using TeltaNia.BRAVELIA.Data.Binary;
 
 namespace TeltaNia.BRAVELIA.Data.FromServer
 {

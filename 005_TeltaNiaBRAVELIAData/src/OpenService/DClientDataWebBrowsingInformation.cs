@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
-using TeltaNia.Actor;
 using TeltaNia.Common.Util;
-using TeltaNia.BRAVELIA.Data.Properties;
 
 namespace TeltaNia.BRAVELIA.Data.OpenService
 {

@@ -1,7 +1,5 @@
 using System.Diagnostics;
-using TeltaNia.Actor;
 using TeltaNia.Common.Util;
-using TeltaNia.BRAVELIA.Data.Properties;
 
 namespace TeltaNia.BRAVELIA.Data.OpenService
 {

@@ -5,7 +5,6 @@ using TeltaNia.Common.Logging;
 using TeltaNia.Common.Exceptions;
 
 using TeltaNia.Common.Util; 
-using TeltaNia.Common.Util.Http;
 
 namespace TeltaNia.BRAVELIA.Data.OpenService
 {

@@ -1,6 +1,4 @@
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
-    using TeltaNia.Common.Serializer;
-    using TeltaNia.Common.Serializer.Type;
 
     /// <summary>
     /// Carries only the operation data string, which reads as empty rather than null.

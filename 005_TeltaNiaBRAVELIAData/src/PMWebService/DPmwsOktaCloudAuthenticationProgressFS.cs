@@ -1,6 +1,4 @@
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
-    using TeltaNia.Common.Serializer;
-    using TeltaNia.Common.Serializer.Type;
 
     /// <summary>
     /// This class represents the Front-channel response data to the PMWS preauthentication service.

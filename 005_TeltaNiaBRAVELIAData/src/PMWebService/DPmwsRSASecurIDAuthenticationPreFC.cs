@@ -1,5 +1,3 @@
-using TeltaNia.Common.Serializer;
-using TeltaNia.Common.Serializer.Type;
 
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
     /// <summary>

@@ -1,7 +1,4 @@
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
-    using TeltaNia.Common.Serializer;
-    using TeltaNia.Common.Serializer.Type;
-    using TeltaNia.Common.SessionManager;
 
     /// <summary>
     /// Carries only the operation data string, which reads as empty rather than null.

@@ -1,6 +1,4 @@
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
-    using TeltaNia.Common.Serializer;
-    using TeltaNia.Common.Serializer.Type;
 
     public class DPmwsSmartCardAuthenticationProgressFC : BaseSerializableData<DPmwsSmartCardAuthenticationProgressFC> {
         /// <summary>

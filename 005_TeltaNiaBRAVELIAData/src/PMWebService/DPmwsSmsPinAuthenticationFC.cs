@@ -1,7 +1,4 @@
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
-    using TeltaNia.Common.Serializer;
-    using TeltaNia.Common.Serializer.Type;
-    using TeltaNia.Common.SessionManager;
 
     /// <summary>
     /// The Pin is an auto-property with no default, so unlike the other strings here it can read

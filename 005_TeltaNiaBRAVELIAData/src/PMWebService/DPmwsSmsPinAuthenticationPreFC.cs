@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using TeltaNia.Common.Serializer;
-using TeltaNia.Common.Serializer.Type;
 
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
     /// <summary>

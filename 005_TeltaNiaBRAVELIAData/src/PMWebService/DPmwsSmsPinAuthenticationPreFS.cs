@@ -1,7 +1,5 @@
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
     using System.Collections.Generic;
-    using TeltaNia.Common.Serializer;
-    using TeltaNia.Common.Serializer.Type;
 
     /// <summary>
     /// This class represents the Front-channel response data to the PMWS preauthentication service.

@@ -1,5 +1,4 @@
 namespace TeltaNia.BRAVELIA.Data.PMWebService {
-    using TeltaNia.Common.Serializer.Type;
     using TeltaNia.Common.Util;
 
     /// <summary>

@@ -8,6 +8,10 @@ namespace TeltaNia.Common.Constants.WindowsClient {
         ChangePassword = 1,
         ResetPasswordV1 = 2,
         ResetPasswordV2 = 3,
-        IdentifyOperation = 4
+        IdentifyOperation = 4,
+        /// <summary>
+        /// Another name for Undefined, used by the Windows client.
+        /// </summary>
+        NONE = Undefined
     }
 }

@@ -1,0 +1,48 @@
+// Stand-in for Windows' ADSI COM library (ActiveDs): only the NameTranslate members and
+// ADS_NAME_TYPE_ENUM values that TeltaNia.Common's DomainInfo calls. There is no directory
+// here: a name can be read back only in the format it was set in; any other format is not
+// found, as ADSI answers when no domain controller can translate the name.
+using System;
+using System.Runtime.InteropServices;
+
+namespace ActiveDs
+{
+    public enum ADS_NAME_TYPE_ENUM
+    {
+        ADS_NAME_TYPE_1779 = 1,
+        ADS_NAME_TYPE_CANONICAL = 2,
+        ADS_NAME_TYPE_NT4 = 3,
+        ADS_NAME_TYPE_DISPLAY = 4,
+        ADS_NAME_TYPE_DOMAIN_SIMPLE = 5,
+        ADS_NAME_TYPE_ENTERPRISE_SIMPLE = 6,
+        ADS_NAME_TYPE_GUID = 7,
+        ADS_NAME_TYPE_UNKNOWN = 8,
+        ADS_NAME_TYPE_USER_PRINCIPAL_NAME = 9,
+        ADS_NAME_TYPE_CANONICAL_EX = 10,
+        ADS_NAME_TYPE_SERVICE_PRINCIPAL_NAME = 11,
+        ADS_NAME_TYPE_SID_OR_SID_HISTORY_NAME = 12
+    }
+
+    public class NameTranslate
+    {
+        private const int E_ADS_NAME_NOT_FOUND = unchecked((int)0x80072116);
+
+        private int _setType;
+        private string _name;
+
+        public void Set(int lnSetType, string bstrADsPath)
+        {
+            _setType = lnSetType;
+            _name = bstrADsPath;
+        }
+
+        public string Get(int lnFormatType)
+        {
+            if (_name == null || lnFormatType != _setType)
+            {
+                throw new COMException("Name translation: could not find the name or insufficient right to see name.", E_ADS_NAME_NOT_FOUND);
+            }
+            return _name;
+        }
+    }
+}
