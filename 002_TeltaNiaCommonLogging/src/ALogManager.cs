@@ -116,9 +116,11 @@ namespace TeltaNia.Common.Logging
                 logFile.LogFileName = ConfigCommon.InstallLocation.Value() + @"\TeltaNia\Log\DalneNor-DefaultTrace.log";
                 Trace.Listeners.Add(logFile);
             }
-            // IsConfigured is read here without the lock. Configure(FileInfo) checks it again
-            // under the lock, and the parameterless Configure checks it itself.
-            if (!ALogManager.IsConfigured)
+            // IsConfigured is read here without the lock. Both Configure methods check it again
+            // under the lock. The thread that holds the lock is configuring already: the first use
+            // of its logger starts AggregateLogHandler, whose own logger must not configure again
+            // (a second appender for the same file).
+            if (!ALogManager.IsConfigured && !Monitor.IsEntered(Lock))
             {
                 try
                 {
@@ -245,7 +247,9 @@ namespace TeltaNia.Common.Logging
         protected static void Configure()
         {
             // Builds a size-rolling file appender on the root logger from app settings. Each part
-            // of the file name falls through a chain of sources until one yields a value.
+            // of the file name falls through a chain of sources until one yields a value. Under the
+            // lock, so that two threads logging first at once do not both add an appender.
+            lock (Lock)
             if (!ALogManager.IsConfigured)
             {
                 // Computed file name consists of:
@@ -714,8 +718,7 @@ namespace TeltaNia.Common.Logging
         //
         private static readonly WrapperMap s_wrapperMap = new WrapperMap(new log4net.Core.WrapperCreationHandler(WrapperCreationHandler));
         /// <summary>
-        /// This field is used only by Configure(FileInfo). The parameterless Configure runs without
-        /// it.
+        /// Serialises both Configure methods.
         /// </summary>
         private static readonly object Lock = new object();
 

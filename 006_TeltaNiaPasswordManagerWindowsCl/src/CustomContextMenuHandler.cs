@@ -9,9 +9,6 @@ using CefSharp.Structs;
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.JavaScript;
-using TeltaNia.PasswordManager.WindowsClient.Common.JavaScript.Dtos;
-using TeltaNia.PasswordManager.WindowsClient.Common.Misc;
 
 namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 {

@@ -314,7 +314,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             // reach the log strings.
                             if ((parameters[key] != null) && (parameters[key].Item2 != null) && (parameters[key].Item2 != default))
                             {
-                                loggingStrings.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomDialogHandler-OnFileDialog", parameters[key], check1: true));
+                                loggingStrings.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomDialogHandler-OnFileDialog", parameters[key], detailLoggingEnabled: true));
                             }
                         }
                     }

@@ -5,7 +5,6 @@ using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.ImplicitSubConfig;
 using CefSharp;
 using CefSharp.Enums;
 using CefSharp.Handler;

@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using CefSharp;
 using TeltaNia.Common.Exceptions;
-using TeltaNia.Common.Delegates;
 using TeltaNia.Common.Util;
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;

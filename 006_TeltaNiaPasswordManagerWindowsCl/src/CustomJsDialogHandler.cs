@@ -294,7 +294,7 @@ Return Value:
             {
               if (logParameters[key] != null && logParameters[key].Item2 != null)
               {
-                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnJSDialog", logParameters[key], logImplementation: true));
+                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnJSDialog", logParameters[key], detailLoggingEnabled: true));
               }
             }
           }
@@ -714,7 +714,7 @@ Return Value:
             {
               if (logParameters[key] != null && logParameters[key].Item2 != null)
               {
-                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnBeforeUnloadDialog", logParameters[key], logImplementation: true));
+                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnBeforeUnloadDialog", logParameters[key], detailLoggingEnabled: true));
               }
             }
           }
@@ -1084,7 +1084,7 @@ Return Value:
             {
               if (logParameters[key] != null && logParameters[key].Item2 != null)
               {
-                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnResetDialogState", logParameters[key], logImplementation: true));
+                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnResetDialogState", logParameters[key], detailLoggingEnabled: true));
               }
             }
           }
@@ -1429,7 +1429,7 @@ Return Value:
             {
               if (logParameters[key] != null && logParameters[key].Item2 != null)
               {
-                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnDialogClosed", logParameters[key], logImplementation: true));
+                toLog.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomJsDialogHandler-OnDialogClosed", logParameters[key], detailLoggingEnabled: true));
               }
             }
           }

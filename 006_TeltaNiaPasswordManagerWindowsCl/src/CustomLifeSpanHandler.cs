@@ -3,6 +3,7 @@ using CefSharp.Handler;
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using AuditSystem = TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,11 +83,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                 // The delay runs before the entrance throw, so a configured delay still happens
                 // when the entrance throw is also set.
-                this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", configKeyOptionIdentifier: "SleepAtEntrance");
+                this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", detailIdentifier: "SleepAtEntrance");
                 // This throw sits outside the try, so it reaches the caller directly. In that case
                 // no permission entry is written and newBrowser is never assigned. Finally has not
                 // been entered, so the exit flow entry and the cache flush do not happen either.
-                this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", configKeyOptionIdentifier: "ThrowExceptionAtEntrance");
+                this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", detailIdentifier: "ThrowExceptionAtEntrance");
 
                 // 0 writes no permission entry. 1 is allow, 2 is deny, 3 and 4 are uncertain, and
                 // 5 is breach. The finally block reads it to choose the audit status.
@@ -102,7 +103,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                 {
                     // Unlike the entrance throw, this one lands in the outer catch, which denies
                     // the popup.
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", configKeyOptionIdentifier: "ThrowExceptionInExecution");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", detailIdentifier: "ThrowExceptionInExecution");
 
                     // Parameters are collected when the audit system is active, or when verbose
                     // logging and the DetailLogging option are both on. Otherwise
@@ -154,7 +155,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         {
                             if (inputParameters[key] != null && inputParameters[key].Item2 != null && inputParameters[key].Item2 != null)
                             {
-                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", param: inputParameters[key]));
+                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", tupple: inputParameters[key]));
                             }
                         }
                     }
@@ -355,8 +356,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     // Thrown from finally, this replaces the value being returned and reaches CEF
                     // as an exception. It runs after the flush, so the audit entries are already
                     // written. The exit delay below is skipped when it throws.
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", configKeyOptionIdentifier: "ThrowExceptionAtExit");
-                    this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", configKeyOptionIdentifier: "SleepAtExit");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", detailIdentifier: "ThrowExceptionAtExit");
+                    this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforePopup", detailIdentifier: "SleepAtExit");
                 }
             }
         }
@@ -570,10 +571,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         message1: null));
                 }
 
-                this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", configKeyOptionIdentifier: "SleepAtEntrance");
+                this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", detailIdentifier: "SleepAtEntrance");
                 // Thrown outside the try, so it reaches CEF without any return value. The exit
                 // entry, the cache flush and the exit options do not run.
-                this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", configKeyOptionIdentifier: "ThrowExceptionAtEntrance");
+                this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", detailIdentifier: "ThrowExceptionAtEntrance");
 
                 int permissionIdentifier = 0;
                 // permissionIdentifier is never changed in this method, so the finally block
@@ -583,7 +584,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                 try
                 {
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", configKeyOptionIdentifier: "ThrowExceptionInExecution");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", detailIdentifier: "ThrowExceptionInExecution");
 
                     if (Logger.IsVerboseEnabled || (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && _auditEntryCache != null))
                     {
@@ -606,7 +607,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         {
                             if (inputParameters[key] != null && inputParameters[key].Item2 != null && inputParameters[key].Item2 != null)
                             {
-                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", param: inputParameters[key]));
+                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", tupple: inputParameters[key]));
                             }
                         }
                     }
@@ -779,8 +780,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                     // An exception thrown here replaces the return value and reaches CEF. The
                     // audit entries are already flushed at this point.
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", configKeyOptionIdentifier: "ThrowExceptionAtExit");
-                    this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", configKeyOptionIdentifier: "SleepAtExit");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", detailIdentifier: "ThrowExceptionAtExit");
+                    this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-DoClose", detailIdentifier: "SleepAtExit");
                 }
             }
         }
@@ -815,9 +816,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         message1: null));
                 }
 
-                this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", configKeyOptionIdentifier: "SleepAtEntrance");
+                this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", detailIdentifier: "SleepAtEntrance");
                 // Thrown outside the try, so it reaches CEF and no exit entry or flush follows.
-                this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", configKeyOptionIdentifier: "ThrowExceptionAtEntrance");
+                this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", detailIdentifier: "ThrowExceptionAtEntrance");
 
                 int permissionIdentifier = 0;
                 string permissionActionMessageTemplate = "New Browser created {0}.";
@@ -825,7 +826,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                 try
                 {
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", configKeyOptionIdentifier: "ThrowExceptionInExecution");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", detailIdentifier: "ThrowExceptionInExecution");
 
                     if (Logger.IsVerboseEnabled || (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && _auditEntryCache != null))
                     {
@@ -848,7 +849,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         {
                             if (inputParameters[key] != null && inputParameters[key].Item2 != null && inputParameters[key].Item2 != null)
                             {
-                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", param: inputParameters[key]));
+                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", tupple: inputParameters[key]));
                             }
                         }
                     }
@@ -1001,8 +1002,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                     // Runs after the flush, so the audit record survives even when this throws
                     // back into CEF.
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", configKeyOptionIdentifier: "ThrowExceptionAtExit");
-                    this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", configKeyOptionIdentifier: "SleepAtExit");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", detailIdentifier: "ThrowExceptionAtExit");
+                    this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnAfterCreated", detailIdentifier: "SleepAtExit");
                 }
             }
         }
@@ -1042,9 +1043,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         message1: null));
                 }
 
-                this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", configKeyOptionIdentifier: "SleepAtEntrance");
+                this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", detailIdentifier: "SleepAtEntrance");
                 // Thrown outside the try, so it reaches CEF without an exit entry or flush.
-                this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", configKeyOptionIdentifier: "ThrowExceptionAtEntrance");
+                this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", detailIdentifier: "ThrowExceptionAtEntrance");
 
                 int permissionIdentifier = 0;
                 string permissionActionMessageTemplate = "Before Application Close {0}.";
@@ -1052,7 +1053,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                 try
                 {
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", configKeyOptionIdentifier: "ThrowExceptionInExecution");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", detailIdentifier: "ThrowExceptionInExecution");
 
                     if (Logger.IsVerboseEnabled || (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && _auditEntryCache != null))
                     {
@@ -1075,7 +1076,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         {
                             if (inputParameters[key] != null && inputParameters[key].Item2 != null && inputParameters[key].Item2 != null)
                             {
-                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", param: inputParameters[key]));
+                                parameterInputStrings.Add(this.HelperMethods.GenerateLogStringGeneric(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", tupple: inputParameters[key]));
                             }
                         }
                     }
@@ -1225,8 +1226,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                     // Runs after the flush, so the audit entries are written before any configured
                     // exception reaches CEF.
-                    this.HelperMethods.ConfiguredThrowException(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", configKeyOptionIdentifier: "ThrowExceptionAtExit");
-                    this.HelperMethods.ConfiguredDelay(configKeyMethodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", configKeyOptionIdentifier: "SleepAtExit");
+                    this.HelperMethods.ConfiguredThrowException(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", detailIdentifier: "ThrowExceptionAtExit");
+                    this.HelperMethods.ConfiguredDelay(methodIdentifier: "BrowserWindow-CustomLifeSpanHandler-OnBeforeClose", detailIdentifier: "SleepAtExit");
                 }
             }
         }

@@ -41,23 +41,23 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     auditEntryCache = new AuditEntryCache();
 
                     auditEntryCache.LogAuditEntry(new DAuditEntry(
-                        usecaseName: "Flow",
-                        conversationId: "-",
-                        sender: HandlerName,
-                        receiver: "OnCertificateError",
-                        responsible: HandlerName,
-                        description: "Entrance"
+                        level: "Flow",
+                        status: "-",
+                        originType: HandlerName,
+                        methodName: "OnCertificateError",
+                        type: HandlerName,
+                        text: "Entrance"
                     ));
 
                     // This records static descriptive text about the method in the audit trail
                     // once per call, before any handling starts.
                     auditEntryCache.LogAuditEntry(new DAuditEntry(
-                        usecaseName: "Insight",
-                        conversationId: "-",
-                        sender: HandlerName,
-                        receiver: "OnCertificateError",
-                        responsible: HandlerName,
-                        description: string.Format(
+                        level: "Insight",
+                        status: "-",
+                        originType: HandlerName,
+                        methodName: "OnCertificateError",
+                        type: HandlerName,
+                        text: string.Format(
                                                 "Code Insight\n\n" +
                                                 "Method Name:\n{0}\n\n" +
                                                 "Method Signature:\n{1}\n\n" +
@@ -160,7 +160,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             {
                                 // The handler key is passed so the formatter can apply its
                                 // settings for this handler.
-                                outputLogger.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomRequestHandler-OnCertificateError", parameterLogger[tuple], null, logEverything: true));
+                                outputLogger.Add(HelperMethods.GenerateLogStringGeneric("BrowserWindow-CustomRequestHandler-OnCertificateError", parameterLogger[tuple], null, detailLoggingEnabled: true));
                             }
                         }
                     }
@@ -185,12 +185,12 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         foreach (var s in outputLogger)
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                usecaseName: "Debug",
-                                conversationId: "-",
-                                sender: HandlerName,
-                                receiver: "OnCertificateError",
-                                responsible: HandlerName,
-                                description: s
+                                level: "Debug",
+                                status: "-",
+                                originType: HandlerName,
+                                methodName: "OnCertificateError",
+                                type: HandlerName,
+                                text: s
                             ));
                         }
                     }
@@ -207,13 +207,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                usecaseName: "Debug",
-                                conversationId: "-",
-                                sender: HandlerName,
-                                receiver: "OnCertificateError",
-                                responsible: HandlerName,
-                                description: returnValueDebugDefault,
-                                details: string.Join("\n\n", outputLogger)
+                                level: "Debug",
+                                status: "-",
+                                originType: HandlerName,
+                                methodName: "OnCertificateError",
+                                type: HandlerName,
+                                text: returnValueDebugDefault,
+                                message1: string.Join("\n\n", outputLogger)
                             ));
                         }
 
@@ -232,13 +232,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                    usecaseName: "Warn",
-                                    conversationId: "-",
-                                    sender: HandlerName,
-                                    receiver: "OnCertificateError",
-                                    responsible: HandlerName,
-                                    description: exceptionText,
-                                    details: string.Join("\n\n", outputLogger)
+                                    level: "Warn",
+                                    status: "-",
+                                    originType: HandlerName,
+                                    methodName: "OnCertificateError",
+                                    type: HandlerName,
+                                    text: exceptionText,
+                                    message1: string.Join("\n\n", outputLogger)
                                 ));
                             }
                             // This forces cancellation after a failed default implementation.
@@ -252,13 +252,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                usecaseName: "Debug",
-                                conversationId: "-",
-                                sender: HandlerName,
-                                receiver: "OnCertificateError",
-                                responsible: HandlerName,
-                                description: returnValueDebugDefaultFinished,
-                                details: string.Join("\n\n", outputLogger)
+                                level: "Debug",
+                                status: "-",
+                                originType: HandlerName,
+                                methodName: "OnCertificateError",
+                                type: HandlerName,
+                                text: returnValueDebugDefaultFinished,
+                                message1: string.Join("\n\n", outputLogger)
                             ));
                         }
                     }
@@ -269,13 +269,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                usecaseName: "Debug",
-                                conversationId: "-",
-                                sender: HandlerName,
-                                receiver: "OnCertificateError",
-                                responsible: HandlerName,
-                                description: returnValueDebugCustom,
-                                details: string.Join("\n\n", outputLogger)
+                                level: "Debug",
+                                status: "-",
+                                originType: HandlerName,
+                                methodName: "OnCertificateError",
+                                type: HandlerName,
+                                text: returnValueDebugCustom,
+                                message1: string.Join("\n\n", outputLogger)
                             ));
                         }
 
@@ -309,13 +309,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                     if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                                     {
                                         auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                            usecaseName: "Info",
-                                            conversationId: "-",
-                                            sender: HandlerName,
-                                            receiver: "OnCertificateError",
-                                            responsible: HandlerName,
-                                            description: returnValueInfoContinueAllow,
-                                            details: string.Join("\n\n", outputLogger)
+                                            level: "Info",
+                                            status: "-",
+                                            originType: HandlerName,
+                                            methodName: "OnCertificateError",
+                                            type: HandlerName,
+                                            text: returnValueInfoContinueAllow,
+                                            message1: string.Join("\n\n", outputLogger)
                                         ));
                                     }
                                 }
@@ -332,13 +332,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                     if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                                     {
                                         auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                            usecaseName: "Info",
-                                            conversationId: "-",
-                                            sender: HandlerName,
-                                            receiver: "OnCertificateError",
-                                            responsible: HandlerName,
-                                            description: returnValueInfoContinueDeny,
-                                            details: string.Join("\n\n", outputLogger)
+                                            level: "Info",
+                                            status: "-",
+                                            originType: HandlerName,
+                                            methodName: "OnCertificateError",
+                                            type: HandlerName,
+                                            text: returnValueInfoContinueDeny,
+                                            message1: string.Join("\n\n", outputLogger)
                                         ));
                                     }
                                 }
@@ -360,13 +360,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                 if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                                 {
                                     auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                        usecaseName: "Info",
-                                        conversationId: "-",
-                                        sender: HandlerName,
-                                        receiver: "OnCertificateError",
-                                        responsible: HandlerName,
-                                        description: returnValueInfoCancel,
-                                        details: string.Join("\n\n", outputLogger)
+                                        level: "Info",
+                                        status: "-",
+                                        originType: HandlerName,
+                                        methodName: "OnCertificateError",
+                                        type: HandlerName,
+                                        text: returnValueInfoCancel,
+                                        message1: string.Join("\n\n", outputLogger)
                                     ));
                                 }
                             }
@@ -382,13 +382,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                 if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                                 {
                                     auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                        usecaseName: "Info",
-                                        conversationId: "-",
-                                        sender: HandlerName,
-                                        receiver: "OnCertificateError",
-                                        responsible: HandlerName,
-                                        description: returnValueInfoImmediateCancel,
-                                        details: string.Join("\n\n", outputLogger)
+                                        level: "Info",
+                                        status: "-",
+                                        originType: HandlerName,
+                                        methodName: "OnCertificateError",
+                                        type: HandlerName,
+                                        text: returnValueInfoImmediateCancel,
+                                        message1: string.Join("\n\n", outputLogger)
                                     ));
                                 }
                             }
@@ -400,13 +400,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                    usecaseName: "Warn",
-                                    conversationId: "-",
-                                    sender: HandlerName,
-                                    receiver: "OnCertificateError",
-                                    responsible: HandlerName,
-                                    description: exceptionText,
-                                    details: string.Join("\n\n", outputLogger)
+                                    level: "Warn",
+                                    status: "-",
+                                    originType: HandlerName,
+                                    methodName: "OnCertificateError",
+                                    type: HandlerName,
+                                    text: exceptionText,
+                                    message1: string.Join("\n\n", outputLogger)
                                 ));
                             }
                             // Any failure in the custom actions ends in false, so the request is
@@ -420,13 +420,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                usecaseName: "Debug",
-                                conversationId: "-",
-                                sender: HandlerName,
-                                receiver: "OnCertificateError",
-                                responsible: HandlerName,
-                                description: returnValueDebugCustomFinished,
-                                details: string.Join("\n\n", outputLogger)
+                                level: "Debug",
+                                status: "-",
+                                originType: HandlerName,
+                                methodName: "OnCertificateError",
+                                type: HandlerName,
+                                text: returnValueDebugCustomFinished,
+                                message1: string.Join("\n\n", outputLogger)
                             ));
                         }
                     }
@@ -450,13 +450,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry(
-                            usecaseName: "Warn",
-                            conversationId: "-",
-                            sender: HandlerName,
-                            receiver: "OnCertificateError",
-                            responsible: HandlerName,
-                            description: exceptionText,
-                            details: string.Join("\n\n", outputLogger)
+                            level: "Warn",
+                            status: "-",
+                            originType: HandlerName,
+                            methodName: "OnCertificateError",
+                            type: HandlerName,
+                            text: exceptionText,
+                            message1: string.Join("\n\n", outputLogger)
                         ));
                     }
                     // A failure anywhere in the main body also cancels the request.
@@ -491,13 +491,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                 // For permission entries the conversation id carries the outcome,
                                 // such as "Allow", instead of "-".
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                    usecaseName: "Permission",
-                                    conversationId: "Allow",
-                                    sender: HandlerName,
-                                    receiver: "OnCertificateError",
-                                    responsible: HandlerName,
-                                    description: certificateErrorPermissionLog,
-                                    details: string.Join("\n\n", outputLogger)
+                                    level: "Permission",
+                                    status: "Allow",
+                                    originType: HandlerName,
+                                    methodName: "OnCertificateError",
+                                    type: HandlerName,
+                                    text: certificateErrorPermissionLog,
+                                    message1: string.Join("\n\n", outputLogger)
                                 ));
                             }
                         }
@@ -510,13 +510,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                    usecaseName: "Permission",
-                                    conversationId: "Deny",
-                                    sender: HandlerName,
-                                    receiver: "OnCertificateError",
-                                    responsible: HandlerName,
-                                    description: certificateErrorPermissionLog,
-                                    details: string.Join("\n\n", outputLogger)
+                                    level: "Permission",
+                                    status: "Deny",
+                                    originType: HandlerName,
+                                    methodName: "OnCertificateError",
+                                    type: HandlerName,
+                                    text: certificateErrorPermissionLog,
+                                    message1: string.Join("\n\n", outputLogger)
                                 ));
                             }
                         }
@@ -530,13 +530,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                    usecaseName: "Permission",
-                                    conversationId: "Uncertain",
-                                    sender: HandlerName,
-                                    receiver: "OnCertificateError",
-                                    responsible: HandlerName,
-                                    description: certificateErrorPermissionLog,
-                                    details: string.Join("\n\n", outputLogger)
+                                    level: "Permission",
+                                    status: "Uncertain",
+                                    originType: HandlerName,
+                                    methodName: "OnCertificateError",
+                                    type: HandlerName,
+                                    text: certificateErrorPermissionLog,
+                                    message1: string.Join("\n\n", outputLogger)
                                 ));
                             }
                         }
@@ -547,13 +547,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                    usecaseName: "Permission",
-                                    conversationId: "Uncertain",
-                                    sender: HandlerName,
-                                    receiver: "OnCertificateError",
-                                    responsible: HandlerName,
-                                    description: certificateErrorPermissionLog,
-                                    details: string.Join("\n\n", outputLogger)
+                                    level: "Permission",
+                                    status: "Uncertain",
+                                    originType: HandlerName,
+                                    methodName: "OnCertificateError",
+                                    type: HandlerName,
+                                    text: certificateErrorPermissionLog,
+                                    message1: string.Join("\n\n", outputLogger)
                                 ));
                             }
                         }
@@ -566,13 +566,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
-                                    usecaseName: "Permission",
-                                    conversationId: "Breach",
-                                    sender: HandlerName,
-                                    receiver: "OnCertificateError",
-                                    responsible: HandlerName,
-                                    description: certificateErrorPermissionLog,
-                                    details: string.Join("\n\n", outputLogger)
+                                    level: "Permission",
+                                    status: "Breach",
+                                    originType: HandlerName,
+                                    methodName: "OnCertificateError",
+                                    type: HandlerName,
+                                    text: certificateErrorPermissionLog,
+                                    message1: string.Join("\n\n", outputLogger)
                                 ));
                             }
                         }
@@ -582,12 +582,12 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry(
-                            usecaseName: "Flow",
-                            conversationId: "-",
-                            sender: HandlerName,
-                            receiver: "OnCertificateError",
-                            responsible: HandlerName,
-                            description: "Exit"
+                            level: "Flow",
+                            status: "-",
+                            originType: HandlerName,
+                            methodName: "OnCertificateError",
+                            type: HandlerName,
+                            text: "Exit"
                         ));
                         // Audit entries collected during this call are written out here, after the
                         // Exit entry. The flush sits in the finally block so it also runs after

@@ -77,7 +77,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                 {
                     if (!string.IsNullOrEmpty(level) && !string.IsNullOrEmpty(text))
                     {
-                        DAuditEntry entry = new DAuditEntry(level, status: status, source: this.HandlerName, subSource: subSource, module: module, text: text);
+                        DAuditEntry entry = new DAuditEntry(level, status: status, originType: this.HandlerName, methodName: subSource, type: module, text: text);
                         object[] param = new object[] { entry };
                         LogToAuditSystemCallback(this, param);
                     }
@@ -110,8 +110,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                 if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated))
                 {
                     AuditEntryCache = new AuditEntryCache();
-                    AuditEntryCache.LogAuditEntry(new DAuditEntry("Flow", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: "Entrance"));
-                    AuditEntryCache.LogAuditEntry(new DAuditEntry("Insight", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: $@"Code Insight" +
+                    AuditEntryCache.LogAuditEntry(new DAuditEntry("Flow", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: "Entrance"));
+                    AuditEntryCache.LogAuditEntry(new DAuditEntry("Insight", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: $@"Code Insight" +
                     $"\n" +
                     $"\n" +
                     $"Method Name:" +
@@ -206,7 +206,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     {
                         foreach (var item in detailLoggingList)
                         {
-                            AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: item));
+                            AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: item));
                         }
                     }
                         #endregion
@@ -225,7 +225,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         #region Audit System Logging
                         if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                         {
-                            AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: $"Request contains data and will be allowed"));
+                            AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: $"Request contains data and will be allowed"));
                         }
                         #endregion
                         return false;
@@ -244,7 +244,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -273,7 +273,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Warn", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Warn", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                             #endregion
@@ -291,7 +291,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -311,7 +311,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -329,7 +329,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                 #region Audit System Logging
                                 if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                                 {
-                                    AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                                    AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                                 }
                                 #endregion
                                 bool AllowBrowsingAction = true;
@@ -351,7 +351,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                             #region Audit System Logging
                                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                                             {
-                                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext2, string.Join("\n\n", detailLoggingList)));
+                                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext2, string.Join("\n\n", detailLoggingList)));
                                             }
                                             #endregion
                                         }
@@ -381,7 +381,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                             #region Audit System Logging
                                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                                             {
-                                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext2, string.Join("\n\n", detailLoggingList)));
+                                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext2, string.Join("\n\n", detailLoggingList)));
                                             }
                                             #endregion
                                         }
@@ -412,7 +412,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                         #region Audit System Logging
                                         if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                                         {
-                                            AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext2, string.Join("\n\n", detailLoggingList)));
+                                            AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext2, string.Join("\n\n", detailLoggingList)));
                                         }
                                         #endregion
                                     }
@@ -434,7 +434,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Warn", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Warn", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                             #endregion
@@ -452,7 +452,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Debug", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -488,7 +488,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     #region Audit System Logging
                     if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                     {
-                        AuditEntryCache.LogAuditEntry(new DAuditEntry("Warn", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
+                        AuditEntryCache.LogAuditEntry(new DAuditEntry("Warn", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: logtext, string.Join("\n\n", detailLoggingList)));
                     }
                     #endregion
                     #endregion
@@ -529,7 +529,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Allow", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Allow", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -553,7 +553,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Deny", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Deny", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -569,7 +569,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Uncertain", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Uncertain", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -585,7 +585,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Uncertain", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Uncertain", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -601,7 +601,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             #region Audit System Logging
                             if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                             {
-                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Breach", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
+                                AuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", status: "Breach", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: FinalTextLocal, string.Join("\n\n", detailLoggingList)));
                             }
                             #endregion
                         }
@@ -609,7 +609,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     #region Audit System Logging
                     if (Config.LogToAuditSystemEnabled && (Config.LogToAuditSystemActivated) && AuditEntryCache != null)
                     {
-                        AuditEntryCache.LogAuditEntry(new DAuditEntry("Flow", status: "-", source: this.HandlerName, subSource: "OnBeforeBrowse", module: this.HandlerName, text: "Exit"));
+                        AuditEntryCache.LogAuditEntry(new DAuditEntry("Flow", status: "-", originType: this.HandlerName, methodName: "OnBeforeBrowse", type: this.HandlerName, text: "Exit"));
 
                         AuditEntryCache.Flush();
                     }

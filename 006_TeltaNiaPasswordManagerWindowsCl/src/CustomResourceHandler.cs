@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using CefSharp;
 using TeltaNia.Common.Logging;
-using TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Browsers;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using System.Collections.Generic;

@@ -4,6 +4,17 @@ using CefSharp;
 
 namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 {
+    /// <summary>The outcome the filter logs in its finally block; not_determined logs nothing.</summary>
+    internal enum Permission
+    {
+        not_determined = 0,
+        allow = 1,
+        deny = 2,
+        execution_error = 3,
+        unknown_error = 4,
+        posible_breach = 5
+    }
+
 	/// <summary>
 	/// Response filter that copies response bytes into a buffer and reports to the host only
 	/// through the callback events below. Each event passes its arguments as an object array, so

@@ -23,6 +23,20 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
         private static readonly IALog Logger = ALogManager.GetLogger(typeof(HelperMethods));
 
         /// <summary>
+        /// The outcome a handler logs in its finally block (its useCase value; 0 logs nothing):
+        /// allowed, denied, denied with failed actions, denied with failed actions after the
+        /// default implementation, and breach.
+        /// </summary>
+        internal enum CaseUsage
+        {
+            Allw = 1,
+            Deny = 2,
+            DenyWithFailedActions = 3,
+            DenyWithFailedActionsAndDefaultImplementation = 4,
+            Breach = 5
+        }
+
+        /// <summary>
         /// Throws only when the option "&lt;methodIdentifier&gt;-&lt;detailIdentifier&gt;" exists
         /// and equals "True", ignoring case. Any other value, or a missing option, does nothing.
         /// For example, the option "X-Y" set to "TRUE" throws for ("X", "Y").

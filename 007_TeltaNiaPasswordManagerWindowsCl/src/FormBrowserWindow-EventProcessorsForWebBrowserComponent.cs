@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using CefSharp;
 using CefSharp.WinForms;
 using TeltaNia.Common.Constants;
+using TrackManagement = TeltaNia.Common.Constants.TrackManagement;
 using TeltaNia.Common.Exceptions;
 using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;

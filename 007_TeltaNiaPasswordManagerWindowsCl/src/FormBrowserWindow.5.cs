@@ -2,6 +2,7 @@ using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using UIHelper = TeltaNia.PasswordManager.WindowsClient.Common.UIHelper;
 
 using CefSharp;
 using CefSharp.WinForms;

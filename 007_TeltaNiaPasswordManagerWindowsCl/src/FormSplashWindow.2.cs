@@ -5,6 +5,7 @@ using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using UIHelper = TeltaNia.PasswordManager.WindowsClient.Common.UIHelper;
 using Telerik.WinControls.UI;
 
 namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain

@@ -9,14 +9,12 @@ using Telerik.WinControls.UI;
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection;
 
 namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 {
     public partial class FormSplashWindow : RadForm
     {
-        internal static int ColorSetSelectionIndex = 0;
-        internal static int ResoulutionIndex = -1;
-
         /// <summary>
         /// Set when the background work has been handed to the worker, so a second start request
         /// (timer and direct call) does not run it twice.
@@ -73,6 +71,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                                 {
                                     Config.FlowControl += FlowControls.ServerAndProxySelectionThreadIsCompletedFailedTryAgain_SendKeepAlive;
                                 }
+                                // Probing is over: the window may close again (SplashWindow-PreventCloseDuringProbing).
+                                Config.FlowControl -= FlowControls.SplashWindowEnableRequestFlowMode;
                                 Config.ServerAndProxySelectionThreadIsRunning = false;
                                 Config.ServerAndProxySelectionThreadHasCompleted = true;
                             }
@@ -98,6 +98,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                             }
                             finally
                             {
+                                Config.FlowControl -= FlowControls.SplashWindowEnableRequestFlowMode;
                                 Config.FinalizeSessionThreadIsRunning = false;
                                 Config.FinalizeSessionThreadHasCompleted = true;
                             }

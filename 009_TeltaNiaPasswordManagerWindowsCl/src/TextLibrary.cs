@@ -29,7 +29,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 		internal static bool WindowsClientTextLibraryHasErrors;
 		internal static string TextLanguage;
 		internal static Dictionary<string, string> TextDictionary;
-		internal static string WindowsClientTextLibraryFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.TextLibrary.xml");
+		internal static string WindowsClientTextLibraryFilePath = Path.Combine(Config.ProgramFilesX86Folder, @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.TextLibrary.xml");
 		internal static FileSystemWatcher WindowsClientTextLibraryFileSystemWatcher;
 
 		#endregion
@@ -84,7 +84,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 						// a null library rather than a thrown exception.
 						DalneNorAssertException.Assert(File.Exists(WindowsClientTextLibraryFilePath), "The configuration XML file does not exist or is not readable!");
 
-						string xsdConfigurationFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.TextLibrary.xsd");
+						string xsdConfigurationFilePath = Path.Combine(Config.ProgramFilesX86Folder, @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.TextLibrary.xsd");
 						DalneNorAssertException.Assert(File.Exists(xsdConfigurationFilePath), "The configuration XSD file does not exist or is not readable!");
 
 						string xmlConfigurationData = File.ReadAllText(WindowsClientTextLibraryFilePath);

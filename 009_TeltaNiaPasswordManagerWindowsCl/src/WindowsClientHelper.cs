@@ -289,7 +289,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                                     Logger.Debug("Config.FlowControl", Config.FlowControl);
                                     switch (OperationData.OperationStatus)
                                     {
-                                        case OperationStatus.SUCCESS:
+                                        case OperationStatus.Success:
                                             {
                                                 Logger.Debug("Result from call of RemoteGetOperationDataFromWindowsClientSession() is SUCCESS");
                                                 ProgressUpdateCallback(TextLibrary.GetText(
@@ -458,7 +458,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                                                     // Starts as failed, so any exception before the
                                                     // logon completes is reported to the server as
                                                     // PWR_FAILED from the finally block below.
-                                                    impersonateStatus = WindowsClientOperationStatus.PWR_FAILED;
+                                                    impersonateStatus = WindowsClientOperationStatus.Failure;
                                                     try
                                                     {
                                                         if (!OperationData.Domain
@@ -559,7 +559,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                                                             Thread.Sleep(int.Parse(Config.WindowsClientConfigOptions[
                                                                 "SplashWindow-FinalizeSession-SleepAfterProgressUpdate-Debug"]));
                                                             Logger.Debug("Done");
-                                                            impersonateStatus = WindowsClientOperationStatus.PWR_SUCCESS;
+                                                            impersonateStatus = WindowsClientOperationStatus.Success;
                                                         }
                                                         catch (DalneNorNotAuthenticatedException)
                                                         {
@@ -644,8 +644,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                                         // Both retry-type statuses abort the step with an
                                         // exception carrying the status name. That exception is
                                         // caught and logged by the outer catch.
-                                        case OperationStatus.FAIL_RETRY:
-                                        case OperationStatus.FAIL_RESTART:
+                                        case OperationStatus.Fail_Retry:
+                                        case OperationStatus.Fail_Restart:
                                             {
                                                 Logger.Debug(
                                                         "Result from call of RemoteGetOperationDataFromWindowsClientSession() is FAIL_RETRY or FAIL_RESTART");
@@ -754,7 +754,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                 DWindowsClientUpdateOperationStatus_Down oDataResult =
                     RemoteWindowsClientUpdateOperationStatus_Proxy(oData);
 
-                if (OperationStatus.SUCCESS == oDataResult.OperationStatus)
+                if (OperationStatus.Success == oDataResult.OperationStatus)
                 {
                     Logger.Info(
                         "DalneNor Server updated successfully");
@@ -1517,7 +1517,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 
                         String c_sDataPlaintext = c_oData.Serialize();
                         String
-                            sOpr = Operation.GetResetPasswordData.ToString();
+                            sOpr = Operation.WindowsClientGetResetPasswordData.ToString();
                         String sResEncrypted = string.Empty;
 
                         String
@@ -1696,7 +1696,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                         CryptoEngine.Encrypt(c_sDataPlaintext);
 
                         String
-                            sOpr = Operation.InteractServerSession.ToString();
+                            sOpr = Operation.WindowsClientInteractServerSession.ToString();
                         String sResultEncrypted = string.Empty;
 
                         using (Tracer.GetTracer(String.Format("Calling webservice Service({0},'***')", sOpr), Logger))
@@ -1757,7 +1757,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                             openService.Url);
 
                         String
-                            sOpr = Operation.ConfirmResetPassword.ToString();
+                            sOpr = Operation.WindowsClientUpdateOperationStatus.ToString();
 
                         String
                             c_sDataPlaintext = request.Serialize();

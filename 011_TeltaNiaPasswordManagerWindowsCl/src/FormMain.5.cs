@@ -31,7 +31,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                 {
                     Logger.Info("Requesting user information from the DalneNor Server...");
 
-                    using (var o = new OpenService.OpenService())
+                    using (var o = new Common.OpenService.OpenService())
                     {
                         // Create the User Identification structure
                         DUserIdentification myUserId = new DUserIdentification();
@@ -117,7 +117,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
 
 
                         // Encrypt the serialized User Identification structure
-                        var encrWebRequest = CryptoEngine.Encrypt(myUserId.Serialize(), default(Constants.VersionCode));
+                        var encrWebRequest = CryptoEngine.Encrypt(myUserId.Serialize(), default(Crypto.Contract.Constants.VersionCode));
 
 
                         // Do the webservice request

@@ -115,7 +115,19 @@ namespace TeltaNia.Backend.Stub
             {
                 string body;
                 using (var reader = new StreamReader(request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
-                TryWrite(context.Response, 200, "text/xml; charset=utf-8", AnswerSoap(body));
+                string answer;
+                try
+                {
+                    answer = AnswerSoap(body);
+                }
+                catch (Exception ex)
+                {
+                    Console.Error.WriteLine(ex);
+                    TryWrite(context.Response, 500, "text/xml; charset=utf-8", "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body><soap:Fault><faultcode>soap:Server</faultcode><faultstring>"
+                        + System.Security.SecurityElement.Escape(ex.Message) + "</faultstring></soap:Fault></soap:Body></soap:Envelope>");
+                    return;
+                }
+                TryWrite(context.Response, 200, "text/xml; charset=utf-8", answer);
             }
             else
             {
@@ -234,7 +246,7 @@ namespace TeltaNia.Backend.Stub
         /// Reads the client's session package (wSInf: Base64 of the encrypted
         /// DWindowsClientSessionInfo_Up), or null when it cannot be read.
         /// </summary>
-        internal TeltaNia.BRAVELIA.Data.PMWebService.DWindowsClientSessionInfo_Up ReadSessionInfo(string wSInf)
+        public TeltaNia.BRAVELIA.Data.PMWebService.DWindowsClientSessionInfo_Up ReadSessionInfo(string wSInf)
         {
             try
             {

@@ -30,6 +30,8 @@ namespace CefSharp
         event EventHandler<StatusMessageEventArgs> StatusMessage;
         void Load(string url);
         IBrowser GetBrowser();
+        IRequestContext GetRequestContext();
+        Task<double> GetZoomLevelAsync();
     }
 
     public interface IWebBrowser : IChromiumWebBrowserBase

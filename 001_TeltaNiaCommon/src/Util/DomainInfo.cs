@@ -1039,11 +1039,12 @@ namespace TeltaNia.Common.Util
 
         public enum MicrosoftAzureAdJoinType
         {
+            // Another name for Unknown (not joined). Declared first, so that the value's text
+            // (ToString, kept in JoinType) stays "Unknown".
+            NotSet = Unknown,
             Unknown = 0,
             DeviceJoin = 1,
-            WorkplaceJoin = 2,
-            // Another name for Unknown (not joined); the join type is kept as the value's text.
-            NotSet = Unknown
+            WorkplaceJoin = 2
         }
         public enum MicrosoftAzureAdInfoKeys
         {

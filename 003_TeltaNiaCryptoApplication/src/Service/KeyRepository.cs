@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using TeltaNia.Common.Exceptions;
 using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;
@@ -29,6 +30,12 @@ namespace TeltaNia.Crypto.Application.Service
         public KeyRepository(string _Root)
         {
             DalneNorAssertException.Assert(StringUtil.IsValid(_Root), "Missing key store root");
+            // Off Windows (Mono) a drive-rooted root such as the default c:\Program Files\... names the same folder from
+            // the root of the file system, so every program on the machine shares one store.
+            if (Path.DirectorySeparatorChar == '/' && Regex.IsMatch(_Root, @"^[A-Za-z]:\\"))
+            {
+                _Root = _Root.Substring(2).Replace('\\', '/');
+            }
             Root = _Root;
         }
 

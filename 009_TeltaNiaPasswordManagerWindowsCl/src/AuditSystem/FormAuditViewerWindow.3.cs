@@ -7,14 +7,12 @@ using System.Windows.Forms;
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using TeltaNia.PasswordManager.WindowsClient.Common.WinFormControls;
-using TeltaNia.PasswordManager.WindowsClient.Common.WinFormUtils;
 namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
 {
     public partial class FormAuditViewerWindow : Form
     {
         #region class data
         #region logging
-        private static readonly IALog Logger = LogManager.GetLogger(typeof(FormAuditViewerWindow));
 
         #endregion
         #endregion

@@ -19,7 +19,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
         /// One logger per declaring type. Each handler below wraps its work in a Tracer and only
         /// calls Success when no exception occurred.
         /// </summary>
-        private static readonly IALog Logger = Tracer.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
 
         #endregion Logging
 

@@ -1,15 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TeltaNia.PasswordManager.WindowsClient.Common.UserControls;
-using TeltaNia.PasswordManager.WindowsClient.Common.Function;
-using TeltaNia.PasswordManager.WindowsClient.Common.Boot;
-using TeltaNia.PasswordManager.WindowsClient.Common.WindowManager;
-using TeltaNia.PasswordManager.WindowsClient.Common.FunctionMenuWindowManager;
-using TeltaNia.PasswordManager.AppDefinitions;
-using TeltaNia.PasswordManager.DataAccess.Supports;
-using TeltaNia.PasswordManager.Inheritances;
-using TeltaNia.PasswordManager.WindowsClient.Common.Toolkit;
-using TeltaNia.Common.Internationalization;
 using TeltaNia.Common.Logging;
 using TeltaNia.Common;
 
@@ -20,8 +10,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
     /// </summary>
     public partial class FormAuditViewerWindow : Form
     {
-        private static readonly IALog Logger =
-            LogManager.GetLogger("TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem.FormAuditViewerWindow");
 
         /// <summary>
         /// 处理方向键事件，

@@ -1,5 +1,3 @@
-using TeltaNia.PasswordManager.WindowsClient.Common.Controls;
-using TeltaNia.PasswordManager.WindowsClient.Common.DragDrop;
 using System.Windows.Forms;
 using System.Drawing;
 using System;

@@ -10,8 +10,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
 
     public partial class FormAuditViewerWindow: Form
     {
-        private static readonly TeltaNia.Common.Logging.IALog Logger = LogManager.GetLogger(System.Reflection.MethodInfo.GetCurrentMethod().DeclaringType);
-
         private void PanelToolBarSearchPreviousButton_Click(object sender, EventArgs e)
         {
             using (var performance = TeltaNia.Common.Logging.Tracer.GetTracer(Logger))

@@ -90,8 +90,6 @@ public partial class FormAuditViewerWindow
     private DataGridViewTextBoxColumn ColumnText;
     private DataGridViewTextBoxColumn ColumnTextComplete;
 
-    private static readonly IALog Logger = LogManager.GetCurrentClassLogger();
-
     private string PanelFilteringSubject = "";
 
     private Timer TimerUpdateGridAndCounterValues = new();

@@ -1,8 +1,6 @@
 using TeltaNia.Common.Config;
 using TeltaNia.Common.Exceptions;
-using TeltaNia.Common.Flow;
 using TeltaNia.Common.Logging;
-using TeltaNia.Common.Net;
 using TeltaNia.Common.Util;
 using TeltaNia.Crypto.CryptoInterface;
 using log4net;
@@ -40,7 +38,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
                     DateTime startTime = DateTime.UtcNow;
 
                     // Get file to read maching configuration
-                    String windowsClientConfigurationXmlFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.Config.xml");
+                    String windowsClientConfigurationXmlFilePath = Path.Combine(Config.ProgramFilesX86Folder, @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.Config.xml");
 
                     // Reset status params
                     WindowsClientConfigHasWarnings = false;
@@ -65,7 +63,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
                             );
 
                         // Get file to read xsd configuration
-                        String windowsClientConfigurationXsdFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86), @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.Config.xsd");
+                        String windowsClientConfigurationXsdFilePath = Path.Combine(Config.ProgramFilesX86Folder, @"TeltaNia\Configuration\PMWindowsClient\PMWindowsClient.Config.xsd");
 
                         // Check that file exist
                         DalneNorAssertException.Assert
@@ -88,7 +86,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
                         XmlReaderSettings readerSettings = new XmlReaderSettings();
 
                         // Configure XML reader for schema
-                        readerSettings.Schemas.Add("http://schemas.vendor.example/WindowsClient", windowsClientConfigurationXsdFilePath);
+                        readerSettings.Schemas.Add("http://www.teltania.com/WindowsClient", windowsClientConfigurationXsdFilePath);
 
                         // Settings for validation, will trigger the ValidateCallbackMethod via delegate
                         readerSettings.ValidationType = ValidationType.Schema;
@@ -130,7 +128,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
                             // match the namespace used when the schema was added.
                             DalneNorAssertException.Assert
                             (
-                                xmlDocument.DocumentElement.NamespaceURI.Equals("http://schemas.vendor.example/WindowsClient"),
+                                xmlDocument.DocumentElement.NamespaceURI.Equals("http://www.teltania.com/WindowsClient"),
                                 "XML Validation not possible as namespace is wrong!"
                             );
 

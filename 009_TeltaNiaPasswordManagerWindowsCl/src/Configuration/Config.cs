@@ -8,9 +8,6 @@ using CC = TeltaNia.Common.Constants.TrackManagement;
 using TeltaNia.Common.Logging;
 using System.Collections;
 using TeltaNia.PasswordManager.WindowsClient.Common;
-using TeltaNia.BRAVELIA.Data.Configuration;
-using TeltaNia.BRAVELIA.Data.DataModel;
-using TeltaNia.BRAVELIA.Data.ServerInterface;
 using TeltaNia.BRAVELIA.Data;
 using TeltaNia.Crypto.Contract.Interface;
 using System.Diagnostics;
@@ -131,6 +128,20 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
             get { lock ( FlowControlLock ) return zFlowControl; }
             [DebuggerStepThrough]
             set { lock ( FlowControlLock ) zFlowControl = (EnumWrapper<FlowControls>) value; }
+        }
+
+        /// <summary>
+        /// The Program Files (x86) folder that the client's configuration lies under. Where the
+        /// system names none (Mono answers ""), the programs' own folder, beside which the build
+        /// copies the shipped configuration.
+        /// </summary>
+        internal static string ProgramFilesX86Folder
+        {
+            get
+            {
+                string folder = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86);
+                return string.IsNullOrEmpty(folder) ? System.AppDomain.CurrentDomain.BaseDirectory : folder;
+            }
         }
 
         internal static string UserAgentStringPrimary

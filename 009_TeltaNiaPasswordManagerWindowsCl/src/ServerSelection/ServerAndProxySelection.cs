@@ -18,7 +18,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
     using TeltaNia.Common;
     using TeltaNia.Common.Config;
     using TeltaNia.Common.Logging;
-    using TeltaNia.Common.Log4NetHelper;
     using TeltaNia.Common.Util;
     
     using TeltaNia.Crypto.Contract.Constants;
@@ -30,7 +29,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
     using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
     using TeltaNia.PasswordManager.WindowsClient.Common.Extensions;
     
-    using TeltaNia.BRAVELIA.Shared;
     using TeltaNia.BRAVELIA.Data.PMWebService;
 	
 
@@ -292,7 +290,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                         //First lookup services
                         int serviceOrder = 0;
                         Logger.VerboseFormat("Looping configured services...");
-                        foreach (TeltaNia.PasswordManager.WindowsClient.Common.Configuration.DService dService in Configuration.Config.WindowsClientConfig.Services)
+                        foreach (TeltaNia.PasswordManager.WindowsClient.Common.Configuration.DService dService in Config.WindowsClientConfig.Services)
                         {
                             serviceOrder++;
                             Logger.VerboseFormat("Identified Service #{0}, having {1} servers.", serviceOrder, dService.Servers.Count);
@@ -379,9 +377,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                                                                 dCondition.Proxy, dCondition.ProxyByPassOnLocal, dCondition.ProxyByPassList, dCondition.ProxyCredentialDomain, dCondition.ProxyCredentialUsername, dCondition.ProxyCredentialPassword, dCondition.ProxyPacFile, //4,5,6,7,8,9,10
                                                                 dCondition.ClientCertificatePath, dCondition.ClientCertificateData, dCondition.ClientCertificatePassword, //11,12,13
                                                                 
-                                                                Configuration.Config.ComputerIsInMicrosoftAdDomain ? Configuration.Config.MicrosoftAdDomainInfo?.ComputerName : Configuration.Config.MicrosoftAzureAdDomainInfo?.DeviceDisplayName,
-                                                                Configuration.Config.ComputerIsInMicrosoftAdDomain ? Configuration.Config.MicrosoftAdDomainInfo?.ComputerDomainName : Configuration.Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
-                                                                Configuration.Config.ComputerIsInMicrosoftAdDomain ? Configuration.Config.MicrosoftAdDomainInfo?.ComputerDomainNetbiosName : Configuration.Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
+                                                                Config.ComputerIsInMicrosoftAdDomain ? Config.MicrosoftAdDomainInfo?.ComputerName : Config.MicrosoftAzureAdDomainInfo?.DeviceDisplayName,
+                                                                Config.ComputerIsInMicrosoftAdDomain ? Config.MicrosoftAdDomainInfo?.ComputerDomainName : Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
+                                                                Config.ComputerIsInMicrosoftAdDomain ? Config.MicrosoftAdDomainInfo?.ComputerDomainNetbiosName : Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
                                                                 //14,15,16
 
                                                                 _executionMode, _executionId)) //17,18
@@ -479,9 +477,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                                                                 dServer.Proxy, dServer.ProxyByPassOnLocal, dServer.ProxyByPassList, dServer.ProxyCredentialDomain, dServer.ProxyCredentialUsername, dServer.ProxyCredentialPassword, dServer.ProxyPacFile, //4,5,6,7,8,9,10
                                                                 dServer.ClientCertificatePath, dServer.ClientCertificateData, dServer.ClientCertificatePassword, //11,12,13
 
-                                                                Configuration.Config.ComputerIsInMicrosoftAdDomain ? Configuration.Config.MicrosoftAdDomainInfo?.ComputerName : Configuration.Config.MicrosoftAzureAdDomainInfo?.DeviceDisplayName,
-                                                                Configuration.Config.ComputerIsInMicrosoftAdDomain ? Configuration.Config.MicrosoftAdDomainInfo?.ComputerDomainName : Configuration.Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
-                                                                Configuration.Config.ComputerIsInMicrosoftAdDomain ? Configuration.Config.MicrosoftAdDomainInfo?.ComputerDomainNetbiosName : Configuration.Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
+                                                                Config.ComputerIsInMicrosoftAdDomain ? Config.MicrosoftAdDomainInfo?.ComputerName : Config.MicrosoftAzureAdDomainInfo?.DeviceDisplayName,
+                                                                Config.ComputerIsInMicrosoftAdDomain ? Config.MicrosoftAdDomainInfo?.ComputerDomainName : Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
+                                                                Config.ComputerIsInMicrosoftAdDomain ? Config.MicrosoftAdDomainInfo?.ComputerDomainNetbiosName : Config.MicrosoftAzureAdDomainInfo?.UserDomainName,
                                                                 //14,15,16
 
                                                                 _executionMode, _executionId)) //17,18

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.DataStore.Frontend;
 using TeltaNia.PasswordManager.WindowsClient.Common.Properties;
 
 using Telerik.WinControls.UI;

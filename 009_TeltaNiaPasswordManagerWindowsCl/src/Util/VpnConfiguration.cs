@@ -11,7 +11,6 @@ using TeltaNia.Crypto.Contract.Interface;
 using TeltaNia.Crypto.CryptoInterface;
 using TeltaNia.BRAVELIA.Data.OpenService;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using Telerik.WinControls.UI;
 
 namespace TeltaNia.PasswordManager.WindowsClient.Common.Util
 {

@@ -6,7 +6,6 @@ using TeltaNia.Common.Config;
 using TeltaNia.Common.Exceptions;
 using TeltaNia.Common.Logging;
 using TeltaNia.Common.Util;
-using TeltaNia.Common.WindowsClient.Config;
 using log4net;
 using TeltaNia.Crypto.Application;
 using TeltaNia.Crypto.Application.Service;

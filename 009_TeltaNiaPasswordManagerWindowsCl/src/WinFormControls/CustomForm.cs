@@ -65,7 +65,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.WinFormControls
             {
                 // Any exception from the display adjustment is ignored, and the form keeps its
                 // designed size and layout.
-                UIHelper.Form.AdjustDisplaySettings(FormConfigName, this, adjustTitleBar: true, dontAdjustSize: true, useAppConfigAndFormSize: true);
+                UIHelper.Form.AdjustDisplaySettings(FormConfigName, this, bAdjustSizing: false, bAdjustPositioning: true, bAdjustStyling: true);
             }
             catch (Exception)
             {

@@ -6,7 +6,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2
   /// <summary>
   /// Describes how a particular field should be displayed in particular tile state.
   /// </summary>
-  [TypeIdentifier("D545DB01-E522-4A63-AF83-D8DDF954004F", "TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2._CREDENTIAL_PROVIDER_FIELD_STATE")]
   public enum _CREDENTIAL_PROVIDER_FIELD_STATE
   {
     /// <summary>
@@ -33,7 +32,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2
   /// <summary>
   /// Describes the outcome of a request for the credential serialization.
   /// </summary>
-  [TypeIdentifier("D545DB01-E522-4A63-AF83-D8DDF954004F", "TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2._CREDENTIAL_PROVIDER_GET_SERIALIZATION_RESPONSE")]
   public enum _CREDENTIAL_PROVIDER_GET_SERIALIZATION_RESPONSE
   {
     /// <summary>
@@ -60,7 +58,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2
   /// <summary>
   /// A hint about what icon a credential should display for a status.
   /// </summary>
-  [TypeIdentifier("D545DB01-E522-4A63-AF83-D8DDF954004F", "TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2._CREDENTIAL_PROVIDER_STATUS_ICON")]
   public enum _CREDENTIAL_PROVIDER_STATUS_ICON
   {
     /// <summary>
@@ -87,7 +84,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2
   /// <summary>
   /// Describes reason credentials are being enumerated by LogonUI. Is intended for use in <see cref="ICredentialProvider.SetUsageScenario"/>
   /// </summary>
-  [TypeIdentifier("D545DB01-E522-4A63-AF83-D8DDF954004F", "TeltaNia.PasswordManager.WindowsClient.CredentialProvider.Interop2._CREDENTIAL_PROVIDER_USAGE_SCENARIO")]
   public enum _CREDENTIAL_PROVIDER_USAGE_SCENARIO
   {
     /// <summary>

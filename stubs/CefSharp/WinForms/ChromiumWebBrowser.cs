@@ -635,9 +635,11 @@ namespace CefSharp.WinForms
             var before = new Callback();
             Call(() => DownloadHandler?.OnBeforeDownload(this, browser, item, before));
             var update = new Callback();
-            if (before.Answered && before.Continued && !string.IsNullOrEmpty(before.Values[0] as string))
+            if (before.Answered && before.Continued)
             {
-                var path = (string)before.Values[0];
+                // Without a path the download goes to the default folder under its suggested name.
+                var path = before.Values[0] as string;
+                if (string.IsNullOrEmpty(path)) path = Path.Combine(Path.GetTempPath(), item.SuggestedFileName);
                 File.WriteAllBytes(path, body);
                 item.FullPath = path; item.ReceivedBytes = body.Length; item.PercentComplete = 100;
                 item.IsInProgress = false; item.IsComplete = true; item.EndTime = DateTime.Now;
@@ -698,7 +700,8 @@ namespace CefSharp.WinForms
             return !cancel;
         }
 
-        /// <summary>A page calls alert/confirm/prompt: returns true when the handler handled or suppressed it, false when the default dialog would show.</summary>
+        /// <summary>A page calls alert/confirm/prompt: returns true when the handler handled or suppressed it, false when the default dialog would show.
+        /// A handler that answers the callback later leaves the dialog pending (success false).</summary>
         public bool ShowJsDialog(CefJsDialogType dialogType, string messageText, string defaultPromptText, out bool success, out string userInput)
         {
             CreateBrowser();
@@ -706,7 +709,7 @@ namespace CefSharp.WinForms
             var callback = new Callback();
             bool suppress = false, handled = false;
             Call(() => handled = JsDialogHandler != null && JsDialogHandler.OnJSDialog(this, browser, Address, dialogType, messageText, defaultPromptText, callback, ref suppress));
-            if (handled && callback.Wait())
+            if (handled && callback.Answered && callback.Continued)
             {
                 success = callback.Values.Length > 0 && (bool)callback.Values[0];
                 userInput = callback.Values.Length > 1 ? callback.Values[1] as string : null;
@@ -722,7 +725,7 @@ namespace CefSharp.WinForms
             var callback = new Callback();
             bool handled = false;
             Call(() => handled = PermissionHandler != null && PermissionHandler.OnRequestMediaAccessPermission(this, browser, browser.MainFrame, Address, requested, callback));
-            return handled && callback.Wait() && callback.Values.Length > 0 ? (MediaAccessPermissionType)callback.Values[0] : MediaAccessPermissionType.None;
+            return handled && callback.Answered && callback.Continued && callback.Values.Length > 0 ? (MediaAccessPermissionType)callback.Values[0] : MediaAccessPermissionType.None;
         }
 
         /// <summary>A page asks for a permission (notifications, geolocation, ...): returns the prompt's result.</summary>
@@ -733,7 +736,7 @@ namespace CefSharp.WinForms
             bool handled = false;
             var promptId = (ulong)Environment.TickCount;
             Call(() => handled = PermissionHandler != null && PermissionHandler.OnShowPermissionPrompt(this, browser, promptId, Address, requested, callback));
-            var result = handled && callback.Wait() && callback.Values.Length > 0 ? (PermissionRequestResult)callback.Values[0] : PermissionRequestResult.Ignore;
+            var result = handled && callback.Answered && callback.Continued && callback.Values.Length > 0 ? (PermissionRequestResult)callback.Values[0] : PermissionRequestResult.Ignore;
             Call(() => PermissionHandler?.OnDismissPermissionPrompt(this, browser, promptId, result));
             return result;
         }
@@ -754,7 +757,7 @@ namespace CefSharp.WinForms
             var callback = new Callback();
             bool handled = false;
             Call(() => handled = DialogHandler != null && DialogHandler.OnFileDialog(this, browser, mode, title, defaultFilePath, acceptFilters ?? new List<string>(), callback));
-            return handled && callback.Wait() && callback.Values.Length > 0 ? callback.Values[0] as List<string> : null;
+            return handled && callback.Answered && callback.Continued && callback.Values.Length > 0 ? callback.Values[0] as List<string> : null;
         }
 
         protected override void OnGotFocus(EventArgs e)

@@ -4,10 +4,7 @@ using CefSharp;
 using TeltaNia.Common.Logging;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
 using log4net;
-using TeltaNia.PasswordManager.WindowsClient.Common.Model;
 using System.Windows.Forms;
-using IetfUri;
-using TeltaNia.PasswordManager.WindowsClient.Common.BrowseRestriction;
 
 namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.BrowseRestriction
 {
@@ -29,7 +26,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.BrowseRestriction
         private Dictionary<string, object> Properties;
         private Dictionary<string, object> Headers;
         internal string DetailLoggingText;
-        private static readonly IALog Logger = LogProvider.GetContextLogger();
 
         #region Constructors
 

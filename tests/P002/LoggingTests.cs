@@ -1,0 +1,41 @@
+using System;
+using System.IO;
+using System.Linq;
+using log4net.Appender;
+using log4net.Repository.Hierarchy;
+using TeltaNia.Common.Logging;
+using Xunit;
+
+namespace TeltaNia.Tests.P002
+{
+    public class LoggingTests
+    {
+        [Fact]
+        public void ConfiguredLoggerAndTracerWriteToTheLogFile()
+        {
+            // Configure() takes the file from PMLogFileName when no app setting names it (unless another test configured
+            // logging first); the root level is opened so that the tracer lines (level FLOW) are written.
+            Environment.SetEnvironmentVariable("PMLogFileName", Path.Combine(ToolRunner.NewTempFolder(), "p002.log"));
+            ALogManager.DalneNorConfigureLogger();
+            var hierarchy = (Hierarchy)log4net.LogManager.GetRepository(typeof(ALogManager).Assembly);
+            hierarchy.Root.Level = log4net.Core.Level.All;
+            IALog logger = ALogManager.GetLogger(typeof(LoggingTests));
+
+            using (Tracer.GetTracer("P002.TracedWork", logger))
+            {
+                logger.Info("P002 log line");
+            }
+
+            string file = hierarchy.Root.Appenders.OfType<FileAppender>().First().File;
+            string text;
+            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                text = reader.ReadToEnd();
+            }
+            // Once: configuring must add one appender, not one per re-entry.
+            Assert.Single(text.Split('\n'), l => l.Contains("P002 log line"));
+            Assert.Contains("-->> TracedWork", text);
+            Assert.Contains("<<-- TracedWork", text);
+        }
+    }
+}
