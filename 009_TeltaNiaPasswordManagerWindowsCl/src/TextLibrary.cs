@@ -181,7 +181,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 										{
 											Logger.InfoFormat("The configured ForcedLocale '{0}' will be used for UI messages!", windowsClientTextLibrarySettingsForcedLocale);
 											selectedLocale = windowsClientTextLibrarySettingsForcedLocale;
-											Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+											Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 										}
 										else if (windowsClientTextLibrarySettingsForcedLocale.Contains("-")) // The configured locale could be different from the one found in the txt lib (e.g. en_GB vs en_dk)
 										{
@@ -195,7 +195,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 											{
 												Logger.InfoFormat("The configured ForcedLocale '{0}' will be used for UI messages!", windowsClientTextLibrarySettingsForcedLocale);
 												selectedLocale = windowsClientTextLibrarySettingsForcedLocale;
-												Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+												Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 											}
 											else
 											{
@@ -236,7 +236,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 								{
 									Logger.InfoFormat("The configured ForcedLocale '{0}' will be used for UI messages!", forcedLocale);
 									selectedLocale = forcedLocale;
-									Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+									Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 								}
 								else if (forcedLocale.Contains("-")) // The configured locale could be different from the one found in the txt lib (e.g. en_GB vs en_dk)
 								{
@@ -247,7 +247,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 									{
 										Logger.InfoFormat("The configured ForcedLocale '{0}' will be used for UI messages!", forcedLocale);
 										selectedLocale = forcedLocale;
-										Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+										Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 									}
 									else
 									{
@@ -316,7 +316,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 							string localeName = GetLocaleNameFromLcid(lcid);
 							if (!string.IsNullOrEmpty(localeName))
 							{
-								Config.WindowsClientConfigOptions.Add("SystemIdentifiedLocale", localeName);
+								Config.WindowsClientConfigOptions["SystemIdentifiedLocale"] = localeName;
 								break;
 							}
 						}
@@ -333,7 +333,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 								{
 									Logger.InfoFormat("The SystemIdentifiedLocale '{0}' will be used for UI messages!", systemIdentifiedLocale);
 									selectedLocale = systemIdentifiedLocale;
-									Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+									Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 								}
 								else if (systemIdentifiedLocale.Contains("-")) // The configured locale could be different from the one found in the txt lib (e.g. en_GB vs en_dk)
 								{
@@ -346,7 +346,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 									{
 										Logger.InfoFormat("The SystemIdentifiedLocale '{0}' will be used for UI messages!", systemIdentifiedLocale);
 										selectedLocale = systemIdentifiedLocale;
-										Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+										Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 									}
 									else
 									{
@@ -375,7 +375,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 									{
 										Logger.InfoFormat("The configured DefaultLocale '{0}' will be used for UI messages!", windowsClientTextLibrarySettingsDefaultLocale);
 										selectedLocale = windowsClientTextLibrarySettingsDefaultLocale;
-										Config.WindowsClientConfigOptions.Add("SelectedLocale", windowsClientTextLibrarySettingsDefaultLocale);
+										Config.WindowsClientConfigOptions["SelectedLocale"] = windowsClientTextLibrarySettingsDefaultLocale;
 									}
 									else if (windowsClientTextLibrarySettingsDefaultLocale.Contains("-")) // The configured locale could be different from the one found in the txt lib (e.g. en_GB vs en_dk)
 									{
@@ -386,7 +386,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 										{
 											Logger.InfoFormat("The configured DefaultLocale '{0}' will be used for UI messages!", windowsClientTextLibrarySettingsDefaultLocale);
 											selectedLocale = windowsClientTextLibrarySettingsDefaultLocale;
-											Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+											Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 										}
 										else
 										{
@@ -409,7 +409,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 										{
 											Logger.InfoFormat("The configured DefaultLocale '{0}' will be used for UI messages!", windowsClientTextLibrarySettingsDefaultLocale);
 											selectedLocale = windowsClientTextLibrarySettingsDefaultLocale;
-											Config.WindowsClientConfigOptions.Add("SelectedLocale", windowsClientTextLibrarySettingsDefaultLocale);
+											Config.WindowsClientConfigOptions["SelectedLocale"] = windowsClientTextLibrarySettingsDefaultLocale;
 										}
 										else
 										{
@@ -431,7 +431,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 							{
 								Logger.InfoFormat("The configured DefaultLocale '{0}' will be used for UI messages!", defaultLocale);
 								selectedLocale = defaultLocale;
-								Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+								Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 							}
 							else if (defaultLocale.Contains("-")) // The configured locale could be different from the one found in the txt lib (e.g. en_GB vs en_dk)
 							{
@@ -442,7 +442,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 								{
 									Logger.InfoFormat("The configured DefaultLocale '{0}' will be used for UI messages!", defaultLocale);
 									selectedLocale = defaultLocale;
-									Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+									Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 								}
 								else
 								{
@@ -465,7 +465,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 							{
 								Logger.Warn("Failed to identify a locale to match the configuration. The program will now use english texts as this is the hardcoded fallback logic!");
 								selectedLocale = fallbackLocale;
-								Config.WindowsClientConfigOptions.Add("SelectedLocale", selectedLocale);
+								Config.WindowsClientConfigOptions["SelectedLocale"] = selectedLocale;
 							}
 							else
 							{

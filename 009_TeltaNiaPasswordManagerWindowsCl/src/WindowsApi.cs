@@ -150,14 +150,42 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
         [DllImport("kernel32.dll")]
         internal static extern uint GetCurrentThreadId();
 
-        [DllImport("kernel32.dll")]
-        internal static extern ushort GetThreadLocale();
+        [DllImport("kernel32.dll", EntryPoint = "GetThreadLocale")]
+        private static extern ushort GetThreadLocaleNative();
 
-        [DllImport("kernel32.dll")]
-        internal static extern ushort GetSystemDefaultUILanguage();
+        [DllImport("kernel32.dll", EntryPoint = "GetSystemDefaultUILanguage")]
+        private static extern ushort GetSystemDefaultUILanguageNative();
 
-        [DllImport("kernel32.dll")]
-        internal static extern ushort GetUserDefaultUILanguage();
+        [DllImport("kernel32.dll", EntryPoint = "GetUserDefaultUILanguage")]
+        private static extern ushort GetUserDefaultUILanguageNative();
+
+        // Where kernel32 is absent (Mono), the language calls answer the current UI culture's LCID.
+        internal static ushort GetThreadLocale()
+        {
+            return LanguageOrUICulture(GetThreadLocaleNative);
+        }
+
+        internal static ushort GetSystemDefaultUILanguage()
+        {
+            return LanguageOrUICulture(GetSystemDefaultUILanguageNative);
+        }
+
+        internal static ushort GetUserDefaultUILanguage()
+        {
+            return LanguageOrUICulture(GetUserDefaultUILanguageNative);
+        }
+
+        private static ushort LanguageOrUICulture(Func<ushort> language)
+        {
+            try
+            {
+                return language();
+            }
+            catch (Exception ex) when (ex is DllNotFoundException || ex is EntryPointNotFoundException)
+            {
+                return (ushort)System.Globalization.CultureInfo.CurrentUICulture.LCID;
+            }
+        }
 
         /// <summary>
         /// Enumerates the display modes; false past the last mode. dmSize is set as the call needs.

@@ -668,7 +668,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                         Logger.Debug("The LaunchWindow feature is enabled");
 
                         Logger.Debug("Initializing LaunchWindow...");
-                        var foregroundWindow = Control.FromHandle(GetForegroundWindow());
 
                         // The launch window gets its own STA thread with its own message loop
                         // through Application.Run. Windows Forms needs STA, and the loop must not

@@ -479,18 +479,19 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient {
 
           // Enum values are written with RegistryValueKind.String, which stores their member name.
           // That is the form the Enum.Parse calls in GetSavedUserInformation expect.
-          rkKey.SetValue(sValueNameOperationStatus, UserInformationFromServer.OperationStatus, RegistryValueKind.String);
+          // Each value is handed over as a string: Mono's registry, unlike Windows', converts no other type to REG_SZ.
+          rkKey.SetValue(sValueNameOperationStatus, UserInformationFromServer.OperationStatus.ToString(), RegistryValueKind.String);
           rkKey.SetValue(sValueNameOperationStatusDetail, UserInformationFromServer.OperationStatusDetail, RegistryValueKind.String);
           // Ticks are the value that is read back. The formatted string below is a readable copy
           // that this class never parses.
-          rkKey.SetValue(sValueNameOperationStatusTimeTicks, UserInformationFromServer.OperationStatusTime.Ticks, RegistryValueKind.String);
+          rkKey.SetValue(sValueNameOperationStatusTimeTicks, UserInformationFromServer.OperationStatusTime.Ticks.ToString(), RegistryValueKind.String);
           // The "UTC" text is a literal in the format string. It is not a conversion, so the time
           // is written as the DateTime holds it.
           rkKey.SetValue(sValueNameOperationStatusTimeString, UserInformationFromServer.OperationStatusTime.ToString("yyyy/MM/dd HH:mm:ss 'UTC'"), RegistryValueKind.String);
-          rkKey.SetValue(sValueNameUserEnrollmentStatus, UserInformationFromServer.UserEnrollmentStatus, RegistryValueKind.String);
+          rkKey.SetValue(sValueNameUserEnrollmentStatus, UserInformationFromServer.UserEnrollmentStatus.ToString(), RegistryValueKind.String);
           rkKey.SetValue(sValueNameUserEnrollmentEnforcementMethod, UserInformationFromServer.UserEnrollmentEnforcementMethod, RegistryValueKind.String);
-          rkKey.SetValue(sValueNameUserEnrollmentStatusCheckInterval, UserInformationFromServer.UserEnrollmentStatusCheckInterval, RegistryValueKind.String);
-          rkKey.SetValue(sValueNameUserEnrollmentEnforcementGracePeriod, UserInformationFromServer.UserEnrollmentEnforcementGracePeriod, RegistryValueKind.String);
+          rkKey.SetValue(sValueNameUserEnrollmentStatusCheckInterval, UserInformationFromServer.UserEnrollmentStatusCheckInterval.ToString(), RegistryValueKind.String);
+          rkKey.SetValue(sValueNameUserEnrollmentEnforcementGracePeriod, UserInformationFromServer.UserEnrollmentEnforcementGracePeriod.ToString(), RegistryValueKind.String);
 
           // This records which enrollment status the saved data belongs to. SavePostponeValues
           // sets the same field.
@@ -540,13 +541,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient {
 
           // GetSavedPostponeTime reads back only the ticks string. The formatted time string is
           // for people inspecting the registry.
-          rkKey.SetValue(sPostponeUntilTimeValue, _dtTimePostpone.Ticks, RegistryValueKind.String);
+          rkKey.SetValue(sPostponeUntilTimeValue, _dtTimePostpone.Ticks.ToString(), RegistryValueKind.String);
 
           rkKey.SetValue(sPostponeUntilTimeValueString, _dtTimePostpone.ToString("yyyy/MM/dd HH:mm:ss 'UTC'"), RegistryValueKind.String); ;
 
           // The int is stored as its decimal string, which GetSavedPostponeDuration parses with
           // Int32.Parse.
-          rkKey.SetValue(sPostponeDurationValue, _iDuration, RegistryValueKind.String);
+          rkKey.SetValue(sPostponeDurationValue, _iDuration.ToString(), RegistryValueKind.String);
 
           // This ties the postpone to the enrollment status that was current when it was chosen.
           PostponeEnrollmentStatus = UserInformationFromServer.UserEnrollmentStatus;
@@ -654,7 +655,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient {
           }
 
           // Only the ticks value is read back, by GetSavedGracePeriodStartTime.
-          rkKey.SetValue(sGracePeriodStartTimeValue, _dtGracePeriodStartTime.Ticks, RegistryValueKind.String);
+          rkKey.SetValue(sGracePeriodStartTimeValue, _dtGracePeriodStartTime.Ticks.ToString(), RegistryValueKind.String);
           rkKey.SetValue(sGracePeriodStartTimeValueString, _dtGracePeriodStartTime.ToString("yyyy/MM/dd HH:mm:ss 'UTC'"), RegistryValueKind.String); ;
 
           Logger.Info("Succeeded saving grace period timestamp in registry.");

@@ -32,7 +32,9 @@ namespace TeltaNia.Backend.Stub
         }
 
         private readonly HttpListener Listener = new HttpListener();
-        private readonly ICryptoEngine CryptoEngine = CryptoService.GetInstance().GetCryptoEngine();
+        private ICryptoEngine zCryptoEngine;
+        /// <summary>The project's crypto engine, created on first use (its key store lives on the machine).</summary>
+        private ICryptoEngine CryptoEngine => zCryptoEngine ?? (zCryptoEngine = CryptoService.GetInstance().GetCryptoEngine());
         private Thread ListenerThread;
 
         internal readonly ConcurrentDictionary<string, ResetRecord> Resets = new ConcurrentDictionary<string, ResetRecord>(StringComparer.OrdinalIgnoreCase);

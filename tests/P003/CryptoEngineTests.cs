@@ -24,9 +24,24 @@ namespace TeltaNia.Tests.P003
             // The key store (setting CryptoKeyStoreFileRoot) goes to a temp folder unless another test set it first.
             if (WebConfigurationManager.AppSettings["CryptoKeyStoreFileRoot"] == null)
             {
-                var settings = (NameValueCollection)WebConfigurationManager.GetSection("appSettings");
-                typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false);
-                settings["CryptoKeyStoreFileRoot"] = Path.Combine(ToolRunner.NewTempFolder(), "keys");
+                SetKeyStoreRoot(Path.Combine(ToolRunner.NewTempFolder(), "keys"));
+            }
+        }
+
+        private static void SetKeyStoreRoot(string root)
+        {
+            var settings = (NameValueCollection)WebConfigurationManager.GetSection("appSettings");
+            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false);
+            settings["CryptoKeyStoreFileRoot"] = root;
+        }
+
+        /// <summary>Another program on the machine: an application domain of its own, sharing only the key store.</summary>
+        public class SecondProgram : MarshalByRefObject
+        {
+            public string Decrypt(string keyStoreRoot, string cipher)
+            {
+                SetKeyStoreRoot(keyStoreRoot);
+                return CryptoEngineTests.Decrypt(CryptoService.GetInstance().GetCryptoEngine(), cipher, TypeCode.String);
             }
         }
 
@@ -64,15 +79,24 @@ namespace TeltaNia.Tests.P003
         }
 
         [Fact]
-        public void MasterEngineEncryptsAndAnotherEngineOfTheServiceDecrypts()
+        public void MasterEngineEncrypts_AndAnotherProgramReadingTheKeyStoreDecrypts()
         {
-            string cipher = Encrypt(CryptoService.GetInstance().GetCryptoEngine(), "secret", TypeCode.String);
+            ICryptoEngine engine = CryptoService.GetInstance(VersionCode.Latest).GetCryptoEngine(VersionCode.CurrentVersion);
+            string cipher = Encrypt(engine, "secret", TypeCode.String);
 
             Assert.StartsWith("M4", cipher);
             Assert.DoesNotContain("secret", cipher);
-            ICryptoEngine other = CryptoService.GetInstance(VersionCode.Latest).GetCryptoEngine(VersionCode.CurrentVersion);
-            Assert.Equal("secret", Decrypt(other, cipher, TypeCode.String));
-            Assert.True(IsOk(other.GetCryptStatus(cipher)));
+            Assert.True(IsOk(engine.GetCryptStatus(cipher)));
+            AppDomain domain = AppDomain.CreateDomain("second program", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var second = (SecondProgram)domain.CreateInstanceAndUnwrap(typeof(SecondProgram).Assembly.FullName, typeof(SecondProgram).FullName);
+                Assert.Equal("secret", second.Decrypt(((KeyRepository)CryptoService.KeyRepository).Root, cipher));
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
         }
 
         [Fact]

@@ -32,6 +32,16 @@ namespace TeltaNia.Common.Config
             UpdateRegistry(_Value);
         }
 
+        /// <summary>
+        /// Reads the application's configuration file as it is now, so a value written by Update
+        /// is seen at once (the cached appSettings are not reloaded on every runtime).
+        /// </summary>
+        protected override string GetWebConfigValue(string _key)
+        {
+            KeyValueConfigurationElement setting = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings[_key];
+            return setting != null ? setting.Value : base.GetWebConfigValue(_key);
+        }
+
         protected void UpdateRegistry(object _Value)
         {
             string keyName = Source == ConfigSource.RegistryOther ? ExtraInfo : GetRegistryKeyName();

@@ -20,7 +20,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper {
         /// applies every setting with no separate sizing, positioning or styling switches. The form
         /// parameter is not read here.
         /// </summary>
-        internal static void AdjustDisplaySettings(String configPrefix, Form form, RadLabel label, Control parentControl, bool adjustAll) {
+        internal static void AdjustDisplaySettings(String configPrefix, System.Windows.Forms.Form form, RadLabel label, Control parentControl, bool adjustAll) {
             // With adjustAll false the label is left untouched, including position and width,
             // which are otherwise always recalculated below.
             if (!adjustAll) {
@@ -333,7 +333,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper {
         /// colours and fonts. Positioning covers Location, and sizing covers Width. The form
         /// parameter is not read here.
         /// </summary>
-        internal static void AdjustDisplaySettings(String configPrefix, Form form, System.Windows.Forms.Label label, Control parentControl, bool bAdjustSizing, bool bAdjustPositioning, bool bAdjustStyling) {
+        internal static void AdjustDisplaySettings(String configPrefix, System.Windows.Forms.Form form, System.Windows.Forms.Label label, Control parentControl, bool bAdjustSizing, bool bAdjustPositioning, bool bAdjustStyling) {
             bool bTemp;
             if (bAdjustStyling && Config.ConfigOptionExistAndIsNotNull(configPrefix + "-Visible") && bool.TryParse(Config.WindowsClientConfigOptions[configPrefix + "-Visible"], out bTemp)) {
                 label.Visible = bTemp;

@@ -19,7 +19,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
         /// Every setting is optional: a key that is missing or does not parse leaves the panel's
         /// current value in place, and that value is still scaled.
         /// </summary>
-        internal static void AdjustDisplaySettings(string configPrefix, Form form, System.Windows.Forms.Panel panel, Control parentControl, double scaleFactorX, double scaleFactorY)
+        internal static void AdjustDisplaySettings(string configPrefix, System.Windows.Forms.Form form, System.Windows.Forms.Panel panel, Control parentControl, double scaleFactorX, double scaleFactorY)
         {
             if (Config.ConfigOptionExistAndIsNotNull(configPrefix + "-MarginLeft")
                 && int.TryParse(Config.WindowsClientConfigOptions[configPrefix + "-MarginLeft"], out int LeftValue))

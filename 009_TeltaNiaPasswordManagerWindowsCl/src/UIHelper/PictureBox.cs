@@ -36,7 +36,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
         /// <param name="scaleFactorX">The Form Control's Scaling Factor for X-axis.</param>
         /// <param name="scaleFactorY">The Form Control's Scaling Factor for Y-axis.</param>
         internal static void AdjustDisplaySettings(string configPrefix,
-            Form form, System.Windows.Forms.PictureBox pictureBox,
+            System.Windows.Forms.Form form, System.Windows.Forms.PictureBox pictureBox,
             System.Windows.Forms.Control parentControl,
             double scaleFactorX, double scaleFactorY)
         {
@@ -739,7 +739,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
         /// <param name="adjustPositioning">Whether anchoring, docking and location are adjusted.</param>
         /// <param name="adjustStyling">Whether colors and the image are adjusted.</param>
         internal static void AdjustDisplaySettings(string configPrefix,
-            Form form, Telerik.WinControls.UI.RadPictureBox pictureBox,
+            System.Windows.Forms.Form form, Telerik.WinControls.UI.RadPictureBox pictureBox,
             System.Windows.Forms.Control parentControl,
             bool adjustSizing,
             bool adjustPositioning,
