@@ -74,7 +74,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserRenderer
                 {
                     if (AuditCache == null)
                         AuditCache = new AuditEntryCache();
-                    AuditCache.LogAuditEntry(new DAuditEntry("Flow", "-", ModuleName, MethodName, "-", "Entrance", null));
+                    AuditCache.LogAuditEntry(new DAuditEntry("Flow", "-", ModuleName, MethodName, ModuleName, "Entrance", null));
                 }
 
                 try
@@ -91,7 +91,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserRenderer
                     if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated)
                     {
                         if (AuditCache != null)
-                            AuditCache.LogAuditEntry(new DAuditEntry("Debug", "-", ModuleName, MethodName, "-", string.Format("CommandLineArgs: {0}", string.Join("\n", args)), null));
+                            AuditCache.LogAuditEntry(new DAuditEntry("Debug", "-", ModuleName, MethodName, ModuleName, string.Format("CommandLineArgs: {0}", string.Join("\n", args)), null));
                     }
 
                     // The render handler is passed into the subprocess host, so the browser's
@@ -119,7 +119,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserRenderer
                     {
                         if(AuditCache != null)
                         {
-                            AuditCache.LogAuditEntry(new DAuditEntry("Flow", "-", ModuleName, MethodName, "-", "Exit", null));
+                            AuditCache.LogAuditEntry(new DAuditEntry("Flow", "-", ModuleName, MethodName, ModuleName, "Exit", null));
                             AuditCache.Flush();
                         }
                     }

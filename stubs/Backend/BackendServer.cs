@@ -53,9 +53,11 @@ namespace TeltaNia.Backend.Stub
         /// <summary>
         /// prefix: the address to listen on (e.g. http://127.0.0.1:18080/). usersFile: optional, one
         /// user per line "UserID;UserEnrollmentStatus;EnforcementMethod;CheckIntervalMinutes;GracePeriodDays".
+        /// engine: the crypto engine to use instead of the project's default one (optional).
         /// </summary>
-        public BackendServer(string prefix, string usersFile = null)
+        public BackendServer(string prefix, string usersFile = null, ICryptoEngine engine = null)
         {
+            zCryptoEngine = engine;
             Listener.Prefixes.Add(prefix);
             if (!string.IsNullOrEmpty(usersFile) && File.Exists(usersFile))
             {

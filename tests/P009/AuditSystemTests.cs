@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.Linq;
+using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
+using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using Xunit;
+
+namespace TeltaNia.Tests.P009
+{
+    /// <summary>Audit entries as the browser handlers log them, landing in the audit system's tables.</summary>
+    [Collection("P009 audit")]
+    public class AuditSystemTests
+    {
+        static AuditSystemTests()
+        {
+            P009Environment.Prepare();
+        }
+
+        private static DataRow[] RowsOf(DataTable table, string source)
+        {
+            return table.Select("[Source] = '" + source + "'");
+        }
+
+        private static void Log(string source, params string[] levels)
+        {
+            var cache = new AuditEntryCache();
+            foreach (string level in levels)
+            {
+                cache.LogAuditEntry(new DAuditEntry(level, "-", source, "OnTest", source, "text " + level, "details"));
+            }
+            cache.Flush();
+        }
+
+        [Fact]
+        public void FlushedEntriesLandInTheAuditTableAndTheViewerFilterSelectsThem()
+        {
+            Assert.True(Config.LogToAuditSystemActivated); // the shipped config auto-starts the audit system
+            string source = "P009Source" + Guid.NewGuid().ToString("N");
+            Log(source, "Debug", "Warn");
+
+            DataRow[] rows = RowsOf(AuditSystem.AuditDataTable, source);
+            Assert.Equal(2, rows.Length);
+            Assert.Equal("OnTest", rows[0]["SubSource"]);
+            Assert.Equal("text Warn\n\ndetails", rows[1]["TextComplete"]);
+            Assert.True(AuditSystem.AuditDataFilterSubSources.ContainsKey(source + ";OnTest"));
+
+            try
+            {
+                AuditSystem.AuditDataFilterSourcesActive = "[Source] = '" + source + "'";
+                AuditSystem.AuditDataFilterLevelsActive = "[Level] = 'Warn'";
+                AuditSystem.BuildAndApplyCombinedFilterString();
+                Assert.Equal("text Warn", AuditSystem.AuditDataTable.DefaultView.Cast<DataRowView>().Single()["Text"]);
+
+                // a level first seen while a level filter is active joins it (new values are added as selected)
+                Log(source, "Permission");
+                Assert.True(AuditSystem.AuditDataFilterNeedsRebuild);
+                AuditSystem.BuildAndApplyCombinedFilterString();
+                Assert.Equal(2, AuditSystem.AuditDataTable.DefaultView.Count);
+            }
+            finally
+            {
+                AuditSystem.AuditDataFilterSourcesActive = null;
+                AuditSystem.AuditDataFilterLevelsActive = null;
+                AuditSystem.BuildAndApplyCombinedFilterString();
+            }
+        }
+
+        [Fact]
+        public void EntriesWhilePausedWaitAndAProgramResumeLeavesAUserPauseInPlace()
+        {
+            string source = "P009Pause" + Guid.NewGuid().ToString("N");
+            AuditSystem.Pause(false);
+            try
+            {
+                Log(source, "Info");
+                Assert.Empty(RowsOf(AuditSystem.AuditDataTable, source));
+                Assert.Single(RowsOf(AuditSystem.AuditDataTablePause, source));
+
+                AuditSystem.Resume(true);
+                Assert.True(Config.LogToAuditSystemPaused);
+            }
+            finally
+            {
+                AuditSystem.Resume(false);
+            }
+            Assert.False(Config.LogToAuditSystemPaused);
+            Assert.Single(RowsOf(AuditSystem.AuditDataTable, source));
+            Assert.Empty(RowsOf(AuditSystem.AuditDataTablePause, source));
+        }
+    }
+}
