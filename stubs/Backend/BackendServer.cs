@@ -202,9 +202,21 @@ namespace TeltaNia.Backend.Stub
                     }
                     return down.Serialize();
                 }
-                case Operation.WindowsClientUpdateOperationStatus:
                 case Operation.WindowsClientInteractServerSession:
                 case Operation.WindowsClientInteractFrontendServerSession:
+                {
+                    var xml = new XmlDocument();
+                    xml.LoadXml(request);
+                    var down = new DWindowsClientInteractServerSession_Down();
+                    down.OperationName = operationName;
+                    down.OperationStatus = OperationStatus.Success;
+                    down.WCSessionInfoGUID = FirstText(xml, "WCSessionInfoGUID");
+                    down.WCSessionInfoHostname = FirstText(xml, "WCSessionInfoHostname");
+                    down.WCSessionInfoDomain = FirstText(xml, "WCSessionInfoDomain");
+                    down.WCSessionInfoTimestamp = DateTime.Now;
+                    return down.Serialize();
+                }
+                case Operation.WindowsClientUpdateOperationStatus:
                 {
                     var xml = new XmlDocument();
                     xml.LoadXml(request);

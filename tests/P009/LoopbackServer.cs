@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -7,44 +8,70 @@ using System.Threading;
 
 namespace TeltaNia.Tests.P009
 {
-    /// <summary>An HTTP listener on 127.0.0.1 that records each request and answers it with the given function.</summary>
+    /// <summary>
+    /// A plain HTTP/1.1 server on 127.0.0.1 (one request per connection) that answers each request
+    /// with the given function of its headers and body.
+    /// </summary>
     internal sealed class LoopbackServer : IDisposable
     {
-        private readonly HttpListener zListener = new HttpListener();
+        private readonly TcpListener zListener = new TcpListener(IPAddress.Loopback, 0);
+        private readonly Thread zThread;
         internal readonly string BaseUrl;
-        internal string LastBody;
-        internal WebHeaderCollection LastHeaders;
+        internal Dictionary<string, string> LastHeaders;
 
-        internal LoopbackServer(Func<HttpListenerRequest, string, (int Status, string ContentType, string Body)> answer)
+        internal LoopbackServer(Func<Dictionary<string, string>, string, (int Status, string ContentType, string Body)> answer)
         {
-            BaseUrl = "http://127.0.0.1:" + FreePort() + "/";
-            zListener.Prefixes.Add(BaseUrl);
             zListener.Start();
-            new Thread(() =>
+            BaseUrl = "http://127.0.0.1:" + ((IPEndPoint)zListener.LocalEndpoint).Port + "/";
+            zThread = new Thread(() =>
             {
-                while (zListener.IsListening)
+                try
                 {
-                    try
+                    while (true)
                     {
-                        HttpListenerContext context = zListener.GetContext();
-                        string body = new StreamReader(context.Request.InputStream).ReadToEnd();
-                        LastBody = body;
-                        LastHeaders = (WebHeaderCollection)context.Request.Headers;
-                        var (status, contentType, text) = answer(context.Request, body);
-                        byte[] bytes = Encoding.UTF8.GetBytes(text ?? "");
-                        context.Response.StatusCode = status;
-                        context.Response.ContentType = contentType;
-                        context.Response.ContentLength64 = bytes.Length;
-                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-                        context.Response.Close();
-                    }
-                    catch (Exception)
-                    {
+                        using (TcpClient client = zListener.AcceptTcpClient())
+                        using (NetworkStream stream = client.GetStream())
+                        {
+                            var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+                            string line = ReadLine(stream);
+                            while (!string.IsNullOrEmpty(line = ReadLine(stream)))
+                            {
+                                int colon = line.IndexOf(':');
+                                headers[line.Substring(0, colon).Trim()] = line.Substring(colon + 1).Trim();
+                            }
+                            byte[] body = new byte[headers.TryGetValue("Content-Length", out string length) ? int.Parse(length) : 0];
+                            for (int read = 0; read < body.Length;)
+                            {
+                                read += stream.Read(body, read, body.Length - read);
+                            }
+                            LastHeaders = headers;
+                            var (status, contentType, text) = answer(headers, Encoding.UTF8.GetString(body));
+                            byte[] content = Encoding.UTF8.GetBytes(text ?? "");
+                            byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + " X\r\nContent-Type: " + contentType + "\r\nContent-Length: " + content.Length + "\r\nConnection: close\r\n\r\n");
+                            stream.Write(head, 0, head.Length);
+                            stream.Write(content, 0, content.Length);
+                        }
                     }
                 }
-            }) { IsBackground = true }.Start();
+                catch (Exception)
+                {
+                    // the listener was stopped
+                }
+            }) { IsBackground = true };
+            zThread.Start();
         }
 
+        private static string ReadLine(Stream stream)
+        {
+            var line = new StringBuilder();
+            for (int b = stream.ReadByte(); b >= 0 && b != '\n'; b = stream.ReadByte())
+            {
+                if (b != '\r') line.Append((char)b);
+            }
+            return line.ToString();
+        }
+
+        /// <summary>A port on which nothing listens.</summary>
         internal static int FreePort()
         {
             var socket = new TcpListener(IPAddress.Loopback, 0);
@@ -56,7 +83,8 @@ namespace TeltaNia.Tests.P009
 
         public void Dispose()
         {
-            zListener.Close();
+            zListener.Stop();
+            zThread.Join(5000);
         }
     }
 }

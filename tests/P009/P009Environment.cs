@@ -1,12 +1,10 @@
 using System;
 using System.IO;
+using Xunit;
 
 namespace TeltaNia.Tests.P009
 {
-    /// <summary>
-    /// Points the Mono registry at a temp folder before 009's Config reads it, and runs 009 in an
-    /// application domain of its own where a test changes the configuration that Config holds.
-    /// </summary>
+    /// <summary>Points the Mono registry at a temp folder before 009's Config reads it.</summary>
     internal static class P009Environment
     {
         private static bool zPrepared;
@@ -15,26 +13,19 @@ namespace TeltaNia.Tests.P009
         {
             if (zPrepared) return;
             zPrepared = true;
-            string registry = NewTempFolder();
+            string registry = Path.Combine(Path.GetTempPath(), "teltania-p009-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(registry);
             Environment.SetEnvironmentVariable("HOME", registry);
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", registry);
         }
+    }
 
-        internal static string NewTempFolder()
-        {
-            string folder = Path.Combine(Path.GetTempPath(), "teltania-p009-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            return folder;
-        }
-
-        /// <summary>Runs a P009Worker in a new domain whose programs' folder is programFolder.</summary>
-        internal static void InDomain(string programFolder, Action<P009Worker> test)
-        {
-            Prepare();
-            // The domain is left to end with the process: unloading one under Mono 6.8 now and then
-            // crashes the test host.
-            AppDomain domain = AppDomain.CreateDomain("P009-" + Guid.NewGuid().ToString("N"), null, new AppDomainSetup { ApplicationBase = programFolder });
-            test((P009Worker)domain.CreateInstanceAndUnwrap(typeof(P009Worker).Assembly.FullName, typeof(P009Worker).FullName));
-        }
+    /// <summary>
+    /// Tests that change the configuration Config holds for the whole process run alone, after the
+    /// tests that run in parallel, and put it back.
+    /// </summary>
+    [CollectionDefinition("P009 configuration changes", DisableParallelization = true)]
+    public class P009ConfigurationChanges
+    {
     }
 }

@@ -1,0 +1,214 @@
+using System;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using System.Windows.Forms;
+using TeltaNia.Backend.Stub;
+using TeltaNia.Common.Constants.TrackManagement;
+using TeltaNia.PasswordManager.WindowsClient.BrowserMain;
+using TeltaNia.PasswordManager.WindowsClient.Common;
+using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using Xunit;
+
+namespace TeltaNia.Tests.P007
+{
+    /// <summary>Config and the WinForms message loop are process-wide: P007/P008 run alone, one test at a time.</summary>
+    [CollectionDefinition("P007", DisableParallelization = true)]
+    public class P007Collection
+    {
+    }
+
+    /// <summary>
+    /// BrowserMain's jobs through its own classes, against the backend stand-in on a port of its own
+    /// (the shipped config's servers are pointed at it). Config is static, so the tests run in one
+    /// collection, one at a time.
+    /// </summary>
+    [Collection("P007")]
+    public class BrowserMainTests
+    {
+        private const string Prefix = "http://127.0.0.1:18187/";
+        private const string SessionInfo = "U2Vzc2lvbkluZm8=";
+
+        private static void PointServersAt(string prefix)
+        {
+            string port = new Uri(prefix).Port.ToString();
+            foreach (var restriction in Config.WindowsClientConfig.BrowseRestrictions)
+            {
+                restriction.RequestUrlMatchValue = restriction.RequestUrlMatchValue?.Replace(":18080", ":" + port);
+            }
+            foreach (var service in Config.WindowsClientConfig.Services)
+            {
+                foreach (var server in service.Servers)
+                {
+                    server.Url = new Uri(new Uri(prefix), new Uri(server.Url).PathAndQuery).ToString();
+                }
+                foreach (var condition in service.Conditions ?? Enumerable.Empty<DCondition>())
+                {
+                    if (!string.IsNullOrEmpty(condition.Url))
+                    {
+                        condition.Url = new Uri(new Uri(prefix), new Uri(condition.Url).PathAndQuery).ToString();
+                    }
+                }
+            }
+        }
+
+        private static DialogResult RunSplash(string phase, out FormSplashWindow splash)
+        {
+            Config.ExecutionPhase = phase;
+            splash = new FormSplashWindow();
+            return splash.ShowDialog();
+        }
+
+        private static void ResetSelection()
+        {
+            Config.SelectedService = null;
+            Config.SelectedServer = null;
+            Config.ServerAndProxySelectionThreadIsRunning = false;
+            Config.ServerAndProxySelectionThreadHasCompleted = false;
+            Config.FlowControl -= FlowControls.ServerAndProxySelectionThreadIsCompletedFailedTryAgain_SendKeepAlive;
+        }
+
+        [Theory]
+        [InlineData(new[] { "LogonUI" }, true, "KioskMode", TrackIdX.Undefined)]
+        [InlineData(new[] { "EnforcementClient", "InitiateTrackWithEnrollUser" }, true, "LoginMode", TrackIdX.TRACK_ENROLL_USER)]
+        [InlineData(new[] { "EnforcementClient", "None" }, true, "LoginMode", TrackIdX.Undefined)]
+        [InlineData(new[] { "Explorer" }, false, null, TrackIdX.Undefined)]
+        public void Start_MapsTheCallersArgument(string[] args, bool accepted, string mode, TrackIdX track)
+        {
+            Config.ExecutionMode = null;
+            Assert.Equal(accepted, Program.ApplyCommandLineArguments(args));
+            Assert.Equal(mode, Config.ExecutionMode);
+            Assert.Equal(track, Config.RequestedTrack);
+            if (accepted)
+            {
+                Assert.Equal(args[0], Config.CallerProgram);
+            }
+        }
+
+        [Fact]
+        public void Splash_SelectsTheAnsweringServer_AndEndsWithOk()
+        {
+            using (var backend = new BackendServer(Prefix))
+            {
+                backend.Start();
+                PointServersAt(Prefix);
+                ResetSelection();
+                Program.ApplyCommandLineArguments(new[] { "LogonUI" });
+
+                Assert.Equal(DialogResult.OK, RunSplash("InitializeSession", out FormSplashWindow splash));
+                Assert.StartsWith(Prefix, Config.SelectedServer.Url);
+                Assert.Equal("", splash.ErrorMessage);
+            }
+        }
+
+        [Fact]
+        public void Splash_EndsWithItsError_WhenNoServerAnswers()
+        {
+            PointServersAt("http://127.0.0.1:18188/");
+            ResetSelection();
+            Program.ApplyCommandLineArguments(new[] { "LogonUI" });
+
+            Assert.Equal(DialogResult.Abort, RunSplash("InitializeSession", out FormSplashWindow splash));
+            Assert.Null(Config.SelectedServer);
+            Assert.False(string.IsNullOrEmpty(splash.ErrorMessage));
+        }
+
+        /// <summary>
+        /// Runs the browser window after a successful splash and calls step on each timer tick
+        /// (UI thread) until it answers true or 30 seconds pass.
+        /// </summary>
+        private static void RunBrowserWindow(Func<FormBrowserWindow, bool> step, params string[] args)
+        {
+            PointServersAt(Prefix);
+            ResetSelection();
+            Program.ApplyCommandLineArguments(args.Length > 0 ? args : new[] { "LogonUI" });
+            Assert.Equal(DialogResult.OK, RunSplash("InitializeSession", out _));
+            Config.WindowsClientConfigOptions["BrowserWindow-WindowsClientSessionInfo"] = SessionInfo;
+            Config.WindowsClientConfigOptions["BrowserWindow-KeepAlive-Enabled"] = "False";
+
+            using (var window = new FormBrowserWindow())
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 250 };
+                DateTime end = DateTime.UtcNow.AddSeconds(30);
+                timer.Tick += (s, e) =>
+                {
+                    if (step(window) || DateTime.UtcNow > end)
+                    {
+                        timer.Stop();
+                        Application.ExitThread();
+                    }
+                };
+                window.Shown += (s, e) => timer.Start();
+                window.Show();
+                Application.Run();
+            }
+        }
+
+        private static bool AtStartPage(FormBrowserWindow window)
+        {
+            return window.WebBrowser?.Address != null && window.WebBrowser.Address.Contains("wSInf=") && !window.WebBrowser.IsLoading;
+        }
+
+        /// <summary>
+        /// The browser window's first navigation goes to the selected server, or to its
+        /// InitiateTrack.aspx with the track the caller asked for, with the session package wSInf
+        /// (here passed in through BrowserWindow-WindowsClientSessionInfo, as a caller may).
+        /// </summary>
+        [Theory]
+        [InlineData("LogonUI", null, "Default.aspx?wSInf=")]
+        [InlineData("EnforcementClient", "InitiateTrackWithEnrollUser", "InitiateTrack.aspx?CurrentTrackID=TRACK_ENROLL_USER&wSInf=")]
+        public void BrowserWindow_FirstNavigation_CarriesTheSessionPackage(string caller, string variant, string page)
+        {
+            using (var backend = new BackendServer(Prefix))
+            {
+                backend.Start();
+                string address = null;
+                RunBrowserWindow(window => AtStartPage(window) && (address = window.WebBrowser.Address) != null, caller, variant);
+
+                Assert.Equal(Prefix + "DalneNorClient/" + page + SessionInfo, address);
+            }
+        }
+
+        /// <summary>A page outside the browse restriction is refused and the window stays where it was.</summary>
+        [Fact]
+        public void BrowserWindow_RefusesADeniedAddress()
+        {
+            using (var backend = new BackendServer(Prefix))
+            {
+                backend.Start();
+                string before = null, after = null;
+                Task<CefSharp.WinForms.LoadUrlAsyncResponse> denied = null;
+                RunBrowserWindow(window =>
+                {
+                    if (denied == null && AtStartPage(window))
+                    {
+                        before = window.WebBrowser.Address;
+                        denied = window.WebBrowser.LoadUrlAsync("http://www.example.com/");
+                    }
+                    after = window.WebBrowser?.Address;
+                    return denied != null && denied.IsCompleted;
+                });
+
+                Assert.Equal(CefSharp.CefErrorCode.Aborted, denied.Result.ErrorCode);
+                Assert.Equal(before, after);
+            }
+        }
+
+        /// <summary>
+        /// Closing reopens the splash in the FinalizeSession phase: it runs the finalization and
+        /// closes with OK, telling a session that could not be finalized (none was initialized) by its error message.
+        /// </summary>
+        [Fact]
+        public void Splash_FinalizeSession_EndsWithOk_AndReportsAFailedFinalization()
+        {
+            Config.WindowsClientConfigOptions["BrowserWindow-WindowsClientSessionInfo"] = "";
+            Config.FinalizeSessionThreadHasCompleted = false;
+            Config.FlowControl -= FlowControls.FinalizeSessionCompleted;
+
+            Assert.Equal(DialogResult.OK, RunSplash("FinalizeSession", out FormSplashWindow splash));
+            Assert.True(Config.FlowControl.HasFlag(FlowControls.UserSessionIsEnding));
+            Assert.False(Config.FlowControl.HasFlag(FlowControls.FinalizeSessionCompleted));
+            Assert.False(string.IsNullOrEmpty(splash.ErrorMessage));
+        }
+    }
+}
