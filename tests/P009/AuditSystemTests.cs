@@ -8,12 +8,21 @@ using Xunit;
 namespace TeltaNia.Tests.P009
 {
     /// <summary>Audit entries as the browser handlers log them, landing in the audit system's tables.</summary>
-    [Collection("P009 audit")]
+    [Collection("P009 configuration changes")]
     public class AuditSystemTests
     {
         static AuditSystemTests()
         {
             P009Environment.Prepare();
+        }
+
+        public AuditSystemTests()
+        {
+            // as the viewer's Start button leaves it, whatever tests before left
+            AuditSystem.Start();
+            AuditSystem.AuditDataFilterLevelsActive = AuditSystem.AuditDataFilterStatusesActive = AuditSystem.AuditDataFilterSourcesActive = null;
+            AuditSystem.AuditDataFilterSubSourcesActive = AuditSystem.AuditDataFilterProxyModulesActive = AuditSystem.AuditDataFilterTextActive = null;
+            AuditSystem.AuditDataFilterLevelsAddNewAsActive = true;
         }
 
         private static DataRow[] RowsOf(DataTable table, string source)
@@ -34,7 +43,6 @@ namespace TeltaNia.Tests.P009
         [Fact]
         public void FlushedEntriesLandInTheAuditTableAndTheViewerFilterSelectsThem()
         {
-            Assert.True(Config.LogToAuditSystemActivated); // the shipped config auto-starts the audit system
             string source = "P009Source" + Guid.NewGuid().ToString("N");
             Log(source, "Debug", "Warn");
 
@@ -52,7 +60,7 @@ namespace TeltaNia.Tests.P009
                 Assert.Equal("text Warn", AuditSystem.AuditDataTable.DefaultView.Cast<DataRowView>().Single()["Text"]);
 
                 // a level first seen while a level filter is active joins it (new values are added as selected)
-                Log(source, "Permission");
+                Log(source, "Level" + Guid.NewGuid().ToString("N"));
                 Assert.True(AuditSystem.AuditDataFilterNeedsRebuild);
                 AuditSystem.BuildAndApplyCombinedFilterString();
                 Assert.Equal(2, AuditSystem.AuditDataTable.DefaultView.Count);

@@ -9,7 +9,7 @@ using Xunit;
 namespace TeltaNia.Tests.P009
 {
     /// <summary>The audit viewer window, opened as the browser window's audit button opens it.</summary>
-    [Collection("P009 audit")]
+    [Collection("P009 configuration changes")]
     public class AuditViewerTests
     {
         static AuditViewerTests()
@@ -20,6 +20,7 @@ namespace TeltaNia.Tests.P009
         [Fact]
         public void ViewerShowsTheLoggedEntries()
         {
+            AuditSystem.Start();
             string source = "P009Viewer" + Guid.NewGuid().ToString("N");
             var cache = new AuditEntryCache();
             cache.LogAuditEntry(new DAuditEntry("Info", "-", source, "OnViewer", source, "shown in the viewer"));

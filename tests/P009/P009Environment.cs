@@ -4,7 +4,10 @@ using Xunit;
 
 namespace TeltaNia.Tests.P009
 {
-    /// <summary>Points the Mono registry at a temp folder before 009's Config reads it.</summary>
+    /// <summary>
+    /// Points HOME and MONO_REGISTRY_PATH at a temp folder (Mono heeds them only before the process
+    /// first uses the registry); 009's tests only read the registry, through Config.
+    /// </summary>
     internal static class P009Environment
     {
         private static bool zPrepared;
@@ -21,8 +24,8 @@ namespace TeltaNia.Tests.P009
     }
 
     /// <summary>
-    /// Tests that change the configuration Config holds for the whole process run alone, after the
-    /// tests that run in parallel, and put it back.
+    /// Tests that change what Config and AuditSystem hold for the whole process (the configuration,
+    /// a pause of the audit system) run alone, after the tests that run in parallel, and put it back.
     /// </summary>
     [CollectionDefinition("P009 configuration changes", DisableParallelization = true)]
     public class P009ConfigurationChanges
