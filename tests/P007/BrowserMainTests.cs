@@ -1,10 +1,17 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using TeltaNia.Backend.Stub;
+using TeltaNia.BRAVELIA.Data.PMWebService;
 using TeltaNia.Common.Constants.TrackManagement;
+using TeltaNia.Common.Util;
+using TeltaNia.Crypto.Contract.Interface;
 using TeltaNia.PasswordManager.WindowsClient.BrowserMain;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
@@ -209,6 +216,56 @@ namespace TeltaNia.Tests.P007
             Assert.True(Config.FlowControl.HasFlag(FlowControls.UserSessionIsEnding));
             Assert.False(Config.FlowControl.HasFlag(FlowControls.FinalizeSessionCompleted));
             Assert.False(string.IsNullOrEmpty(splash.ErrorMessage));
+        }
+
+        /// <summary>Behind the crypto gate: Encrypt gives the UTF-8 bytes in base64, IsValid/IsValidV2 accept, Decrypt reverses.</summary>
+        private sealed class Base64Engine : RealProxy
+        {
+            public Base64Engine() : base(typeof(ICryptoEngine)) { }
+
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                string text = (string)call.InArgs[0];
+                if (call.MethodName == "Encrypt")
+                    return new ReturnMessage(Convert.ToBase64String(Encoding.UTF8.GetBytes(text)), null, 0, call.LogicalCallContext, call);
+                if (call.MethodName.StartsWith("IsValid"))
+                    return new ReturnMessage(true, null, 0, call.LogicalCallContext, call);
+                string plain = Encoding.UTF8.GetString(Convert.FromBase64String(text));
+                return ((MethodInfo)call.MethodBase).ReturnType == typeof(string)
+                    ? new ReturnMessage(plain, null, 0, call.LogicalCallContext, call)
+                    : new ReturnMessage(null, new object[] { text, plain }, 2, call.LogicalCallContext, call);
+            }
+        }
+
+        /// <summary>
+        /// FinalizeSession asks the backend for the session's reset result (behind the crypto gate, with one test
+        /// engine on both sides, and with the domain membership that Windows would report): no reset for the session
+        /// sets PasswordNotReset.
+        /// </summary>
+        [Fact]
+        public void FinalizeSession_ReadsTheBackendsResetResult()
+        {
+            var engine = (ICryptoEngine)new Base64Engine().GetTransparentProxy();
+            using (var backend = new BackendServer(Prefix, null, engine))
+            {
+                backend.Start();
+                PointServersAt(Prefix);
+                Config.SelectedService = Config.WindowsClientConfig.Services[0];
+                Config.SelectedServer = Config.SelectedService.Servers[0];
+                Config.ComputerIsInMicrosoftAdDomain = true;
+                Config.MicrosoftAdDomainInfo = new DomainInfo.MicrosoftAdDomainInfo { ComputerName = "PC1", ComputerDomainName = "lab.local", ComputerDomainNetbiosName = "LAB" };
+                Config.WindowsClientConfigOptions["UpdatePasswordCache"] = "True";
+                Config.WindowsClientConfigOptions["UseFullVpnConnection"] = "False";
+                Config.FlowControl -= FlowControls.PasswordNotReset;
+                string session = new DWindowsClientSessionInfo_Up { WCSessionInfoGUID = Guid.NewGuid().ToString() }.Serialize();
+                Config.WindowsClientConfigOptions["BrowserWindow-WindowsClientSessionInfo"] = Base64.EncodeBase64(engine.Encrypt(session));
+                var helper = new WindowsClientHelper();
+                typeof(WindowsClientHelper).GetField("_cryptoEngine", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(helper, engine);
+
+                Assert.True(helper.FinalizeSession(text => { }));
+                Assert.True(Config.FlowControl.HasFlag(FlowControls.PasswordNotReset));
+            }
         }
     }
 }
