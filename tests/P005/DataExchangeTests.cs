@@ -2,8 +2,6 @@ using System;
 using System.Collections.Specialized;
 using System.Reflection;
 using System.Web.Configuration;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Text;
 using System.Xml.Linq;
 using TeltaNia.BRAVELIA.Data;
@@ -24,24 +22,6 @@ namespace TeltaNia.Tests.P005
     {
         private const string Ns = "xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xmlns:xsd=\"http://www.w3.org/2001/XMLSchema\"";
         private static readonly ICryptoEngine Engine = (ICryptoEngine)new Base64Engine().GetTransparentProxy();
-
-        /// <summary>Encrypt gives the text's UTF-8 bytes in base64; the Decrypt overloads reverse it.</summary>
-        private sealed class Base64Engine : RealProxy
-        {
-            public Base64Engine() : base(typeof(ICryptoEngine)) { }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                string text = (string)call.InArgs[0];
-                if (call.MethodName == "Encrypt")
-                    return new ReturnMessage(Convert.ToBase64String(Encoding.UTF8.GetBytes(text)), null, 0, call.LogicalCallContext, call);
-                string plain = Encoding.UTF8.GetString(Convert.FromBase64String(text));
-                return ((MethodInfo)call.MethodBase).ReturnType == typeof(string)
-                    ? new ReturnMessage(plain, null, 0, call.LogicalCallContext, call)
-                    : new ReturnMessage(null, new object[] { text, plain }, 2, call.LogicalCallContext, call);
-            }
-        }
 
         /// <summary>Sets the application setting that ConfigBase's config-file source reads (WebConfigurationManager.AppSettings).</summary>
         private static void SetAppSetting(string key, string value)

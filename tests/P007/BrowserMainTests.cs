@@ -1,9 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
-using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -216,26 +213,6 @@ namespace TeltaNia.Tests.P007
             Assert.True(Config.FlowControl.HasFlag(FlowControls.UserSessionIsEnding));
             Assert.False(Config.FlowControl.HasFlag(FlowControls.FinalizeSessionCompleted));
             Assert.False(string.IsNullOrEmpty(splash.ErrorMessage));
-        }
-
-        /// <summary>Behind the crypto gate: Encrypt gives the UTF-8 bytes in base64, IsValid/IsValidV2 accept, Decrypt reverses.</summary>
-        private sealed class Base64Engine : RealProxy
-        {
-            public Base64Engine() : base(typeof(ICryptoEngine)) { }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                string text = (string)call.InArgs[0];
-                if (call.MethodName == "Encrypt")
-                    return new ReturnMessage(Convert.ToBase64String(Encoding.UTF8.GetBytes(text)), null, 0, call.LogicalCallContext, call);
-                if (call.MethodName.StartsWith("IsValid"))
-                    return new ReturnMessage(true, null, 0, call.LogicalCallContext, call);
-                string plain = Encoding.UTF8.GetString(Convert.FromBase64String(text));
-                return ((MethodInfo)call.MethodBase).ReturnType == typeof(string)
-                    ? new ReturnMessage(plain, null, 0, call.LogicalCallContext, call)
-                    : new ReturnMessage(null, new object[] { text, plain }, 2, call.LogicalCallContext, call);
-            }
         }
 
         /// <summary>

@@ -4,8 +4,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using System.Text;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -43,26 +41,6 @@ namespace TeltaNia.Tests.P011
         private static readonly string Temp = ToolRunner.NewTempFolder();
         private static readonly ICryptoEngine Engine = (ICryptoEngine)new Base64Engine().GetTransparentProxy();
         private readonly FormMain Window;
-
-        /// <summary>Encrypt gives the UTF-8 bytes in base64, IsValid and Decrypt reverse it.</summary>
-        private sealed class Base64Engine : RealProxy
-        {
-            public Base64Engine() : base(typeof(ICryptoEngine)) { }
-
-            public override IMessage Invoke(IMessage msg)
-            {
-                var call = (IMethodCallMessage)msg;
-                string text = (string)call.InArgs[0];
-                if (call.MethodName == "Encrypt")
-                    return new ReturnMessage(Convert.ToBase64String(Encoding.UTF8.GetBytes(text)), null, 0, call.LogicalCallContext, call);
-                if (call.MethodName == "IsValid")
-                    return new ReturnMessage(true, null, 0, call.LogicalCallContext, call);
-                string plain = Encoding.UTF8.GetString(Convert.FromBase64String(text));
-                return ((MethodInfo)call.MethodBase).ReturnType == typeof(string)
-                    ? new ReturnMessage(plain, null, 0, call.LogicalCallContext, call)
-                    : new ReturnMessage(null, new object[] { text, plain }, 2, call.LogicalCallContext, call);
-            }
-        }
 
         static EnrollmentEnforcementClientTests()
         {
