@@ -32,7 +32,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                     // The option must equal "True", compared case-insensitively; any other value
                     // keeps Escape inert. Any exception from the lookup or from Close is
                     // swallowed, so a keypress never ends the process.
-                    if ((e.KeyCode == Keys.Escape) && Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-CancelOnEscapeKey"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                    if ((e.KeyCode == Keys.Escape) && Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-Window-CancelOnEscapeKey"].Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         // Abort is set before Close, so a caller of ShowDialog can tell an Escape
                         // cancel apart from other outcomes.
@@ -94,7 +94,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                 {
                     // The same Escape rule is checked here because key events reach the embedded
                     // browser control rather than the form.
-                    if ((e.KeyCode == Keys.Escape) && Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-CancelOnEscapeKey"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                    if ((e.KeyCode == Keys.Escape) && Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-Window-CancelOnEscapeKey"].Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         DialogResult = DialogResult.Abort;
                         Close();
@@ -114,7 +114,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                 {
                     // PreviewKeyDown sees Escape before the control handles it, so the cancel
                     // still applies when the browser would otherwise consume the key.
-                    if ((e.KeyCode == Keys.Escape) && Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-CancelOnEscapeKey"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                    if ((e.KeyCode == Keys.Escape) && Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-Window-CancelOnEscapeKey"].Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         DialogResult     = DialogResult.Abort;
                         Close();

@@ -59,7 +59,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                             {
                                 var serverAndProxySelection = new ServerAndProxySelection();
                                 serverAndProxySelection.SetProgressTextCallback += SetProgressText;
-                                serverAndProxySelection.Process(Config.ExecutionMode, executionId, null);
+                                serverAndProxySelection.Process("SplashWindow", executionId, null);
+                                if (FeatureEnabled("SplashWindow-ServiceAndServerSelection-CheckDomainControllerConnection"))
+                                {
+                                    new WindowsClientHelper().ProbeDomainController();
+                                }
                             }
                             catch (Exception ex)
                             {

@@ -1,6 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
@@ -115,6 +119,48 @@ namespace TeltaNia.Tests.P007
             Assert.Equal(DialogResult.Abort, RunSplash("InitializeSession", out FormSplashWindow splash));
             Assert.Null(Config.SelectedServer);
             Assert.False(string.IsNullOrEmpty(splash.ErrorMessage));
+        }
+
+        /// <summary>
+        /// The splash probes as the SplashWindow caller, so a condition's proxy is used: the test's listener, as the
+        /// proxy, answers the probe. The server has a name, since a proxy is never used for a loopback address; a probe
+        /// sent elsewhere ends on the closed port through the default proxy, so the name is never looked up.
+        /// </summary>
+        [Fact]
+        public void Splash_ProbesThroughTheConfiguredProxy()
+        {
+            var proxy = new TcpListener(IPAddress.Loopback, 0);
+            proxy.Start();
+            string requestLine = null;
+            Task.Run(() =>
+            {
+                using (var client = proxy.AcceptTcpClient())
+                using (var stream = client.GetStream())
+                {
+                    requestLine = new StreamReader(stream).ReadLine();
+                    byte[] answer = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 0\r\nConnection: close\r\n\r\n");
+                    stream.Write(answer, 0, answer.Length);
+                }
+            });
+            IWebProxy defaultProxy = WebRequest.DefaultWebProxy;
+            DCondition condition = Config.WindowsClientConfig.Services[0].Conditions[0];
+            try
+            {
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:18188/");
+                PointServersAt("http://server.test:18188/");
+                condition.Proxy = "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port + "/";
+                ResetSelection();
+                Program.ApplyCommandLineArguments(new[] { "LogonUI" });
+
+                Assert.Equal(DialogResult.OK, RunSplash("InitializeSession", out _));
+                Assert.Equal("GET http://server.test:18188/DalneNorClient/Default.aspx HTTP/1.1", requestLine);
+            }
+            finally
+            {
+                WebRequest.DefaultWebProxy = defaultProxy;
+                condition.Proxy = null;
+                proxy.Stop();
+            }
         }
 
         /// <summary>
