@@ -94,10 +94,7 @@ namespace TeltaNia.Common.Logging
                 }
             }
 
-            //Checks for default trace settings (under the lock: another thread may add the listener
-            // while this one reads the collection)
-            lock (Lock)
-            {
+            //Checks for default trace settings
             bool logRequired = false;
             // The trace listener for the default trace file is added at most once per listener
             // collection. Without this check, every configuration call would add another listener
@@ -118,7 +115,6 @@ namespace TeltaNia.Common.Logging
                 DefaultTraceListener logFile = new DefaultTraceListener();
                 logFile.LogFileName = ConfigCommon.InstallLocation.Value() + @"\TeltaNia\Log\DalneNor-DefaultTrace.log";
                 Trace.Listeners.Add(logFile);
-            }
             }
             // IsConfigured is read here without the lock. Both Configure methods check it again
             // under the lock. The thread that holds the lock is configuring already: the first use

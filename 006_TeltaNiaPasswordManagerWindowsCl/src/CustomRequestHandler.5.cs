@@ -488,7 +488,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             if (Logger.IsInfoEnabled) { Logger.Info(certificateErrorPermissionLog); }
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && auditEntryCache != null)
                             {
-                                // For permission entries the conversation id carries the outcome,
+                                // For permission entries the status carries the outcome,
                                 // such as "Allow", instead of "-".
                                 auditEntryCache.LogAuditEntry(new DAuditEntry(
                                     level: "Permission",

@@ -457,7 +457,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 
                                                     // Starts as failed, so any exception before the
                                                     // logon completes is reported to the server as
-                                                    // PWR_FAILED from the finally block below.
+                                                    // Failure from the finally block below.
                                                     impersonateStatus = WindowsClientOperationStatus.Failure;
                                                     try
                                                     {
@@ -483,7 +483,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                                                             // Opens a partial VPN only if none is open yet. On
                                                             // failure VpnFailed is set and the exception is
                                                             // rethrown. The finally block still reports
-                                                            // PWR_FAILED before the outer handlers log it.
+                                                            // Failure before the outer handlers log it.
                                                             if (!Config.FlowControl.HasFlag(FlowControls.VpnIsOpen))
                                                             {
                                                                 VpnUtility = new VpnUtility();
@@ -550,7 +550,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                                                                "Performing login to synchronize password data into local cache..."));
                                                             Thread.Sleep(int.Parse(Config.WindowsClientConfigOptions[
                                                                 "SplashWindow-FinalizeSession-SleepAfterProgressUpdate-Debug"]));
-                                                            // On success this moves the status to PWR_SUCCESS,
+                                                            // On success this moves the status to Success,
                                                             // which the finally block sends to the server.
                                                             ImpersonateAndUpdatePasswordCache();
                                                             ProgressUpdateCallback(TextLibrary.GetText(
@@ -1730,7 +1730,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
         }
 
         /// <summary>
-        /// Sends the ConfirmResetPassword operation and returns the server's decrypted reply. The
+        /// Sends the WindowsClientUpdateOperationStatus operation and returns the server's decrypted reply. The
         /// timeout follows the same per-operation override rule as the status request.
         /// </summary>
         private DWindowsClientUpdateOperationStatus_Down

@@ -723,7 +723,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                 {
                     case _CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_CREDUI:
                         {
-                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-EnabledCredentialProviderUsageScenario-CREDUI") && Config.WindowsClientConfigOptions["LaunchWindow-EnabledCredentialProviderUsageScenario-CREDUI"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-FeatureEnabledForCredUi") && Config.WindowsClientConfigOptions["LaunchWindow-FeatureEnabledForCredUi"].Equals("True", StringComparison.OrdinalIgnoreCase))
                             {
                                 return true;
                             }
@@ -735,7 +735,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                     // empty or any value other than "False".
                     case _CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_UNLOCK_WORKSTATION:
                         {
-                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-EnabledCredentialProviderUsageScenario-UNLOCKWORKSTATION") && Config.WindowsClientConfigOptions["LaunchWindow-EnabledCredentialProviderUsageScenario-UNLOCKWORKSTATION"].Equals("False", StringComparison.OrdinalIgnoreCase))
+                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-FeatureEnabledForUnlockWorkstation") && Config.WindowsClientConfigOptions["LaunchWindow-FeatureEnabledForUnlockWorkstation"].Equals("False", StringComparison.OrdinalIgnoreCase))
                             {
                                 return false;
                             }
@@ -747,7 +747,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                     // it.
                     case _CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_LOGON:
                         {
-                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-EnabledCredentialProviderUsageScenario-LOGON") && Config.WindowsClientConfigOptions["LaunchWindow-EnabledCredentialProviderUsageScenario-LOGON"].Equals("False", StringComparison.OrdinalIgnoreCase))
+                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-FeatureEnabledForLogon") && Config.WindowsClientConfigOptions["LaunchWindow-FeatureEnabledForLogon"].Equals("False", StringComparison.OrdinalIgnoreCase))
                             {
                                 return false;
                             }
@@ -767,7 +767,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
 
                     case _CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_PLAP:
                         {
-                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-EnabledCredentialProviderUsageScenario-PLAP") && Config.WindowsClientConfigOptions["LaunchWindow-EnabledCredentialProviderUsageScenario-PLAP"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                            if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-FeatureEnabledForPlap") && Config.WindowsClientConfigOptions["LaunchWindow-FeatureEnabledForPlap"].Equals("True", StringComparison.OrdinalIgnoreCase))
                             {
                                 return true;
                             }

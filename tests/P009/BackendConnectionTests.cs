@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using TeltaNia.PasswordManager.WindowsClient.Common.OpenService;
@@ -31,11 +32,15 @@ namespace TeltaNia.Tests.P009
                 List<DService> shipped = Config.WindowsClientConfig.Services;
                 DService shippedService = Config.SelectedService;
                 DServer shippedServer = Config.SelectedServer;
+                // The probe carries the session package, encrypted behind the crypto gate: a test engine.
+                FieldInfo engine = typeof(ServerAndProxySelection).GetField("CryptoEngine", BindingFlags.NonPublic | BindingFlags.Static);
+                object shippedEngine = engine.GetValue(null);
                 string selected;
                 try
                 {
                     Config.SelectedService = null;
                     Config.SelectedServer = null;
+                    engine.SetValue(null, new Base64Engine().GetTransparentProxy());
                     // one service without conditions, so its servers are probed in order
                     Config.WindowsClientConfig.Services = new List<DService>
                     {
@@ -49,6 +54,7 @@ namespace TeltaNia.Tests.P009
                     Config.WindowsClientConfig.Services = shipped;
                     Config.SelectedService = shippedService;
                     Config.SelectedServer = shippedServer;
+                    engine.SetValue(null, shippedEngine);
                 }
                 Assert.Equal(answering, selected);
             }

@@ -64,10 +64,12 @@ namespace TeltaNia.Tests.P010
         }
 
         [Theory]
-        [InlineData(_CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_LOGON, true)]
-        [InlineData(_CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_CREDUI, false)]
-        public void SetUsageScenarioOpensTheLaunchWindowForEnabledScenarios(_CREDENTIAL_PROVIDER_USAGE_SCENARIO scenario, bool opens)
+        [InlineData(_CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_LOGON, "True", true)]
+        [InlineData(_CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_LOGON, "False", false)]
+        [InlineData(_CREDENTIAL_PROVIDER_USAGE_SCENARIO.CPUS_CREDUI, "True", false)]
+        public void SetUsageScenarioOpensTheLaunchWindowForEnabledScenarios(_CREDENTIAL_PROVIDER_USAGE_SCENARIO scenario, string featureEnabledForLogon, bool opens)
         {
+            Config.WindowsClientConfigOptions["LaunchWindow-FeatureEnabledForLogon"] = featureEnabledForLogon;
             ICredentialProvider provider = new CredentialProvider();
             try
             {

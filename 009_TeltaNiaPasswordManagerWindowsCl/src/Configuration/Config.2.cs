@@ -1718,13 +1718,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
                     CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDisplayHandler-OnConsoleMessage-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodCanDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CanDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
                     
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnBeforeDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-OnBeforeDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
                     
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnDownloadUpdated-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-OnDownloadUpdated-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
                     CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDragHandler-MethodOnDragEnter-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");

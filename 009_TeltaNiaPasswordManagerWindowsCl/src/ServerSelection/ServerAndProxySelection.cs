@@ -733,8 +733,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                 try
                 {
                     //Add the session info package to the request if configured
-                    if((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-ServiceAndServerSelection-AddSessionInfoPackageToRequest")) && 
-                        (Config.WindowsClientConfigOptions["BrowserWindow-ServiceAndServerSelection-AddSessionInfoPackageToRequest"].Equals("True", StringComparison.OrdinalIgnoreCase)))
+                    if((Config.ConfigOptionExistAndIsNotNull("SplashWindow-ServiceAndServerSelection-AddSessionInfoPackageToRequest")) && 
+                        (Config.WindowsClientConfigOptions["SplashWindow-ServiceAndServerSelection-AddSessionInfoPackageToRequest"].Equals("True", StringComparison.OrdinalIgnoreCase)))
                     {
                         //Track time
                         DateTime now = DateTime.UtcNow;
