@@ -52,7 +52,6 @@ namespace CefSharp.RenderProcess
 
         /// <summary>The global functions defined in this context.</summary>
         public HashSet<string> Globals { get; private set; }
-        public bool IsDisposed { get; private set; }
 
         public bool Execute(string code, string scriptUrl, int startLine, out V8Exception exception)
         {
@@ -73,19 +72,19 @@ namespace CefSharp.RenderProcess
             {
                 var type = Globals.Contains(m.Groups[1].Value) ? "function" : "undefined";
                 if (type != m.Groups[2].Value) return true;
-                exception = new V8Exception("Uncaught " + m.Groups[3].Value, startLine, scriptUrl);
+                exception = new V8Exception("Uncaught " + m.Groups[3].Value);
                 return false;
             }
             if ((m = Regex.Match(statement, @"^" + Name + @"\s*(\(\s*\))?\s*;*$")).Success)
             {
                 if (Globals.Contains(m.Groups[1].Value)) return true;
-                exception = new V8Exception("Uncaught ReferenceError: " + m.Groups[1].Value + " is not defined", startLine, scriptUrl);
+                exception = new V8Exception("Uncaught ReferenceError: " + m.Groups[1].Value + " is not defined");
                 return false;
             }
-            exception = new V8Exception("The stand-in has no JavaScript engine; the script was not run.", startLine, scriptUrl);
+            exception = new V8Exception("The stand-in has no JavaScript engine; the script was not run.");
             return false;
         }
 
-        public void Dispose() { IsDisposed = true; }
+        public void Dispose() { }
     }
 }

@@ -24,9 +24,8 @@ namespace CefSharp
         public static bool IsInitialized { get; private set; }
         public static bool IsShutdown { get; private set; }
         public static TaskFactory UIThreadTaskFactory { get; } = new TaskFactory(TaskScheduler.Default);
-        public static string CefSharpVersion => "stand-in";
 
-        public static bool Initialize(CefSettingsBase settings, bool performDependencyCheck = true, IBrowserProcessHandler browserProcessHandler = null)
+        public static bool Initialize(CefSettingsBase settings)
         {
             if (IsInitialized) throw new InvalidOperationException("Cef can only be initialized once per process.");
             Settings = settings ?? new CefSharp.WinForms.CefSettings();
@@ -65,33 +64,20 @@ namespace CefSharp
             IsInitialized = false;
         }
 
-        public static void QuitMessageLoop() { }
-
         /// <summary>The stand-in has no message loop of its own: nothing to pump.</summary>
         public static void DoMessageLoopWork() { }
     }
 
-    public interface IBrowserProcessHandler : IDisposable { }
-
-    /// <summary>Chromium command line switches (a switch without a value is stored with "").</summary>
+    /// <summary>Chromium command line switches.</summary>
     public class CommandLineArgDictionary : Dictionary<string, string>
     {
         public CommandLineArgDictionary() : base(StringComparer.OrdinalIgnoreCase) { }
-        public void Add(string name) { this[name] = ""; }
         public new void Add(string name, string value) { this[name] = value; }
     }
 
     public class CefCustomScheme
     {
         public string SchemeName { get; set; }
-        public string DomainName { get; set; }
-        public bool IsStandard { get; set; } = true;
-        public bool IsLocal { get; set; }
-        public bool IsDisplayIsolated { get; set; }
-        public bool IsSecure { get; set; } = true;
-        public bool IsCorsEnabled { get; set; } = true;
-        public bool IsCSPBypassing { get; set; }
-        public bool IsFetchEnabled { get; set; } = true;
         public ISchemeHandlerFactory SchemeHandlerFactory { get; set; }
     }
 
@@ -99,33 +85,15 @@ namespace CefSharp
     {
         internal readonly List<CefCustomScheme> CefCustomSchemes = new List<CefCustomScheme>();
         public CommandLineArgDictionary CefCommandLineArgs { get; } = new CommandLineArgDictionary();
-        public bool CommandLineArgsDisabled { get; set; }
-        public bool ChromeRuntime { get; set; }
         public string AcceptLanguageList { get; set; }
         public string BrowserSubprocessPath { get; set; } = "CefSharp.BrowserSubprocess.exe";
-        public string CachePath { get; set; }
-        public string RootCachePath { get; set; }
-        public string UserDataPath { get; set; }
         public string CookieableSchemesList { get; set; }
         public bool CookieableSchemesExcludeDefaults { get; set; }
-        public bool IgnoreCertificateErrors { get; set; }
-        public string Locale { get; set; }
-        public string LocalesDirPath { get; set; }
-        public string ResourcesDirPath { get; set; }
-        public string LogFile { get; set; }
-        public LogSeverity LogSeverity { get; set; }
         public bool MultiThreadedMessageLoop { get; set; } = true;
-        public bool ExternalMessagePump { get; set; }
-        public bool PackLoadingDisabled { get; set; }
         public bool PersistSessionCookies { get; set; }
         public bool PersistUserPreferences { get; set; }
         public int RemoteDebuggingPort { get; set; }
-        public int UncaughtExceptionStackSize { get; set; }
-        public string UserAgent { get; set; }
         public string UserAgentProduct { get; set; }
-        public bool WindowlessRenderingEnabled { get; set; }
-        public string JavascriptFlags { get; set; }
-        public uint BackgroundColor { get; set; }
 
         public void RegisterScheme(CefCustomScheme scheme)
         {

@@ -28,9 +28,8 @@ namespace CefSharp
 
     public class FrameLoadStartEventArgs : EventArgs
     {
-        public FrameLoadStartEventArgs(IBrowser browser, IFrame frame, TransitionType transitionType)
-        { Browser = browser; Frame = frame; Url = frame?.Url; TransitionType = transitionType; }
-        public IBrowser Browser { get; private set; }
+        public FrameLoadStartEventArgs(IFrame frame, TransitionType transitionType)
+        { Frame = frame; Url = frame?.Url; TransitionType = transitionType; }
         public IFrame Frame { get; private set; }
         public string Url { get; private set; }
         public TransitionType TransitionType { get; private set; }
@@ -38,9 +37,8 @@ namespace CefSharp
 
     public class FrameLoadEndEventArgs : EventArgs
     {
-        public FrameLoadEndEventArgs(IBrowser browser, IFrame frame, int httpStatusCode)
-        { Browser = browser; Frame = frame; Url = frame?.Url; HttpStatusCode = httpStatusCode; }
-        public IBrowser Browser { get; private set; }
+        public FrameLoadEndEventArgs(IFrame frame, int httpStatusCode)
+        { Frame = frame; Url = frame?.Url; HttpStatusCode = httpStatusCode; }
         public IFrame Frame { get; private set; }
         public string Url { get; private set; }
         public int HttpStatusCode { get; private set; }
@@ -61,16 +59,11 @@ namespace CefSharp
 
     public class StatusMessageEventArgs : EventArgs
     {
-        public StatusMessageEventArgs(IBrowser browser, string value) { Browser = browser; Value = value; }
-        public IBrowser Browser { get; private set; }
         public string Value { get; private set; }
     }
 
     public class ConsoleMessageEventArgs : EventArgs
     {
-        public ConsoleMessageEventArgs(IBrowser browser, LogSeverity level, string message, string source, int line)
-        { Browser = browser; Level = level; Message = message; Source = source; Line = line; }
-        public IBrowser Browser { get; private set; }
         public LogSeverity Level { get; private set; }
         public string Message { get; private set; }
         public string Source { get; private set; }

@@ -1,6 +1,7 @@
 // Stand-in for CefSharp (no registry serves it here): the handler base classes in CefSharp.Handler that the project's
 // handlers derive from. Each implements its interface and forwards to a protected virtual method whose body is the
-// browser's default decision, so an override that calls base gets the default.
+// browser's default decision, so an override that calls base gets the default. The methods the stand-in browser
+// never calls are in no interface: they are there for the project's overrides.
 using System;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
@@ -14,7 +15,6 @@ namespace CefSharp.Handler
         bool IRequestHandler.OnBeforeBrowse(IWebBrowser w, IBrowser b, IFrame f, IRequest r, bool userGesture, bool isRedirect) => OnBeforeBrowse(w, b, f, r, userGesture, isRedirect);
         protected virtual bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect) => false;
 
-        bool IRequestHandler.OnOpenUrlFromTab(IWebBrowser w, IBrowser b, IFrame f, string targetUrl, WindowOpenDisposition d, bool userGesture) => OnOpenUrlFromTab(w, b, f, targetUrl, d, userGesture);
         protected virtual bool OnOpenUrlFromTab(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, string targetUrl, WindowOpenDisposition targetDisposition, bool userGesture) => false;
 
         IResourceRequestHandler IRequestHandler.GetResourceRequestHandler(IWebBrowser w, IBrowser b, IFrame f, IRequest r, bool isNavigation, bool isDownload, string requestInitiator, ref bool disableDefaultHandling)
@@ -27,13 +27,11 @@ namespace CefSharp.Handler
         bool IRequestHandler.OnCertificateError(IWebBrowser w, IBrowser b, CefErrorCode errorCode, string requestUrl, ISslInfo sslInfo, IRequestCallback callback) => OnCertificateError(w, b, errorCode, requestUrl, sslInfo, callback);
         protected virtual bool OnCertificateError(IWebBrowser chromiumWebBrowser, IBrowser browser, CefErrorCode errorCode, string requestUrl, ISslInfo sslInfo, IRequestCallback callback) => false;
 
-        bool IRequestHandler.OnSelectClientCertificate(IWebBrowser w, IBrowser b, bool isProxy, string host, int port, X509Certificate2Collection certificates, ISelectClientCertificateCallback callback) => OnSelectClientCertificate(w, b, isProxy, host, port, certificates, callback);
         protected virtual bool OnSelectClientCertificate(IWebBrowser chromiumWebBrowser, IBrowser browser, bool isProxy, string host, int port, X509Certificate2Collection certificates, ISelectClientCertificateCallback callback) => false;
 
         void IRequestHandler.OnRenderViewReady(IWebBrowser w, IBrowser b) => OnRenderViewReady(w, b);
         protected virtual void OnRenderViewReady(IWebBrowser chromiumWebBrowser, IBrowser browser) { }
 
-        void IRequestHandler.OnRenderProcessTerminated(IWebBrowser w, IBrowser b, CefTerminationStatus status) => OnRenderProcessTerminated(w, b, status);
         protected virtual void OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status) { }
 
         void IRequestHandler.OnDocumentAvailableInMainFrame(IWebBrowser w, IBrowser b) => OnDocumentAvailableInMainFrame(w, b);
@@ -42,7 +40,6 @@ namespace CefSharp.Handler
 
     public class ResourceRequestHandler : IResourceRequestHandler
     {
-        ICookieAccessFilter IResourceRequestHandler.GetCookieAccessFilter(IWebBrowser w, IBrowser b, IFrame f, IRequest r) => GetCookieAccessFilter(w, b, f, r);
         protected virtual ICookieAccessFilter GetCookieAccessFilter(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request) => null;
 
         CefReturnValue IResourceRequestHandler.OnBeforeResourceLoad(IWebBrowser w, IBrowser b, IFrame f, IRequest r, IRequestCallback callback) => OnBeforeResourceLoad(w, b, f, r, callback);
@@ -103,23 +100,16 @@ namespace CefSharp.Handler
     {
         void IDisplayHandler.OnAddressChanged(IWebBrowser w, AddressChangedEventArgs a) => OnAddressChanged(w, a);
         protected virtual void OnAddressChanged(IWebBrowser chromiumWebBrowser, AddressChangedEventArgs addressChangedArgs) { }
-        bool IDisplayHandler.OnAutoResize(IWebBrowser w, IBrowser b, Size newSize) => OnAutoResize(w, b, newSize);
         protected virtual bool OnAutoResize(IWebBrowser chromiumWebBrowser, IBrowser browser, Size newSize) => false;
-        bool IDisplayHandler.OnCursorChange(IWebBrowser w, IBrowser b, IntPtr cursor, CursorType type, CursorInfo info) => OnCursorChange(w, b, cursor, type, info);
         protected virtual bool OnCursorChange(IWebBrowser chromiumWebBrowser, IBrowser browser, IntPtr cursor, CursorType type, CursorInfo customCursorInfo) => false;
         void IDisplayHandler.OnTitleChanged(IWebBrowser w, TitleChangedEventArgs a) => OnTitleChanged(w, a);
         protected virtual void OnTitleChanged(IWebBrowser chromiumWebBrowser, TitleChangedEventArgs titleChangedArgs) { }
-        void IDisplayHandler.OnFaviconUrlChange(IWebBrowser w, IBrowser b, IList<string> urls) => OnFaviconUrlChange(w, b, urls);
         protected virtual void OnFaviconUrlChange(IWebBrowser chromiumWebBrowser, IBrowser browser, IList<string> urls) { }
-        void IDisplayHandler.OnFullscreenModeChange(IWebBrowser w, IBrowser b, bool fullscreen) => OnFullscreenModeChange(w, b, fullscreen);
         protected virtual void OnFullscreenModeChange(IWebBrowser chromiumWebBrowser, IBrowser browser, bool fullscreen) { }
         void IDisplayHandler.OnLoadingProgressChange(IWebBrowser w, IBrowser b, double progress) => OnLoadingProgressChange(w, b, progress);
         protected virtual void OnLoadingProgressChange(IWebBrowser chromiumWebBrowser, IBrowser browser, double progress) { }
-        bool IDisplayHandler.OnTooltipChanged(IWebBrowser w, ref string text) => OnTooltipChanged(w, ref text);
         protected virtual bool OnTooltipChanged(IWebBrowser chromiumWebBrowser, ref string text) => false;
-        void IDisplayHandler.OnStatusMessage(IWebBrowser w, StatusMessageEventArgs a) => OnStatusMessage(w, a);
         protected virtual void OnStatusMessage(IWebBrowser chromiumWebBrowser, StatusMessageEventArgs statusMessageArgs) { }
-        bool IDisplayHandler.OnConsoleMessage(IWebBrowser w, ConsoleMessageEventArgs a) => OnConsoleMessage(w, a);
         protected virtual bool OnConsoleMessage(IWebBrowser chromiumWebBrowser, ConsoleMessageEventArgs consoleMessageArgs) => false;
     }
 
@@ -144,9 +134,7 @@ namespace CefSharp.Handler
         bool IJsDialogHandler.OnJSDialog(IWebBrowser w, IBrowser b, string originUrl, CefJsDialogType dialogType, string messageText, string defaultPromptText, IJsDialogCallback callback, ref bool suppressMessage)
             => OnJSDialog(w, b, originUrl, dialogType, messageText, defaultPromptText, callback, ref suppressMessage);
         protected virtual bool OnJSDialog(IWebBrowser chromiumWebBrowser, IBrowser browser, string originUrl, CefJsDialogType dialogType, string messageText, string defaultPromptText, IJsDialogCallback callback, ref bool suppressMessage) => false;
-        bool IJsDialogHandler.OnBeforeUnloadDialog(IWebBrowser w, IBrowser b, string messageText, bool isReload, IJsDialogCallback callback) => OnBeforeUnloadDialog(w, b, messageText, isReload, callback);
         protected virtual bool OnBeforeUnloadDialog(IWebBrowser chromiumWebBrowser, IBrowser browser, string messageText, bool isReload, IJsDialogCallback callback) => false;
-        void IJsDialogHandler.OnResetDialogState(IWebBrowser w, IBrowser b) => OnResetDialogState(w, b);
         protected virtual void OnResetDialogState(IWebBrowser chromiumWebBrowser, IBrowser browser) { }
         void IJsDialogHandler.OnDialogClosed(IWebBrowser w, IBrowser b) => OnDialogClosed(w, b);
         protected virtual void OnDialogClosed(IWebBrowser chromiumWebBrowser, IBrowser browser) { }
@@ -188,7 +176,6 @@ namespace CefSharp.Handler
         protected virtual void OnGotFocus(IWebBrowser chromiumWebBrowser, IBrowser browser) { }
         bool IFocusHandler.OnSetFocus(IWebBrowser w, IBrowser b, CefFocusSource source) => OnSetFocus(w, b, source);
         protected virtual bool OnSetFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, CefFocusSource source) => false;
-        void IFocusHandler.OnTakeFocus(IWebBrowser w, IBrowser b, bool next) => OnTakeFocus(w, b, next);
         protected virtual void OnTakeFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, bool next) { }
     }
 
@@ -196,27 +183,20 @@ namespace CefSharp.Handler
     {
         bool IDragHandler.OnDragEnter(IWebBrowser w, IBrowser b, IDragData dragData, DragOperationsMask mask) => OnDragEnter(w, b, dragData, mask);
         protected virtual bool OnDragEnter(IWebBrowser chromiumWebBrowser, IBrowser browser, IDragData dragData, DragOperationsMask mask) => false;
-        void IDragHandler.OnDraggableRegionsChanged(IWebBrowser w, IBrowser b, IFrame f, IList<DraggableRegion> regions) => OnDraggableRegionsChanged(w, b, f, regions);
         protected virtual void OnDraggableRegionsChanged(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IList<DraggableRegion> regions) { }
     }
 
     public class FindHandler : IFindHandler
     {
-        void IFindHandler.OnFindResult(IWebBrowser w, IBrowser b, int identifier, int count, Rect selectionRect, int activeMatchOrdinal, bool finalUpdate) => OnFindResult(w, b, identifier, count, selectionRect, activeMatchOrdinal, finalUpdate);
         protected virtual void OnFindResult(IWebBrowser chromiumWebBrowser, IBrowser browser, int identifier, int count, Rect selectionRect, int activeMatchOrdinal, bool finalUpdate) { }
     }
 
     public class AudioHandler : IAudioHandler
     {
-        bool IAudioHandler.GetAudioParameters(IWebBrowser w, IBrowser b, ref AudioParameters parameters) => GetAudioParameters(w, b, ref parameters);
         protected virtual bool GetAudioParameters(IWebBrowser chromiumWebBrowser, IBrowser browser, ref AudioParameters parameters) => false;
-        void IAudioHandler.OnAudioStreamStarted(IWebBrowser w, IBrowser b, AudioParameters parameters, int channels) => OnAudioStreamStarted(w, b, parameters, channels);
         protected virtual void OnAudioStreamStarted(IWebBrowser chromiumWebBrowser, IBrowser browser, AudioParameters parameters, int channels) { }
-        void IAudioHandler.OnAudioStreamPacket(IWebBrowser w, IBrowser b, IntPtr data, int noOfFrames, long pts) => OnAudioStreamPacket(w, b, data, noOfFrames, pts);
         protected virtual void OnAudioStreamPacket(IWebBrowser chromiumWebBrowser, IBrowser browser, IntPtr data, int noOfFrames, long pts) { }
-        void IAudioHandler.OnAudioStreamStopped(IWebBrowser w, IBrowser b) => OnAudioStreamStopped(w, b);
         protected virtual void OnAudioStreamStopped(IWebBrowser chromiumWebBrowser, IBrowser browser) { }
-        void IAudioHandler.OnAudioStreamError(IWebBrowser w, IBrowser b, string errorMessage) => OnAudioStreamError(w, b, errorMessage);
         protected virtual void OnAudioStreamError(IWebBrowser chromiumWebBrowser, IBrowser browser, string errorMessage) { }
         public void Dispose() { Dispose(true); }
         protected virtual void Dispose(bool disposing) { }

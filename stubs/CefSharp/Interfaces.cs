@@ -21,13 +21,6 @@ namespace CefSharp
         bool CanGoForward { get; }
         bool IsDisposed { get; }
         IRequestContext RequestContext { get; }
-        IJavascriptObjectRepository JavascriptObjectRepository { get; }
-        event EventHandler<LoadErrorEventArgs> LoadError;
-        event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
-        event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
-        event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
-        event EventHandler<ConsoleMessageEventArgs> ConsoleMessage;
-        event EventHandler<StatusMessageEventArgs> StatusMessage;
         void Load(string url);
         IBrowser GetBrowser();
         IRequestContext GetRequestContext();
@@ -36,23 +29,7 @@ namespace CefSharp
 
     public interface IWebBrowser : IChromiumWebBrowserBase
     {
-        IRequestHandler RequestHandler { get; set; }
         IResourceRequestHandlerFactory ResourceRequestHandlerFactory { get; set; }
-        ILifeSpanHandler LifeSpanHandler { get; set; }
-        ILoadHandler LoadHandler { get; set; }
-        IDisplayHandler DisplayHandler { get; set; }
-        IDownloadHandler DownloadHandler { get; set; }
-        IDialogHandler DialogHandler { get; set; }
-        IJsDialogHandler JsDialogHandler { get; set; }
-        IContextMenuHandler MenuHandler { get; set; }
-        IPermissionHandler PermissionHandler { get; set; }
-        IKeyboardHandler KeyboardHandler { get; set; }
-        IFocusHandler FocusHandler { get; set; }
-        IDragHandler DragHandler { get; set; }
-        IFindHandler FindHandler { get; set; }
-        IAudioHandler AudioHandler { get; set; }
-        IFrameHandler FrameHandler { get; set; }
-        IRenderProcessMessageHandler RenderProcessMessageHandler { get; set; }
     }
 
     public interface IBrowser : IDisposable
@@ -73,13 +50,11 @@ namespace CefSharp
     public interface IBrowserHost : IDisposable
     {
         IRequestContext RequestContext { get; }
-        void CloseBrowser(bool forceClose);
     }
 
     public interface IRequestContext
     {
         bool HasPreference(string name);
-        object GetPreference(string name);
         IDictionary<string, object> GetAllPreferences(bool includeDefaults);
         bool CanSetPreference(string name);
         bool SetPreference(string name, object value, out string error);
@@ -96,11 +71,8 @@ namespace CefSharp
         bool IsFocused { get; }
         bool IsDisposed { get; }
         IFrame Parent { get; }
-        IBrowser Browser { get; }
         void LoadUrl(string url);
-        void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank", int startLine = 1);
         Task<string> GetSourceAsync();
-        void Delete();
     }
 
     public interface IRequest
@@ -115,7 +87,6 @@ namespace CefSharp
         NameValueCollection Headers { get; set; }
         bool IsDisposed { get; }
         void SetHeaderByName(string name, string value, bool overwrite);
-        string GetHeaderByName(string name);
     }
 
     public interface IResponse
@@ -129,16 +100,16 @@ namespace CefSharp
     }
 
     // ---- callbacks ----
-    public interface ICallback : IDisposable { bool IsDisposed { get; } void Continue(); void Cancel(); }
+    public interface ICallback : IDisposable { void Continue(); }
     public interface IRequestCallback : IDisposable { bool IsDisposed { get; } void Continue(bool allow); void Cancel(); }
     public interface IAuthCallback : IDisposable { bool IsDisposed { get; } void Continue(string username, string password); void Cancel(); }
-    public interface IJsDialogCallback : IDisposable { bool IsDisposed { get; } void Continue(bool success, string userInput); void Continue(bool success); }
-    public interface IFileDialogCallback : IDisposable { bool IsDisposed { get; } void Continue(List<string> filePaths); void Cancel(); }
+    public interface IJsDialogCallback : IDisposable { bool IsDisposed { get; } }
+    public interface IFileDialogCallback : IDisposable { bool IsDisposed { get; } void Cancel(); }
     public interface IBeforeDownloadCallback : IDisposable { bool IsDisposed { get; } void Continue(string downloadPath, bool showDialog); }
     public interface IDownloadItemCallback : IDisposable { bool IsDisposed { get; } void Cancel(); void Pause(); void Resume(); }
-    public interface IRunContextMenuCallback : IDisposable { bool IsDisposed { get; } void Continue(CefMenuCommand commandId, CefEventFlags eventFlags); void Cancel(); }
-    public interface IMediaAccessCallback : IDisposable { bool IsDisposed { get; } void Continue(MediaAccessPermissionType allowedPermissions); void Cancel(); }
-    public interface IPermissionPromptCallback : IDisposable { bool IsDisposed { get; } void Continue(PermissionRequestResult result); }
+    public interface IRunContextMenuCallback : IDisposable { bool IsDisposed { get; } void Cancel(); }
+    public interface IMediaAccessCallback : IDisposable { void Continue(MediaAccessPermissionType allowedPermissions); void Cancel(); }
+    public interface IPermissionPromptCallback : IDisposable { void Continue(PermissionRequestResult result); }
     public interface ISelectClientCertificateCallback : IDisposable { bool IsDisposed { get; } void Select(X509Certificate2 selectedCert); }
 
     // ---- data handed to handlers ----
@@ -166,11 +137,6 @@ namespace CefSharp
     {
         int Count { get; }
         bool Clear();
-        bool AddItem(CefMenuCommand commandId, string label);
-        bool AddSeparator();
-        bool Remove(CefMenuCommand commandId);
-        CefMenuCommand GetCommandIdAt(int index);
-        string GetLabelAt(int index);
     }
 
     public interface IDragData : IDisposable
@@ -237,7 +203,6 @@ namespace CefSharp
         bool Open(IRequest request, out bool handleRequest, ICallback callback);
         void GetResponseHeaders(IResponse response, out long responseLength, out string redirectUrl);
         bool Read(Stream dataOut, out int bytesRead);
-        void Cancel();
     }
 
     public interface ISchemeHandlerFactory
@@ -249,26 +214,21 @@ namespace CefSharp
     {
         JavascriptBindingSettings Settings { get; }
         void Register(string name, object objectToBind, bool isAsync = false, BindingOptions options = null);
-        bool IsBound(string name);
     }
 
     // ---- handler interfaces (the browser calls these; CefSharp.Handler base classes forward to protected virtuals) ----
     public interface IRequestHandler
     {
         bool OnBeforeBrowse(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool userGesture, bool isRedirect);
-        bool OnOpenUrlFromTab(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, string targetUrl, WindowOpenDisposition targetDisposition, bool userGesture);
         IResourceRequestHandler GetResourceRequestHandler(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, bool isNavigation, bool isDownload, string requestInitiator, ref bool disableDefaultHandling);
         bool GetAuthCredentials(IWebBrowser chromiumWebBrowser, IBrowser browser, string originUrl, bool isProxy, string host, int port, string realm, string scheme, IAuthCallback callback);
         bool OnCertificateError(IWebBrowser chromiumWebBrowser, IBrowser browser, CefErrorCode errorCode, string requestUrl, ISslInfo sslInfo, IRequestCallback callback);
-        bool OnSelectClientCertificate(IWebBrowser chromiumWebBrowser, IBrowser browser, bool isProxy, string host, int port, X509Certificate2Collection certificates, ISelectClientCertificateCallback callback);
         void OnRenderViewReady(IWebBrowser chromiumWebBrowser, IBrowser browser);
-        void OnRenderProcessTerminated(IWebBrowser chromiumWebBrowser, IBrowser browser, CefTerminationStatus status);
         void OnDocumentAvailableInMainFrame(IWebBrowser chromiumWebBrowser, IBrowser browser);
     }
 
     public interface IResourceRequestHandler : IDisposable
     {
-        ICookieAccessFilter GetCookieAccessFilter(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request);
         CefReturnValue OnBeforeResourceLoad(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, IRequestCallback callback);
         IResourceHandler GetResourceHandler(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request);
         void OnResourceRedirect(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IRequest request, IResponse response, ref string newUrl);
@@ -303,15 +263,8 @@ namespace CefSharp
     public interface IDisplayHandler
     {
         void OnAddressChanged(IWebBrowser chromiumWebBrowser, AddressChangedEventArgs addressChangedArgs);
-        bool OnAutoResize(IWebBrowser chromiumWebBrowser, IBrowser browser, Size newSize);
-        bool OnCursorChange(IWebBrowser chromiumWebBrowser, IBrowser browser, IntPtr cursor, CursorType type, CursorInfo customCursorInfo);
         void OnTitleChanged(IWebBrowser chromiumWebBrowser, TitleChangedEventArgs titleChangedArgs);
-        void OnFaviconUrlChange(IWebBrowser chromiumWebBrowser, IBrowser browser, IList<string> urls);
-        void OnFullscreenModeChange(IWebBrowser chromiumWebBrowser, IBrowser browser, bool fullscreen);
         void OnLoadingProgressChange(IWebBrowser chromiumWebBrowser, IBrowser browser, double progress);
-        bool OnTooltipChanged(IWebBrowser chromiumWebBrowser, ref string text);
-        void OnStatusMessage(IWebBrowser chromiumWebBrowser, StatusMessageEventArgs statusMessageArgs);
-        bool OnConsoleMessage(IWebBrowser chromiumWebBrowser, ConsoleMessageEventArgs consoleMessageArgs);
     }
 
     public interface IDownloadHandler
@@ -329,8 +282,6 @@ namespace CefSharp
     public interface IJsDialogHandler
     {
         bool OnJSDialog(IWebBrowser chromiumWebBrowser, IBrowser browser, string originUrl, CefJsDialogType dialogType, string messageText, string defaultPromptText, IJsDialogCallback callback, ref bool suppressMessage);
-        bool OnBeforeUnloadDialog(IWebBrowser chromiumWebBrowser, IBrowser browser, string messageText, bool isReload, IJsDialogCallback callback);
-        void OnResetDialogState(IWebBrowser chromiumWebBrowser, IBrowser browser);
         void OnDialogClosed(IWebBrowser chromiumWebBrowser, IBrowser browser);
     }
 
@@ -359,27 +310,19 @@ namespace CefSharp
     {
         void OnGotFocus(IWebBrowser chromiumWebBrowser, IBrowser browser);
         bool OnSetFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, CefFocusSource source);
-        void OnTakeFocus(IWebBrowser chromiumWebBrowser, IBrowser browser, bool next);
     }
 
     public interface IDragHandler
     {
         bool OnDragEnter(IWebBrowser chromiumWebBrowser, IBrowser browser, IDragData dragData, DragOperationsMask mask);
-        void OnDraggableRegionsChanged(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IList<DraggableRegion> regions);
     }
 
     public interface IFindHandler
     {
-        void OnFindResult(IWebBrowser chromiumWebBrowser, IBrowser browser, int identifier, int count, Rect selectionRect, int activeMatchOrdinal, bool finalUpdate);
     }
 
     public interface IAudioHandler : IDisposable
     {
-        bool GetAudioParameters(IWebBrowser chromiumWebBrowser, IBrowser browser, ref AudioParameters parameters);
-        void OnAudioStreamStarted(IWebBrowser chromiumWebBrowser, IBrowser browser, AudioParameters parameters, int channels);
-        void OnAudioStreamPacket(IWebBrowser chromiumWebBrowser, IBrowser browser, IntPtr data, int noOfFrames, long pts);
-        void OnAudioStreamStopped(IWebBrowser chromiumWebBrowser, IBrowser browser);
-        void OnAudioStreamError(IWebBrowser chromiumWebBrowser, IBrowser browser, string errorMessage);
     }
 
     public interface IFrameHandler
@@ -394,8 +337,6 @@ namespace CefSharp
     {
         void OnContextCreated(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame);
         void OnContextReleased(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame);
-        void OnFocusedNodeChanged(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, IDomNode node);
-        void OnUncaughtException(IWebBrowser chromiumWebBrowser, IBrowser browser, IFrame frame, JavascriptException exception);
     }
 }
 
@@ -416,9 +357,7 @@ namespace CefSharp.RenderProcess
 
     public class V8Exception
     {
-        public V8Exception(string message, int lineNumber = 0, string scriptResourceName = null) { Message = message; LineNumber = lineNumber; ScriptResourceName = scriptResourceName; }
+        public V8Exception(string message) { Message = message; }
         public string Message { get; private set; }
-        public int LineNumber { get; private set; }
-        public string ScriptResourceName { get; private set; }
     }
 }

@@ -41,10 +41,8 @@ namespace CefSharp.Internals
 
     public sealed class BrowserHost : IBrowserHost
     {
-        private readonly Action<bool> close;
-        internal BrowserHost(IRequestContext requestContext, Action<bool> close) { RequestContext = requestContext; this.close = close; }
+        internal BrowserHost(IRequestContext requestContext) { RequestContext = requestContext; }
         public IRequestContext RequestContext { get; private set; }
-        public void CloseBrowser(bool forceClose) => close?.Invoke(forceClose);
         public void Dispose() { }
     }
 
@@ -67,12 +65,8 @@ namespace CefSharp.Internals
         public bool IsFocused => IsMain;
         public bool IsDisposed { get; private set; }
         public IFrame Parent { get; private set; }
-        public IBrowser Browser => browser;
         public void LoadUrl(string url) => Navigate?.Invoke(url);
-        /// <summary>The stand-in runs no JavaScript engine: scripts are not run.</summary>
-        public void ExecuteJavaScriptAsync(string code, string scriptUrl = "about:blank", int startLine = 1) { }
         public Task<string> GetSourceAsync() => Task.FromResult(Source);
-        public void Delete() { }
         public void Dispose() { IsDisposed = true; }
         public override string ToString() => $"Frame {Identifier} ({Url})";
     }
@@ -98,7 +92,6 @@ namespace CefSharp.Internals
         {
             if (overwrite || Headers[name] == null) Headers[name] = value;
         }
-        public string GetHeaderByName(string name) => Headers[name];
         public override string ToString() => $"{Method} {Url}";
     }
 
@@ -121,13 +114,12 @@ namespace CefSharp.Internals
         public bool IsDisposed { get; private set; }
         public bool Answered => answered.IsSet;
         public bool Continued { get; private set; }
-        public bool Canceled { get; private set; }
         public object[] Values { get; private set; } = new object[0];
 
         private void Answer(bool continued, params object[] values)
         {
             if (answered.IsSet) return;
-            Continued = continued; Canceled = !continued; Values = values;
+            Continued = continued; Values = values;
             answered.Set();
         }
         /// <summary>Waits for the handler's answer; a callback disposed unanswered counts as cancelled.</summary>
@@ -137,12 +129,9 @@ namespace CefSharp.Internals
         public void Cancel() => Answer(false);
         public void Continue(bool allow) => Answer(allow, allow);
         public void Continue(string username, string password) => Answer(true, username, password);
-        public void Continue(bool success, string userInput) => Answer(true, success, userInput);
-        public void Continue(List<string> filePaths) => Answer(true, filePaths);
         public void Continue(string downloadPath, bool showDialog) => Answer(true, downloadPath, showDialog);
         public void Pause() { }
         public void Resume() { }
-        public void Continue(CefMenuCommand commandId, CefEventFlags eventFlags) => Answer(true, commandId, eventFlags);
         public void Continue(MediaAccessPermissionType allowedPermissions) => Answer(true, allowedPermissions);
         public void Continue(PermissionRequestResult result) => Answer(true, result);
         public void Select(X509Certificate2 selectedCert) => Answer(selectedCert != null, selectedCert);
@@ -156,9 +145,6 @@ namespace CefSharp.Internals
         public bool Clear() { items.Clear(); return true; }
         public bool AddItem(CefMenuCommand commandId, string label) { items.Add(new KeyValuePair<CefMenuCommand, string>(commandId, label)); return true; }
         public bool AddSeparator() => AddItem((CefMenuCommand)(-1), "-");
-        public bool Remove(CefMenuCommand commandId) => items.RemoveAll(i => i.Key == commandId) > 0;
-        public CefMenuCommand GetCommandIdAt(int index) => items[index].Key;
-        public string GetLabelAt(int index) => items[index].Value;
     }
 
     public sealed class ContextMenuParams : IContextMenuParams
@@ -230,7 +216,6 @@ namespace CefSharp.Internals
             if (objects.ContainsKey(name)) throw new ArgumentException("Object already bound with name: " + name, nameof(name));
             objects.Add(name, objectToBind);
         }
-        public bool IsBound(string name) => objects.ContainsKey(name);
         public void Dispose() { objects.Clear(); }
     }
 }

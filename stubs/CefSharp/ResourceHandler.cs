@@ -4,7 +4,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Specialized;
 using System.IO;
-using System.Text;
 using CefSharp.Handler;
 
 namespace CefSharp
@@ -13,9 +12,9 @@ namespace CefSharp
     {
         public const string DefaultMimeType = "text/html";
 
-        public ResourceHandler(string mimeType = DefaultMimeType, Stream stream = null, bool autoDisposeStream = false, string charset = null)
+        public ResourceHandler(string mimeType = DefaultMimeType, Stream stream = null, bool autoDisposeStream = false)
         {
-            MimeType = mimeType; Stream = stream; AutoDisposeStream = autoDisposeStream; Charset = charset;
+            MimeType = mimeType; Stream = stream; AutoDisposeStream = autoDisposeStream;
             StatusCode = 200; StatusText = "OK"; Headers = new NameValueCollection();
         }
 
@@ -23,20 +22,14 @@ namespace CefSharp
         public Stream Stream { get; set; }
         public int StatusCode { get; set; }
         public string StatusText { get; set; }
-        public long? ResponseLength { get; set; }
-        public string Charset { get; set; }
         public NameValueCollection Headers { get; private set; }
         public bool AutoDisposeStream { get; set; }
-        public string RedirectUrl { get; set; }
 
         /// <summary>Sets up the response; return Continue when ready, ContinueAsync and call callback.Continue later, or Cancel.</summary>
         public virtual CefReturnValue ProcessRequestAsync(IRequest request, ICallback callback) => CefReturnValue.Continue;
 
         public static ResourceHandler FromByteArray(byte[] data, string mimeType = DefaultMimeType)
             => new ResourceHandler(mimeType, new MemoryStream(data ?? new byte[0]), true);
-
-        public static ResourceHandler FromString(string text, Encoding encoding = null, string mimeType = DefaultMimeType)
-            => FromByteArray((encoding ?? Encoding.UTF8).GetBytes(text ?? ""), mimeType);
 
         bool IResourceHandler.Open(IRequest request, out bool handleRequest, ICallback callback)
         {
@@ -47,14 +40,13 @@ namespace CefSharp
 
         void IResourceHandler.GetResponseHeaders(IResponse response, out long responseLength, out string redirectUrl)
         {
-            redirectUrl = RedirectUrl;
+            redirectUrl = null;
             response.MimeType = MimeType;
             response.StatusCode = StatusCode;
             response.StatusText = StatusText;
-            response.Charset = Charset;
             response.Headers = Headers;
             if (Stream != null && Stream.CanSeek) Stream.Position = 0;
-            responseLength = ResponseLength ?? (Stream != null && Stream.CanSeek ? Stream.Length : -1);
+            responseLength = Stream != null && Stream.CanSeek ? Stream.Length : -1;
         }
 
         bool IResourceHandler.Read(Stream dataOut, out int bytesRead)
@@ -66,8 +58,6 @@ namespace CefSharp
             if (bytesRead > 0) dataOut.Write(buffer, 0, bytesRead);
             return bytesRead > 0;
         }
-
-        void IResourceHandler.Cancel() { }
 
         public void Dispose()
         {

@@ -18,9 +18,6 @@ namespace Telerik.WinControls.UI
     public enum RadImageLayout
     {
         None,
-        Tile,
-        Center,
-        Stretch,
         Zoom
     }
 
@@ -86,23 +83,13 @@ namespace Telerik.WinControls.UI
             base.OnPaint(e);
             if (zImage == null) return;
             Rectangle client = ClientRectangle;
-            if (zImageLayout == RadImageLayout.Tile)
-            {
-                using (TextureBrush brush = new TextureBrush(zImage))
-                    e.Graphics.FillRectangle(brush, client);
-                return;
-            }
             Size size = zImage.Size;
-            if (zImageLayout == RadImageLayout.Stretch)
-            {
-                size = client.Size;
-            }
-            else if (zImageLayout == RadImageLayout.Zoom && size.Width > 0 && size.Height > 0)
+            if (zImageLayout == RadImageLayout.Zoom && size.Width > 0 && size.Height > 0)
             {
                 float scale = System.Math.Min((float)client.Width / size.Width, (float)client.Height / size.Height);
                 size = new Size((int)(size.Width * scale), (int)(size.Height * scale));
             }
-            ContentAlignment align = zImageLayout == RadImageLayout.Center ? ContentAlignment.MiddleCenter : zImageAlignment;
+            ContentAlignment align = zImageAlignment;
             int x = client.X, y = client.Y;
             if ((align & (ContentAlignment.TopCenter | ContentAlignment.MiddleCenter | ContentAlignment.BottomCenter)) != 0) x += (client.Width - size.Width) / 2;
             else if ((align & (ContentAlignment.TopRight | ContentAlignment.MiddleRight | ContentAlignment.BottomRight)) != 0) x += client.Width - size.Width;

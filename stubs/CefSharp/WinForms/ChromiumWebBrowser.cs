@@ -26,9 +26,8 @@ namespace CefSharp.WinForms
 {
     public class LoadUrlAsyncResponse
     {
-        public LoadUrlAsyncResponse(CefErrorCode errorCode, int httpStatusCode) { ErrorCode = errorCode; HttpStatusCode = httpStatusCode; }
+        public LoadUrlAsyncResponse(CefErrorCode errorCode) { ErrorCode = errorCode; }
         public CefErrorCode ErrorCode { get; private set; }
-        public int HttpStatusCode { get; private set; }
         public bool Success => ErrorCode == CefErrorCode.None;
     }
 
@@ -84,12 +83,6 @@ namespace CefSharp.WinForms
         public event EventHandler IsBrowserInitializedChanged;
         public event EventHandler<LoadErrorEventArgs> LoadError;
         public event EventHandler<LoadingStateChangedEventArgs> LoadingStateChanged;
-        public event EventHandler<FrameLoadStartEventArgs> FrameLoadStart;
-        public event EventHandler<FrameLoadEndEventArgs> FrameLoadEnd;
-        public event EventHandler<ConsoleMessageEventArgs> ConsoleMessage;
-        public event EventHandler<StatusMessageEventArgs> StatusMessage;
-        public event EventHandler<AddressChangedEventArgs> AddressChanged;
-        public event EventHandler<TitleChangedEventArgs> TitleChanged;
         #endregion
 
         #region Browser life span
@@ -107,7 +100,7 @@ namespace CefSharp.WinForms
             lock (requestContext)
             {
                 if (browser != null) return;
-                browser = new Browser(new BrowserHost(requestContext, force => CloseBrowser()), false);
+                browser = new Browser(new BrowserHost(requestContext), false);
                 browser.MainFrameImpl.Navigate = url => Load(url);
             }
             var frame = browser.MainFrame;
@@ -165,7 +158,7 @@ namespace CefSharp.WinForms
             lock (history)
             {
                 var index = historyIndex + step;
-                if (index < 0 || index >= history.Count) return new LoadUrlAsyncResponse(CefErrorCode.Failed, 0);
+                if (index < 0 || index >= history.Count) return new LoadUrlAsyncResponse(CefErrorCode.Failed);
                 historyIndex = index;
                 url = history[index];
             }
@@ -186,18 +179,18 @@ namespace CefSharp.WinForms
                 if (cancel)
                 {
                     RaiseLoadError(frame, CefErrorCode.Aborted, "ERR_ABORTED", url);
-                    return new LoadUrlAsyncResponse(CefErrorCode.Aborted, 0);
+                    return new LoadUrlAsyncResponse(CefErrorCode.Aborted);
                 }
 
                 SetLoading(true);
                 try
                 {
                     var result = Fetch(frame, request, true, userGesture);
-                    if (result.IsDownload) return new LoadUrlAsyncResponse(CefErrorCode.Aborted, result.Response?.StatusCode ?? 0);
+                    if (result.IsDownload) return new LoadUrlAsyncResponse(CefErrorCode.Aborted);
                     if (result.Error != CefErrorCode.None)
                     {
                         RaiseLoadError(frame, result.Error, result.ErrorText, url);
-                        return new LoadUrlAsyncResponse(result.Error, result.Response?.StatusCode ?? 0);
+                        return new LoadUrlAsyncResponse(result.Error);
                     }
 
                     // commit
@@ -216,10 +209,8 @@ namespace CefSharp.WinForms
                     browser.CanGoBack = CanGoBack; browser.CanGoForward = CanGoForward;
                     var addressArgs = new AddressChangedEventArgs(browser, result.Url);
                     Call(() => DisplayHandler?.OnAddressChanged(this, addressArgs));
-                    Call(() => AddressChanged?.Invoke(this, addressArgs));
-                    var startArgs = new FrameLoadStartEventArgs(browser, frame, transition);
+                    var startArgs = new FrameLoadStartEventArgs(frame, transition);
                     Call(() => LoadHandler?.OnFrameLoadStart(this, startArgs));
-                    Call(() => FrameLoadStart?.Invoke(this, startArgs));
 
                     frame.Source = result.Text;
                     browser.HasDocument = true;
@@ -233,7 +224,6 @@ namespace CefSharp.WinForms
                         Title = title;
                         var titleArgs = new TitleChangedEventArgs(title);
                         Call(() => DisplayHandler?.OnTitleChanged(this, titleArgs));
-                        Call(() => TitleChanged?.Invoke(this, titleArgs));
                     }
 
                     foreach (var sub in SubResources(result))
@@ -242,10 +232,9 @@ namespace CefSharp.WinForms
                     }
 
                     Call(() => DisplayHandler?.OnLoadingProgressChange(this, browser, 1.0));
-                    var endArgs = new FrameLoadEndEventArgs(browser, frame, result.Response?.StatusCode ?? 0);
+                    var endArgs = new FrameLoadEndEventArgs(frame, result.Response?.StatusCode ?? 0);
                     Call(() => LoadHandler?.OnFrameLoadEnd(this, endArgs));
-                    Call(() => FrameLoadEnd?.Invoke(this, endArgs));
-                    return new LoadUrlAsyncResponse(CefErrorCode.None, result.Response?.StatusCode ?? 0);
+                    return new LoadUrlAsyncResponse(CefErrorCode.None);
                 }
                 finally
                 {
@@ -482,7 +471,7 @@ namespace CefSharp.WinForms
                 web.AllowAutoRedirect = false;
                 web.Timeout = 30000;
                 web.Proxy = ProxyFor(uri);
-                var userAgent = request.Headers["User-Agent"] ?? Cef.Settings?.UserAgent;
+                var userAgent = request.Headers["User-Agent"];
                 if (!string.IsNullOrEmpty(userAgent)) web.UserAgent = userAgent;
                 if (!string.IsNullOrEmpty(request.ReferrerUrl) && Uri.IsWellFormedUriString(request.ReferrerUrl, UriKind.Absolute)) web.Referer = request.ReferrerUrl;
                 foreach (string key in request.Headers.AllKeys)
@@ -496,7 +485,7 @@ namespace CefSharp.WinForms
                 var certificateError = CefErrorCode.None;
                 web.ServerCertificateValidationCallback = (sender, certificate, chain, errors) =>
                 {
-                    if (errors == SslPolicyErrors.None || (Cef.Settings?.IgnoreCertificateErrors ?? false)) return true;
+                    if (errors == SslPolicyErrors.None) return true;
                     certificateError = (errors & SslPolicyErrors.RemoteCertificateNameMismatch) != 0 ? CefErrorCode.CertCommonNameInvalid : CefErrorCode.CertAuthorityInvalid;
                     var callback = new Callback();
                     bool handled = false;
