@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
@@ -38,6 +39,7 @@ namespace TeltaNia.Tests.P009
                 cache.LogAuditEntry(new DAuditEntry(level, "-", source, "OnTest", source, "text " + level, "details"));
             }
             cache.Flush();
+            AuditSystem.MoveArrivedEntries(); // as the viewer's timer does
         }
 
         [Fact]
@@ -70,6 +72,32 @@ namespace TeltaNia.Tests.P009
                 AuditSystem.AuditDataFilterSourcesActive = null;
                 AuditSystem.AuditDataFilterLevelsActive = null;
                 AuditSystem.BuildAndApplyCombinedFilterString();
+            }
+        }
+
+        [Fact]
+        public void TheLevelFilterStartsFromTheOptionsConfigFills()
+        {
+            string source = "P009Options" + Guid.NewGuid().ToString("N");
+            Dictionary<string, string> shipped = Config.WindowsClientConfigOptions;
+            Config.WindowsClientConfigOptions = new Dictionary<string, string>(shipped)
+            {
+                ["BrowserWindow-LogToAuditSystem-DefaultEnabledLevels"] = "Warn",
+                ["BrowserWindow-LogToAuditSystem-DefaultDisabledLevels"] = "Info",
+                ["BrowserWindow-LogToAuditSystem-AddNewAsActiveLevels"] = "False",
+            };
+            try
+            {
+                // the audit system sets itself up again, as on its first use
+                typeof(AuditSystem).TypeInitializer.Invoke(null, null);
+                Log(source, "Warn", "Info", "Level" + Guid.NewGuid().ToString("N"));
+                AuditSystem.BuildAndApplyCombinedFilterString();
+                Assert.Equal(new[] { "Warn" }, AuditSystem.AuditDataTable.DefaultView.Cast<DataRowView>().Where(row => source.Equals(row["Source"])).Select(row => row["Level"]));
+            }
+            finally
+            {
+                Config.WindowsClientConfigOptions = shipped;
+                typeof(AuditSystem).TypeInitializer.Invoke(null, null);
             }
         }
 

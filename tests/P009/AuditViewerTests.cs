@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
 using Xunit;
@@ -17,30 +18,43 @@ namespace TeltaNia.Tests.P009
             P009Environment.Prepare();
         }
 
+        private static void Log(string source, string text)
+        {
+            var cache = new AuditEntryCache();
+            cache.LogAuditEntry(new DAuditEntry("Info", "-", source, "OnViewer", source, text));
+            cache.Flush();
+        }
+
         [Fact]
-        public void ViewerShowsTheLoggedEntries()
+        public void ViewerShowsTheLoggedEntriesAndThoseFlushedOnOtherThreadsWhileLive()
         {
             AuditSystem.Start();
             string source = "P009Viewer" + Guid.NewGuid().ToString("N");
-            var cache = new AuditEntryCache();
-            cache.LogAuditEntry(new DAuditEntry("Info", "-", source, "OnViewer", source, "shown in the viewer"));
-            cache.Flush();
+            Log(source, "shown in the viewer");
 
             using (var viewer = new FormAuditViewerWindow())
             {
                 viewer.Show();
                 var grid = (DataGridView)typeof(FormAuditViewerWindow).GetField("DataGridAuditLog", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
+                Func<int> shown = () => grid.Rows.Cast<DataGridViewRow>().Count(row => source.Equals(row.Cells[5].Value));
                 var watch = Stopwatch.StartNew();
-                while ((grid.DataSource != AuditSystem.AuditDataTable || grid.Rows.Count == 0) && watch.ElapsedMilliseconds < 15000)
+                while ((grid.DataSource != AuditSystem.AuditDataTable || shown() == 0) && watch.ElapsedMilliseconds < 15000)
                 {
                     Application.DoEvents();
                 }
                 Assert.Same(AuditSystem.AuditDataTable, grid.DataSource);
-                Assert.Contains(grid.Rows.Cast<DataGridViewRow>(), row => source.Equals(row.Cells[5].Value));
-                if (Environment.GetEnvironmentVariable("P009_SCREENSHOT") is string file)
+                Assert.Equal(1, shown());
+
+                // live, as the Resume button leaves it, while the browser handlers flush on their threads
+                AuditSystem.Resume(false);
+                Task flushes = Task.Run(() => { for (int i = 0; i < 2000; i++) Log(source, "entry " + i); });
+                while ((!flushes.IsCompleted || shown() < 2001) && watch.ElapsedMilliseconds < 30000)
                 {
-                    Process.Start("import", "-window root " + file).WaitForExit();
+                    Application.DoEvents();
                 }
+                flushes.Wait();
+                Assert.False(viewer.IsDisposed);
+                Assert.Equal(2001, shown());
                 viewer.Close();
             }
             AuditSystem.Resume(true);

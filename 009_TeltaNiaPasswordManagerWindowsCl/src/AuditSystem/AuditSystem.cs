@@ -7,9 +7,10 @@ using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
 {
     /// <summary>
-    /// The client's audit log. Entries flushed by an AuditEntryCache land in AuditDataTable (the
-    /// viewer's grid), or in AuditDataTablePause while the system is paused, and move over on
-    /// Resume. AuditDataTableDumm is the empty table the viewer shows while it opens. The filter
+    /// The client's audit log. Entries, flushed by an AuditEntryCache on the browser handlers'
+    /// threads, wait in AuditDataTablePause and reach AuditDataTable (the viewer's grid) only on
+    /// the viewer's UI thread: on its timer's tick unless paused, on Resume and on Stop.
+    /// AuditDataTableDumm is the empty table the viewer shows while it opens. The filter
     /// dictionaries hold every level, status, source, "source;sub source" and proxy module seen,
     /// with the viewer's choice; their ...Active strings are DataView row filter terms, combined
     /// by BuildAndApplyCombinedFilterString.
@@ -55,10 +56,50 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
 
         static AuditSystem()
         {
+            // The filters start from the entries the config lists; values first seen join them as it says.
+            AuditDataFilterLevelsActive = ReadDefaultFilter(AuditDataFilterLevels, "Level", "Levels");
+            AuditDataFilterStatusesActive = ReadDefaultFilter(AuditDataFilterStatuses, "Status", "Statuses");
+            AuditDataFilterSourcesActive = ReadDefaultFilter(AuditDataFilterSources, "Source", "Sources");
+            AuditDataFilterLevelsAddNewAsActive = ReadAddNewAsActive("Levels");
+            AuditDataFilterSourcesAddNewAsActive = ReadAddNewAsActive("Sources");
+            AuditDataFilterSubSourcesAddNewAsActive = ReadAddNewAsActive("SubSources");
+            AuditDataFilterProxyModulesAddNewAsActive = ReadAddNewAsActive("ProxyModules");
+            BuildAndApplyCombinedFilterString();
             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemAutoStart)
             {
                 Start();
             }
+        }
+
+        /// <summary>
+        /// Enters the config's default enabled and disabled values of a filter (lists separated by
+        /// ";") and gives its term as the viewer's Save builds it, the enabled values joined with
+        /// OR after "1 = 0", which stands for none, so values first seen can still join.
+        /// </summary>
+        private static string ReadDefaultFilter(Dictionary<string, bool> filter, string column, string subject)
+        {
+            foreach (bool enabled in new[] { true, false })
+            {
+                string option = "BrowserWindow-LogToAuditSystem-Default" + (enabled ? "Enabled" : "Disabled") + subject;
+                if (!Config.ConfigOptionExistAndIsNotNull(option)) continue;
+                foreach (string key in Config.WindowsClientConfigOptions[option].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    filter[key] = enabled;
+                }
+            }
+            if (filter.Count == 0) return null;
+            string active = "1 = 0";
+            foreach (KeyValuePair<string, bool> entry in filter)
+            {
+                if (entry.Value) active += string.Format(" OR [{0}] = '{1}'", column, entry.Key);
+            }
+            return active;
+        }
+
+        private static bool ReadAddNewAsActive(string subject)
+        {
+            string option = "BrowserWindow-LogToAuditSystem-AddNewAsActive" + subject;
+            return !Config.ConfigOptionExistAndIsNotNull(option) || Config.WindowsClientConfigOptions[option].Equals("True", StringComparison.OrdinalIgnoreCase);
         }
 
         private static DataTable CreateTable(string name)
@@ -185,17 +226,17 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
         }
 
         /// <summary>
-        /// Takes the entries of a flushed cache while the system is activated.
+        /// Takes the entries of a flushed cache while the system is activated, on the flushing
+        /// thread: they wait aside until the viewer's UI thread moves them in.
         /// </summary>
         internal static void Add(IEnumerable<DAuditEntry> auditEntries)
         {
             lock (Sync)
             {
                 if (!Config.LogToAuditSystemActivated) return;
-                DataTable target = Config.LogToAuditSystemPaused ? AuditDataTablePause : AuditDataTable;
                 foreach (DAuditEntry auditEntry in auditEntries)
                 {
-                    AddRow(target, auditEntry);
+                    AddRow(AuditDataTablePause, auditEntry);
                 }
                 AuditSystemActivityTime = DateTime.UtcNow;
             }
@@ -203,8 +244,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
 
         private static void LogOwnEntry(string text)
         {
-            DataTable target = Config.LogToAuditSystemPaused ? AuditDataTablePause : AuditDataTable;
-            AddRow(target, new DAuditEntry(DAuditTypes.Info.ToString(), "-", OwnName, OwnName, OwnName, text));
+            AddRow(AuditDataTablePause, new DAuditEntry(DAuditTypes.Info.ToString(), "-", OwnName, OwnName, OwnName, text));
             AuditSystemActivityTime = DateTime.UtcNow;
         }
 
@@ -243,6 +283,18 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
                 string value = column == "SubSource" ? key.Substring(key.IndexOf(';') + 1) : key;
                 active = active + string.Format(" OR [{0}] = '{1}'", column, value);
                 AuditDataFilterNeedsRebuild = true;
+            }
+        }
+
+        /// <summary>
+        /// Moves the entries waiting aside into the audit table unless paused; the viewer's timer
+        /// calls it on the UI thread, the only one the grid's table may change on.
+        /// </summary>
+        internal static void MoveArrivedEntries()
+        {
+            lock (Sync)
+            {
+                if (!Config.LogToAuditSystemPaused) MovePausedEntries();
             }
         }
 

@@ -15,10 +15,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
     {
         #region Logging
 
-        /// <summary>
-        /// One logger per declaring type. Each handler below wraps its work in a Tracer and only
-        /// calls Success when no exception occurred.
-        /// </summary>
+        // The logger is declared in FormAuditViewerWindow.6.cs.
 
         #endregion Logging
 

@@ -714,6 +714,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
                         Application.DoEvents();
                     }
 
+                    // Entries flushed on the browser handlers' threads reach the bound table here.
+                    AuditSystem.MoveArrivedEntries();
+
                     // The filter is rebuilt only when the audit system flags it, not on every
                     // tick.
                     if (AuditSystem.AuditDataFilterNeedsRebuild)
