@@ -16,6 +16,7 @@ using TeltaNia.Crypto.Contract.Interface;
 using TeltaNia.PasswordManager.WindowsClient.BrowserMain;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection;
 using Xunit;
 
 namespace TeltaNia.Tests.P007
@@ -74,6 +75,8 @@ namespace TeltaNia.Tests.P007
             Config.ServerAndProxySelectionThreadIsRunning = false;
             Config.ServerAndProxySelectionThreadHasCompleted = false;
             Config.FlowControl -= FlowControls.ServerAndProxySelectionThreadIsCompletedFailedTryAgain_SendKeepAlive;
+            // The probe carries the session package, encrypted behind the crypto gate: a test engine.
+            typeof(ServerAndProxySelection).GetField("CryptoEngine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Base64Engine().GetTransparentProxy());
         }
 
         [Theory]
@@ -153,7 +156,7 @@ namespace TeltaNia.Tests.P007
                 Program.ApplyCommandLineArguments(new[] { "LogonUI" });
 
                 Assert.Equal(DialogResult.OK, RunSplash("InitializeSession", out _));
-                Assert.Equal("GET http://server.test:18188/DalneNorClient/Default.aspx HTTP/1.1", requestLine);
+                Assert.StartsWith("GET http://server.test:18188/DalneNorClient/Default.aspx?wSInf=", requestLine);
             }
             finally
             {

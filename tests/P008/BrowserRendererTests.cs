@@ -22,6 +22,7 @@ namespace TeltaNia.Tests.P008
             Config.LogToAuditSystemActivated = true;
 
             Assert.Equal(0, Program.Main(new[] { "--type=renderer" }));
+            AuditSystem.MoveArrivedEntries(); // as the audit viewer's tick does
 
             var texts = AuditSystem.AuditDataTable.Rows.Cast<DataRow>()
                 .Where(r => "BrowserRenderer".Equals(r["Source"]))

@@ -14,6 +14,7 @@ using TeltaNia.Common.Util;
 using TeltaNia.Crypto.Contract.Interface;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
+using TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection;
 using TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient;
 using Xunit;
 
@@ -55,6 +56,8 @@ namespace TeltaNia.Tests.P011
                 handlers.Remove(Registry.CurrentUser);
                 handlers.Remove(Registry.LocalMachine);
             }
+            // The server probe carries the session package, encrypted behind the crypto gate: the test engine.
+            typeof(ServerAndProxySelection).GetField("CryptoEngine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Engine);
         }
 
         public EnrollmentEnforcementClientTests()

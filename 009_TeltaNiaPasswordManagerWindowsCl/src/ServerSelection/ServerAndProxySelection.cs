@@ -752,12 +752,12 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                         sessionInfo.WCSessionInfoLanguage = dotNetCultureInfo.TwoLetterISOLanguageName;
                         sessionInfo.WCSessionInfoTimeZoneName = TimeZone.CurrentTimeZone.StandardName;
                         sessionInfo.WCSessionInfoTimeZone = TimeZone.CurrentTimeZone.GetUtcOffset(now).TotalMinutes.ToString();
-                        if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-ServiceAndServerSelection-IncludeIPAddressInSessionInfoPackage") && Config.WindowsClientConfigOptions["BrowserWindow-ServiceAndServerSelection-IncludeIPAddressInSessionInfoPackage"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                        if (Config.ConfigOptionExistAndIsNotNull("SplashWindow-ServiceAndServerSelection-IncludeIPAddressInSessionInfoPackage") && Config.WindowsClientConfigOptions["SplashWindow-ServiceAndServerSelection-IncludeIPAddressInSessionInfoPackage"].Equals("True", StringComparison.OrdinalIgnoreCase))
                         {
                             sessionInfo.WCSessionInfoIPAddress = WindowsClientHelper.GetLocalIPAddress();
                         }
-                        if ((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-ServiceAndServerSelection-IncludeGeolocationInSessionInfoPackage")) &&
-                            (Config.WindowsClientConfigOptions["BrowserWindow-ServiceAndServerSelection-IncludeGeolocationInSessionInfoPackage"].Equals("True", StringComparison.OrdinalIgnoreCase)))
+                        if ((Config.ConfigOptionExistAndIsNotNull("SplashWindow-ServiceAndServerSelection-IncludeGeolocationInSessionInfoPackage")) &&
+                            (Config.WindowsClientConfigOptions["SplashWindow-ServiceAndServerSelection-IncludeGeolocationInSessionInfoPackage"].Equals("True", StringComparison.OrdinalIgnoreCase)))
                         {
                             sessionInfo.WCSessionInfoGeoLocation = WindowsClientHelper.GetGeoLocation();
                         }
