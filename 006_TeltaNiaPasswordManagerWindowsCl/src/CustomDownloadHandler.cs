@@ -254,7 +254,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                     // The option must exist, be non-null and equal "True" ignoring case. Any other
                     // value, or its absence, selects the custom implementation.
-                    if ((Common.Configuration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDownloadHandler-CanDownload-UseDefaultImplementation")) && (Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-CustomDownloadHandler-CanDownload-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)))
+                    if ((Common.Configuration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodCanDownload-UseDefaultImplementation")) && (Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodCanDownload-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)))
                     {
                         String message = "Configured to use default implementation.";
                         if (CustomDownloadHandler.Logger.IsDebugEnabled) CustomDownloadHandler.Logger.Debug(message);
@@ -500,7 +500,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                     // Only a case-insensitive "True" selects the base implementation. Otherwise
                     // the custom branch decides whether Continue is called.
-                    if ((Common.Configuration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDownloadHandler-OnBeforeDownload-UseDefaultImplementation")) && (Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-CustomDownloadHandler-OnBeforeDownload-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)))
+                    if ((Common.Configuration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnBeforeDownload-UseDefaultImplementation")) && (Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnBeforeDownload-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)))
                     {
                         String message = "Configured to use default implementation.";
                         if (CustomDownloadHandler.Logger.IsDebugEnabled) CustomDownloadHandler.Logger.Debug(message);
@@ -716,7 +716,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
                     // Only a case-insensitive "True" selects the base implementation. Otherwise
                     // the custom branch below applies its Pause/Resume/None/Cancel choice.
-                    if ((Common.Configuration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDownloadHandler-OnDownloadUpdated-UseDefaultImplementation")) && (Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-CustomDownloadHandler-OnDownloadUpdated-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)))
+                    if ((Common.Configuration.Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnDownloadUpdated-UseDefaultImplementation")) && (Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnDownloadUpdated-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)))
                     {
                         String message = "Configured to use default implementation.";
                         if (CustomDownloadHandler.Logger.IsDebugEnabled) CustomDownloadHandler.Logger.Debug(message);

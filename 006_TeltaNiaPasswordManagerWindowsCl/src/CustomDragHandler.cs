@@ -142,7 +142,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
             // Read on each call, so changing the setting affects the next drag without a restart.
             // A missing option, or any value other than "True" in any letter case, keeps the
             // custom behaviour that blocks the drag.
-            bool useDefaultImplementation = (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDragHandler-OnDragEnter-UseDefaultImplementation")) && (Config.WindowsClientConfigOptions["BrowserWindow-CustomDragHandler-OnDragEnter-UseDefaultImplementation"].Equals("True",StringComparison.OrdinalIgnoreCase));
+            bool useDefaultImplementation = (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDragHandler-MethodOnDragEnter-UseDefaultImplementation")) && (Config.WindowsClientConfigOptions["BrowserWindow-CustomDragHandler-MethodOnDragEnter-UseDefaultImplementation"].Equals("True",StringComparison.OrdinalIgnoreCase));
 
             // The flow cache below is created exactly when this is true, so from there on this
             // flag and the internal-action flag are always true or false together.
@@ -449,7 +449,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
             // Read on each call, as for drag enter; a missing option or any value other than
             // "True" keeps the custom path, which only logs.
-            bool useDefaultImplementation = (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDragHandler-OnDraggableRegionsChanged-UseDefaultImplementation")) && (Config.WindowsClientConfigOptions["BrowserWindow-CustomDragHandler-OnDraggableRegionsChanged-UseDefaultImplementation"].Equals("True",StringComparison.OrdinalIgnoreCase));
+            bool useDefaultImplementation = (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomDragHandler-MethodOnDraggableRegionsChanged-UseDefaultImplementation")) && (Config.WindowsClientConfigOptions["BrowserWindow-CustomDragHandler-MethodOnDraggableRegionsChanged-UseDefaultImplementation"].Equals("True",StringComparison.OrdinalIgnoreCase));
 
             bool logToAuditSourceExternalUi = (Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated);
 

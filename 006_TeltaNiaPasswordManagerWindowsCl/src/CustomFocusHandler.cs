@@ -374,8 +374,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     // Case-insensitive match, so "true" and "TRUE" also select the base behaviour.
                     // A missing option, null or any other value falls through to the custom
                     // branch.
-                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFocusHandler-OnGotFocus-UseDefaultImplementation") &&
-                        Config.WindowsClientConfigOptions["BrowserWindow-CustomFocusHandler-OnGotFocus-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFocusHandler-OnGotFocusDefaultValue-UseDefaultImplementation") &&
+                        Config.WindowsClientConfigOptions["BrowserWindow-CustomFocusHandler-OnGotFocusDefaultValue-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         #region Use default implementation
                         string dataLineText = "Configured to use default implementation.";
@@ -810,8 +810,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     bool returnValue = false;
                     // Case-insensitive "True" selects the base decision. Anything else, including
                     // a missing option, selects the custom one.
-                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFocusHandler-OnSetFocus-UseDefaultImplementation") &&
-                        Config.WindowsClientConfigOptions["BrowserWindow-CustomFocusHandler-OnSetFocus-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFocusHandler-OnSetFocusDefaultValue-UseDefaultImplementation") &&
+                        Config.WindowsClientConfigOptions["BrowserWindow-CustomFocusHandler-OnSetFocusDefaultValue-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         #region Use default implementation
                         string dataLineText = "Configured to use default implementation.";
@@ -1253,8 +1253,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     #region Custom/Default implementation
                     // Case-insensitive "True" selects the base handler. A missing option or any
                     // other value selects the custom branch.
-                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFocusHandler-OnTakeFocus-UseDefaultImplementation") &&
-                        Config.WindowsClientConfigOptions["BrowserWindow-CustomFocusHandler-OnTakeFocus-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomFocusHandler-OnTakeFocusDefaultValue-UseDefaultImplementation") &&
+                        Config.WindowsClientConfigOptions["BrowserWindow-CustomFocusHandler-OnTakeFocusDefaultValue-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         #region Use default implementation
                         string dataLineText = "Configured to use default implementation.";

@@ -327,7 +327,7 @@ Return Value:
           bool returnValue = false;
           // Only an option value equal to "True", ignoring case, selects the base handler. A
           // missing option or any other value selects the suppressing custom path.
-          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-OnJSDialog-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-OnJSDialog-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
+          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-ForMethodOnJSDialog-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-ForMethodOnJSDialog-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
           {
             #region ConfiguredToUseDefaultImplementation
             
@@ -745,7 +745,7 @@ Return Value:
           bool returnValue = false;
           // Only a value equal to "True", ignoring case, uses the base handler. Anything else,
           // including a missing option, suppresses the prompt.
-          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-OnBeforeUnloadDialog-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-OnBeforeUnloadDialog-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
+          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-ForMethodOnBeforeUnloadDialog-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-ForMethodOnBeforeUnloadDialog-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
           {
             #region ConfiguredToUseDefaultImplementation
             
@@ -1114,7 +1114,7 @@ Return Value:
 
           // Only a value equal to "True", ignoring case, runs the base reset. Otherwise the call
           // only produces log entries.
-          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-OnResetDialogState-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-OnResetDialogState-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
+          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-ForMethodOnResetDialogState-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-ForMethodOnResetDialogState-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
           {
             #region ConfiguredToUseDefaultImplementation
             
@@ -1459,7 +1459,7 @@ Return Value:
 
           // Only a value equal to "True", ignoring case, runs the base handler. Any other value
           // only logs.
-          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-OnDialogClosed-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-OnDialogClosed-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
+          if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomJsDialogHandler-ForMethodOnDialogClosed-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomJsDialogHandler-ForMethodOnDialogClosed-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase))
           {
             #region ConfiguredToUseDefaultImplementation
             

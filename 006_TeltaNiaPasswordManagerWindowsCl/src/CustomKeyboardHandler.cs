@@ -173,7 +173,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers {
                     returnValue = false;
                     // The option must exist, be non-null and equal "True" ignoring case. Any other
                     // value, or no value, selects the custom branch.
-                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomKeyboardHandler-OnPreKeyEvent-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomKeyboardHandler-OnPreKeyEvent-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)) {
+                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomKeyboardHandler-OnPreKeyEventDefaultValue-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomKeyboardHandler-OnPreKeyEventDefaultValue-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)) {
                         {
                             string logStatement = string.Format("Configured to use default implementation.");
                             if (Logger.IsDebugEnabled)
@@ -378,7 +378,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers {
                     returnValue = false;
                     // Only an existing, non-null option equal to "True", ignoring case, selects
                     // the base implementation.
-                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomKeyboardHandler-OnKeyEvent-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomKeyboardHandler-OnKeyEvent-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)) {
+                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomKeyboardHandler-OnKeyEventDefaultValue-UseDefaultImplementation") && Config.WindowsClientConfigOptions["BrowserWindow-CustomKeyboardHandler-OnKeyEventDefaultValue-UseDefaultImplementation"].Equals("True", StringComparison.OrdinalIgnoreCase)) {
                         {
                             string logStatement = string.Format("Configured to use default implementation.");
                             if (Logger.IsDebugEnabled)

@@ -1718,27 +1718,27 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
                     CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDisplayHandler-OnConsoleMessage-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CanDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodCanDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
                     
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-OnBeforeDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnBeforeDownload-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
                     
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-OnDownloadUpdated-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDownloadHandler-CallDefaultImplementationForMethodOnDownloadUpdated-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDragHandler-OnDragEnter-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDragHandler-MethodOnDragEnter-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
                     
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDragHandler-OnDraggableRegionsChanged-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomDragHandler-MethodOnDraggableRegionsChanged-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
                     CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFindHandler-OnFindResult-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFocusHandler-OnSetFocus-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFocusHandler-OnGotFocus-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFocusHandler-OnTakeFocus-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFocusHandler-OnSetFocusDefaultValue-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFocusHandler-OnGotFocusDefaultValue-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFocusHandler-OnTakeFocusDefaultValue-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
                     CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFrameHandler-OnFrameAttached-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
@@ -1747,13 +1747,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
                     CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomFrameHandler-OnMainFrameChanged-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-OnJSDialog-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-OnBeforeUnloadDialog-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-OnResetDialogState-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-OnDialogClosed-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-ForMethodOnJSDialog-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-ForMethodOnBeforeUnloadDialog-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-ForMethodOnResetDialogState-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomJsDialogHandler-ForMethodOnDialogClosed-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomKeyboardHandler-OnPreKeyEvent-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
-                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomKeyboardHandler-OnKeyEvent-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomKeyboardHandler-OnPreKeyEventDefaultValue-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
+                    CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomKeyboardHandler-OnKeyEventDefaultValue-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
 
                     // Never set to true
                     CheckConfigOptionForStringValueWithRestriction("BrowserWindow-CustomLifeSpanHandler-DoClose-UseDefaultImplementation", new List<String>() { "True", "False" }, defaultValue: "False");
