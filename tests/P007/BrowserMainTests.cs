@@ -16,7 +16,6 @@ using TeltaNia.Crypto.Contract.Interface;
 using TeltaNia.PasswordManager.WindowsClient.BrowserMain;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection;
 using Xunit;
 
 namespace TeltaNia.Tests.P007
@@ -75,8 +74,7 @@ namespace TeltaNia.Tests.P007
             Config.ServerAndProxySelectionThreadIsRunning = false;
             Config.ServerAndProxySelectionThreadHasCompleted = false;
             Config.FlowControl -= FlowControls.ServerAndProxySelectionThreadIsCompletedFailedTryAgain_SendKeepAlive;
-            // The probe carries the session package, encrypted behind the crypto gate: a test engine.
-            typeof(ServerAndProxySelection).GetField("CryptoEngine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Base64Engine().GetTransparentProxy());
+            Base64Engine.HandToServerProbe(new Base64Engine().GetTransparentProxy());
         }
 
         [Theory]

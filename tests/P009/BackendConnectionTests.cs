@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using TeltaNia.PasswordManager.WindowsClient.Common.OpenService;
@@ -32,15 +31,12 @@ namespace TeltaNia.Tests.P009
                 List<DService> shipped = Config.WindowsClientConfig.Services;
                 DService shippedService = Config.SelectedService;
                 DServer shippedServer = Config.SelectedServer;
-                // The probe carries the session package, encrypted behind the crypto gate: a test engine.
-                FieldInfo engine = typeof(ServerAndProxySelection).GetField("CryptoEngine", BindingFlags.NonPublic | BindingFlags.Static);
-                object shippedEngine = engine.GetValue(null);
                 string selected;
+                object shippedEngine = Base64Engine.HandToServerProbe(new Base64Engine().GetTransparentProxy());
                 try
                 {
                     Config.SelectedService = null;
                     Config.SelectedServer = null;
-                    engine.SetValue(null, new Base64Engine().GetTransparentProxy());
                     // one service without conditions, so its servers are probed in order
                     Config.WindowsClientConfig.Services = new List<DService>
                     {
@@ -54,7 +50,7 @@ namespace TeltaNia.Tests.P009
                     Config.WindowsClientConfig.Services = shipped;
                     Config.SelectedService = shippedService;
                     Config.SelectedServer = shippedServer;
-                    engine.SetValue(null, shippedEngine);
+                    Base64Engine.HandToServerProbe(shippedEngine);
                 }
                 Assert.Equal(answering, selected);
             }

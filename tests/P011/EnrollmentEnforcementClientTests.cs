@@ -14,7 +14,6 @@ using TeltaNia.Common.Util;
 using TeltaNia.Crypto.Contract.Interface;
 using TeltaNia.PasswordManager.WindowsClient.Common;
 using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
-using TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection;
 using TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient;
 using Xunit;
 
@@ -56,8 +55,7 @@ namespace TeltaNia.Tests.P011
                 handlers.Remove(Registry.CurrentUser);
                 handlers.Remove(Registry.LocalMachine);
             }
-            // The server probe carries the session package, encrypted behind the crypto gate: the test engine.
-            typeof(ServerAndProxySelection).GetField("CryptoEngine", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Engine);
+            Base64Engine.HandToServerProbe(Engine);
         }
 
         public EnrollmentEnforcementClientTests()

@@ -4,6 +4,7 @@ using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using System.Text;
 using TeltaNia.Crypto.Contract.Interface;
+using TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection;
 
 namespace TeltaNia.Tests
 {
@@ -14,6 +15,18 @@ namespace TeltaNia.Tests
     internal sealed class Base64Engine : RealProxy
     {
         public Base64Engine() : base(typeof(ICryptoEngine)) { }
+
+        /// <summary>
+        /// Hands the server probe's static engine the given one and returns the one it had: the probe carries the
+        /// session package, encrypted behind the crypto gate.
+        /// </summary>
+        internal static object HandToServerProbe(object engine)
+        {
+            FieldInfo field = typeof(ServerAndProxySelection).GetField("CryptoEngine", BindingFlags.NonPublic | BindingFlags.Static);
+            object had = field.GetValue(null);
+            field.SetValue(null, engine);
+            return had;
+        }
 
         public override IMessage Invoke(IMessage msg)
         {
