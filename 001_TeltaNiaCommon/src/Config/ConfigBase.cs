@@ -176,7 +176,7 @@ namespace TeltaNia.Common.Config
         }
 
         /// <summary>
-        /// DefaultValueDateTime is never read by Value; see Value.
+        /// Value returns DefaultValueDateTime when the lookup misses; see Value.
         /// </summary>
         protected ConfigBase(string valueName, DateTime _defaultValue)
         {
@@ -379,6 +379,10 @@ namespace TeltaNia.Common.Config
                 // The integer default applies only on a miss. A hit is returned as stored, so a
                 // WebConfig or REG_SZ value comes back as a string, not an int.
                 return ValueNoDefault() ?? DefaultValueInteger;
+            }
+            else if (ValueType.Equals("datetime"))
+            {
+                return ValueNoDefault() ?? DefaultValueDateTime;
             }
             else
             {
@@ -785,7 +789,7 @@ namespace TeltaNia.Common.Config
         public string ValueName { get; protected set; }
 
         /// <summary>
-        /// Value only recognises "string" and "integer" here; every other text takes the string
+        /// Value only recognises "string", "integer" and "datetime" here; every other text takes the string
         /// path.
         /// </summary>
         public string ValueType { get; set; }
