@@ -12,7 +12,7 @@ namespace TeltaNia.Common.Config
         {
         }
 
-        public ConfigBooleanUpdateable(string _valueName, string _defaultValue, ConfigBase.ConfigSource _source, string _organizationId = null, string _extraInfo = null) : base(_valueName, _defaultValue)
+        public ConfigBooleanUpdateable(string _valueName, string _defaultValue, ConfigBase.ConfigSource _source, string _organizationId = null, string _extraInfo = null) : base(_valueName, _defaultValue, _source, _extraInfo)
         {
         }
     }
