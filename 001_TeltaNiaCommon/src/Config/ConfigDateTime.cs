@@ -17,7 +17,7 @@ namespace TeltaNia.Common.Config {
             if (objectValue == null) return DefaultValueDateTime;
             else if (objectValue is DateTime) return (DateTime)objectValue;
             else if (objectValue is string) return (((string)objectValue != string.Empty) ? DateTime.Parse((string)objectValue) : DefaultValueDateTime);
-            else if (objectValue is int) return (DateTime)objectValue;
+            else if (objectValue is int) return new DateTime((int)objectValue);
             else return DateTime.Parse(objectValue.ToString());
 
         }
