@@ -5,7 +5,7 @@ namespace TeltaNia.Common.Config
         public string Value()
         {
             object _val = base.Value();
-            if (_val is string)
+            if (_val == null || _val is string)
             {
                 return (string)_val;
             }
