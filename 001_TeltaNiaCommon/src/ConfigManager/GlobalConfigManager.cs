@@ -299,7 +299,7 @@ namespace TeltaNia.Common.ConfigManager
                                 }
 
                                 /// global
-                                if (!globalContextNotConfigured && organizationId != "00000000-0000-0000-0000-000000000000")
+                                if (!globalContextNotConfigured)
                                 {
                                     // The global value is read under the plain key, and a null key
                                     // becomes an empty string.
@@ -379,7 +379,7 @@ namespace TeltaNia.Common.ConfigManager
                                 }
 
                                 /// global
-                                if (!globalContextNotConfigured && organizationId != "00000000-0000-0000-0000-000000000000")
+                                if (!globalContextNotConfigured)
                                 {
                                     var globalConfigValueStr = new Config.ConfigDateTime(
                                         configKey ?? "", DateTime.MinValue, source).ValueNoDefault();
@@ -454,7 +454,7 @@ namespace TeltaNia.Common.ConfigManager
                                 }
 
                                 /// global
-                                if (!globalContextNotConfigured && organizationId != "00000000-0000-0000-0000-000000000000")
+                                if (!globalContextNotConfigured)
                                 {
                                     // Global integer read under the plain key.
                                     var globalConfigValueStr = new Config.ConfigInteger(
@@ -530,7 +530,7 @@ namespace TeltaNia.Common.ConfigManager
                                 }
 
                                 /// global
-                                if (!globalContextNotConfigured && organizationId != "00000000-0000-0000-0000-000000000000")
+                                if (!globalContextNotConfigured)
                                 {
                                     var globalConfigValueStr = new Config.ConfigString(
                                         configKey ?? "", null, source).ValueNoDefault();
