@@ -669,7 +669,7 @@ namespace TeltaNia.Common.ErrorCodes
             ecResetPassword_Fail = new ErrorCode(m.ToString(), "Password could not be reset.",
                 ExternalErrorCode.eecResetPassword_Fail, IdExceptions.DalneNorException);
 
-            m = Messages.ResetPassword_PwdComplexity;
+            m = Messages.ResetPassword_Fail_PwdPolicy;
             ecResetPassword_Fail_PwdPolicy = new ErrorCode(m.ToString(),
                 "Reset Password, Generic Password Policy violated", ExternalErrorCode.eecResetPassword_Fail_PwdPolicy,
                 IdExceptions.DalneNorUserParameterException);
@@ -1860,7 +1860,7 @@ namespace TeltaNia.Common.ErrorCodes
                 "The maximum number of Password Reset/Change operations per Hour of {0} has already been used",
                 ExternalErrorCode.eecPasswordPolicy_Violation_HistoryBasic_MaximumChangesPerHour, IdExceptions.FPPasswordPolicyException);
 
-            m = Messages.PasswordPolicy_Violation_Basic_MinimumCountOfLettersUppercaseMultiple;
+            m = Messages.PasswordPolicy_Violation_HistoryBasic_MaximumChangesPerDay;
             ecPasswordPolicy_Violation_HistoryBasic_MaximumChangesPerDay = new ErrorCode(m.ToString(),
                 "The maximum number of Password Reset/Change operations per Day of {0} has already been used",
                 ExternalErrorCode.eecPasswordPolicy_Violation_HistoryBasic_MaximumChangesPerDay, IdExceptions.FPPasswordPolicyException);
