@@ -1,12 +1,17 @@
-// Stand-in for Windows' ADSI COM library (ActiveDs): only the NameTranslate members and
-// ADS_NAME_TYPE_ENUM values that TeltaNia.Common's DomainInfo calls. There is no directory
-// here: a name can be read back only in the format it was set in; any other format is not
+// Stand-in for Windows' ADSI COM library (ActiveDs): only the NameTranslate members and the
+// ADS_NAME_INITTYPE_ENUM and ADS_NAME_TYPE_ENUM values that TeltaNia.Common's DomainInfo calls.
+// There is no directory here: a name can be read back only in the format it was set in; any other format is not
 // found, as ADSI answers when no domain controller can translate the name.
 using System;
 using System.Runtime.InteropServices;
 
 namespace ActiveDs
 {
+    public enum ADS_NAME_INITTYPE_ENUM
+    {
+        ADS_NAME_INITTYPE_GC = 3
+    }
+
     public enum ADS_NAME_TYPE_ENUM
     {
         ADS_NAME_TYPE_NT4 = 3,
@@ -19,6 +24,13 @@ namespace ActiveDs
 
         private int _setType;
         private string _name;
+
+        /// <summary>
+        /// There is no directory to bind to, so nothing is bound.
+        /// </summary>
+        public void Init(int lnSetType, string bstrADsPath)
+        {
+        }
 
         public void Set(int lnSetType, string bstrADsPath)
         {

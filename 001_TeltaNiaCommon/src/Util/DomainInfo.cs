@@ -669,6 +669,7 @@ namespace TeltaNia.Common.Util
                     try
                     {
                         ActiveDs.NameTranslate translate = new ActiveDs.NameTranslate();
+                        translate.Init((int)ActiveDs.ADS_NAME_INITTYPE_ENUM.ADS_NAME_INITTYPE_GC, "");
                         translate.Set((int)ActiveDs.ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_NT4, $"{objDomainInfo.UserDomainNetbiosName}\\{objDomainInfo.UserName}");
 
                         var result = translate.Get((int)ActiveDs.ADS_NAME_TYPE_ENUM.ADS_NAME_TYPE_USER_PRINCIPAL_NAME);
