@@ -135,9 +135,8 @@ namespace TeltaNia.Common.Util
         }
 
         /// <summary>
-        /// Overrides the configured algorithm. The name is matched case-sensitively here but
-        /// case-insensitively in ComputeHash(), so "pbkdf2" skips the salt handling below and
-        /// ComputeHash() then generates its own salt.
+        /// Overrides the configured algorithm. The name is matched case-insensitively here, as in
+        /// ComputeHash(), so "pbkdf2" uses the salt handling below.
         /// </summary>
         public static string ComputeHash(string _sPlainText, string _sHashAlgorithmName = "PBKDF2", string _sSalt = null, int _iHashIterations = 10000, int _iHashLength = 64, int _iSaltSize = 80)
         {
@@ -146,7 +145,7 @@ namespace TeltaNia.Common.Util
             oHashUtil.HashAlgorithmName = _sHashAlgorithmName;
             oHashUtil.HashIterations = _iHashIterations;
             oHashUtil.HashLength = _iHashLength;
-            if (_sHashAlgorithmName.Equals("PBKDF2"))
+            if (_sHashAlgorithmName.Equals("PBKDF2", StringComparison.InvariantCultureIgnoreCase))
             {
                 // A null or empty salt gets a fresh random 80-byte salt, so two calls with the
                 // same text give different hashes.
