@@ -23,12 +23,21 @@ namespace TeltaNia.Common.Util
 			// Captured by the wrapper so the timeout branch can abort the thread that actually
 			// runs the callback.
 			Thread workingThread = null;
+			var startLock = new object();
+			var timedOut = false;
 
 			var wrapper =
 				(Wrapper)
 					delegate
 					{
-						workingThread = Thread.CurrentThread;
+						lock (startLock)
+						{
+							if (timedOut)
+							{
+								return;
+							}
+							workingThread = Thread.CurrentThread;
+						}
 						_CallBackAction.Invoke();
 					};
 
@@ -44,6 +53,14 @@ namespace TeltaNia.Common.Util
 			}
 			else
 			{
+				lock (startLock)
+				{
+					timedOut = true;
+					if (workingThread == null)
+					{
+						throw new TimeoutException(string.Format("Method call did not start within timeout of {0} ms", _TimeoutMilliSeconds));
+					}
+				}
 				workingThread.Abort();
 
 				// Polls once a second, so the caller can wait about 10 more seconds before the
