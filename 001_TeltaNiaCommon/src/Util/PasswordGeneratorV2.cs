@@ -138,6 +138,7 @@ namespace TeltaNia.Common.Util
 			// draws discarded at the start.
 			var attempts = 10000;
 			var first = true;
+			CurrentTypes.Clear();
 			while (CurrentTypes.Count < MinDifferentTypes && attempts > 0)
 			{
 				// 1 clean up
