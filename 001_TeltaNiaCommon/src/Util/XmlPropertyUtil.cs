@@ -327,13 +327,13 @@ namespace TeltaNia.Common.Util
         }
 
         /// <summary>
-        /// Reads the children of FirstChild, not DocumentElement. A document that starts with an
-        /// XML declaration or a comment would list that node's children instead of the keys.
+        /// Reads the children of DocumentElement, so a leading XML declaration or comment is
+        /// skipped.
         /// </summary>
         public List<string> GetKeys()
         {
             var result = new List<string>();
-            foreach (XmlNode keyNode in this.WorkingDocument.FirstChild.ChildNodes)
+            foreach (XmlNode keyNode in this.WorkingDocument.DocumentElement.ChildNodes)
             {
                 result.Add(keyNode.Name);
             }
