@@ -902,7 +902,7 @@ namespace TeltaNia.Common.Logging
         {
             if (IsEnabledFor(Level.Qa))
             {
-                Logger.Log(ThisDeclaringType, Level.Verbose.SuperLevel, _Message, _Ex);
+                Logger.Log(ThisDeclaringType, Level.Qa.SuperLevel, _Message, _Ex);
             }
         }
 
