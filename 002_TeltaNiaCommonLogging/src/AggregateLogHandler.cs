@@ -452,7 +452,7 @@ namespace TeltaNia.Common.Logging
                                 DateTime tmpEndTime = DateTime.UtcNow;
                                 wholeLog.Append(
                                     string.Format(
-                                        " [StartTime: {0}] [EndTime: {1}] [Duration: {2:N3}]",
+                                        " [StartTime: {0}] [EndTime: {1}] [Duration: {2}]",
                                         tmpStartTime.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture),
                                         tmpEndTime.ToString("yyyy-MM-dd HH:mm:ss.fff", System.Globalization.CultureInfo.InvariantCulture),
                                         new TimeSpan(tmpEndTime.Subtract(tmpStartTime).Ticks)));
@@ -525,7 +525,6 @@ namespace TeltaNia.Common.Logging
                                             {
                                                 if (this.LogStorage[logNameToFlush].ContainsKey(informationIdKey.ToLower()))
                                                 {
-                                                    wholeLog.Append(this.LogStorage[logNameToFlush][informationIdKey.ToLower()]);
                                                     wholeLog.Append(informationIdKey.ToLower()).Append(": ").Append(this.LogStorage[logNameToFlush][informationIdKey.ToLower()]);
                                                 }
                                             }
