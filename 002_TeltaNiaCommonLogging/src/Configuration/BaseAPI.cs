@@ -210,7 +210,11 @@ namespace TeltaNia.Common.Logging.Configuration
                 {
                     // Captures the whitespace ahead of the anchor so the new element is indented
                     // like its neighbour.
-                    previousSiblingText = newNode.PreviousSibling;
+                    XmlNode previousSibling = newNode.PreviousSibling;
+                    if (previousSibling != null && previousSibling.NodeType == XmlNodeType.Whitespace)
+                    {
+                        previousSiblingText = previousSibling;
+                    }
                 }
             }
 
