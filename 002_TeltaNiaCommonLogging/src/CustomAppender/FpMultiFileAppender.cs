@@ -72,7 +72,7 @@ namespace TeltaNia.Common.Logging.CustomAppender
             set { zDynamicNameTagFileList = value; }
         }
         /// <summary>
-        /// Only Size and Composite modes act here; every other mode returns without calling the
+        /// Only Size and Composite modes adjust the count here; every other mode simply calls the
         /// base class. The roll-by-size decision is made from the real length on disk rather than
         /// from the writer's running count. The cast assumes QuietWriter is a
         /// CountingQuietTextWriter.
@@ -107,6 +107,7 @@ namespace TeltaNia.Common.Logging.CustomAppender
 
                     break;
                 default:
+                    base.AdjustFileBeforeAppend();
                     break;
             }
         }
