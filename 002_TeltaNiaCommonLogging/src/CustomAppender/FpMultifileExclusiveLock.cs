@@ -94,7 +94,7 @@ namespace TeltaNia.Common.Logging.CustomAppender
         {
             using (CurrentAppender.SecurityContext.Impersonate(this))
             {
-                m_stream.Close();
+                m_stream?.Close();
             }
         }
 
@@ -106,9 +106,10 @@ namespace TeltaNia.Common.Logging.CustomAppender
                 return m_stream;
             CloseFile();
             var b = CurrentAppendOption;
-            // The reopen reuses the first append flag; when it was false, the file under the new
-            // name is truncated.
-            OpenFile(CurrentAppender.File, b, CurrentEncoding);
+            // The reopen always appends, so lines already in the file under the new name are kept;
+            // the first append flag is restored afterwards.
+            OpenFile(CurrentAppender.File, true, CurrentEncoding);
+            CurrentAppendOption = b;
             return m_stream;
         }
 
