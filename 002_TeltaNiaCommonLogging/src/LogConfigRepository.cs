@@ -26,8 +26,8 @@ namespace TeltaNia.Common.Logging
 
         public LogConfigRepository(string _RepositoryRoot)
         {
-            // The list is built once here; directories or files added later are not seen, though
-            // Create writes files without adding them to the list.
+            // The list is built once here; directories or files added later are not seen, except
+            // those written by Create, which adds them to the list.
             ConfigurationFileList = new Dictionary<KeyHelper, FileInfo>();
             RepositoryRoot = _RepositoryRoot;
 
@@ -99,6 +99,7 @@ namespace TeltaNia.Common.Logging
             DalneNorAssertException.Assert(! new FileInfo(lFilename).Exists, string.Format("Existing Filename: '{0}'", lFilename));
 
             _Configuration.Save(lFilename);
+            ConfigurationFileList.Add(new KeyHelper(_ConfigurationName), new FileInfo(lFilename));
         }
 
         public void Delete(string _ConfigurationName)
@@ -133,9 +134,8 @@ namespace TeltaNia.Common.Logging
                         lDoc.PreserveWhitespace = true;
                         lDoc.Load(lFileInfo.FullName);
 
-                        // Delete removes the name from the list and Create does not add it back,
-                        // so after a restore the file exists but the name is unknown to this
-                        // instance.
+                        // Delete removes the name from the list and Create adds it back with the
+                        // restored file.
                         Delete(_ConfigurationName);
                         Create(_ConfigurationName, lDoc);
                     }
