@@ -793,14 +793,18 @@ namespace TeltaNia.Crypto.Application.Service
 				{
 					if (CryptoEngineIdentification != null)
 					{
-						// If the next engine cannot be obtained, execution falls through to this
-						// engine's own encryption below. Unlike the string overload, there is no
-						// explicit switch to the master engine here.
+						// If the next engine cannot be obtained, the master engine is used, as in
+						// the string overload.
 						ICryptoEngine cryptoEngine = CryptoService.GetInstance().GetCryptoEngine(CryptoEngineIdentification, CryptoEngineIdentification.Index + 1);
 
 						if (cryptoEngine != null)
 						{
 							return cryptoEngine.Encrypt(plainValue, masterCryptoVersionCode);
+						}
+						else
+						{
+							// Master Engine
+							return CryptoService.GetInstance().GetCryptoEngine(new DCryptoEngineIdentification("Master", null, null, null, 0, VersionCode.V0), 0).Encrypt(plainValue, masterCryptoVersionCode);
 						}
 					}
 				}
@@ -988,12 +992,15 @@ namespace TeltaNia.Crypto.Application.Service
 						{
 							return cryptoEngine.Encrypt(plainValue, masterCryptoVersionCode);
 						}
+						else
+						{
+							// Master Engine
+							return CryptoService.GetInstance().GetCryptoEngine(new DCryptoEngineIdentification("Master", null, null, null, 0, VersionCode.V0), 0).Encrypt(plainValue, masterCryptoVersionCode);
+						}
 					}
 				}
 			}
 
-			// If the next engine cannot be obtained, execution falls through to this engine's own
-			// encryption, as in the other non-string overloads.
 			return BaseEncrypt(FirstClassSerializeToXml.SerializeToXml("DateTime", plainValue), TypeCode.DateTime, masterCryptoVersionCode);
         }
 
@@ -1169,6 +1176,11 @@ namespace TeltaNia.Crypto.Application.Service
 						{
 							return cryptoEngine.Encrypt(plainValue, masterCryptoVersionCode);
 						}
+						else
+						{
+							// Master Engine
+							return CryptoService.GetInstance().GetCryptoEngine(new DCryptoEngineIdentification("Master", null, null, null, 0, VersionCode.V0), 0).Encrypt(plainValue, masterCryptoVersionCode);
+						}
 					}
 				}
 			}
@@ -1336,6 +1348,11 @@ namespace TeltaNia.Crypto.Application.Service
 						if (cryptoEngine != null)
 						{
 							return cryptoEngine.Encrypt(plainValue, masterCryptoVersionCode);
+						}
+						else
+						{
+							// Master Engine
+							return CryptoService.GetInstance().GetCryptoEngine(new DCryptoEngineIdentification("Master", null, null, null, 0, VersionCode.V0), 0).Encrypt(plainValue, masterCryptoVersionCode);
 						}
 					}
 				}
