@@ -42,7 +42,7 @@ namespace TeltaNia.Crypto.Contract.Data
         /// The getter never returns the stored field; it always rebuilds the identifier from the
         /// four parts, so whatever was assigned here is ignored on read.
         /// </summary>
-        [XmlElement(ElementName = "CryptoEngineIdentifier", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "CryptoEngineIdentifier", Order = 1, DataType = "string", Type = typeof(string))]
         public string CryptoEngineIdentifier
         {
             [DebuggerStepThrough]
@@ -100,7 +100,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pCryptoEngineIdentifier = value; }
         }
 
-        [XmlElement(ElementName = "Category", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "Category", Order = 2, DataType = "string", Type = typeof(string))]
         public string Category
         {
             [DebuggerStepThrough]
@@ -109,7 +109,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pCategory = value; }
         }
 
-        [XmlElement(ElementName = "Target", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "Target", Order = 3, DataType = "string", Type = typeof(string))]
         public string Target
         {
             [DebuggerStepThrough]
@@ -118,7 +118,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTarget = value; }
         }
 
-        [XmlElement(ElementName = "TargetSpec", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "TargetSpec", Order = 4, DataType = "string", Type = typeof(string))]
         public string TargetSpec
         {
             [DebuggerStepThrough]
@@ -127,7 +127,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTargetSpec = value; }
         }
 
-        [XmlElement(ElementName = "OrganizationId", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "OrganizationId", Order = 5, DataType = "string", Type = typeof(string))]
         public string OrganizationId
         {
             [DebuggerStepThrough]
@@ -137,7 +137,7 @@ namespace TeltaNia.Crypto.Contract.Data
         }
 
 
-        [XmlElement(ElementName = "Index", Order = 0, DataType = "int", Type = typeof(int))]
+        [XmlElement(ElementName = "Index", Order = 6, DataType = "int", Type = typeof(int))]
         public int Index
         {
             [DebuggerStepThrough]
@@ -147,9 +147,9 @@ namespace TeltaNia.Crypto.Contract.Data
         }
 
         /// <summary>
-        /// Serialized with string data type while the property is the VersionCode enum.
+        /// Serialized as the VersionCode enum value name.
         /// </summary>
-        [XmlElement(ElementName = "MasterCryptoVersionCode", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "MasterCryptoVersionCode", Order = 7)]
         public VersionCode MasterCryptoVersionCode
         {
             [DebuggerStepThrough]
@@ -247,9 +247,8 @@ namespace TeltaNia.Crypto.Contract.Data
 
         public override int GetHashCode()
         {
-            // The hash is computed once and cached; setters here do not reset it, so a change
-            // after the first call leaves a stale value. A computed value of zero is recomputed on
-            // every call.
+            // The hash is recomputed on every call from the current field values.
+            this.HashCode = 0;
             if (this.HashCode == 0)
             {
                 // Fields are combined by XOR, so swapping equal values between fields yields the
