@@ -118,17 +118,22 @@ namespace TeltaNia.Crypto.Contract.Data
         }
 
         /// <summary>
-        /// Arrays are shared by reference, not duplicated, so Clear on either instance zeroes the
-        /// other's bytes too. Version is not copied.
+        /// Arrays are duplicated, so Clear on either instance leaves the other's bytes intact.
+        /// Version is not copied.
         /// </summary>
         public DCryptoSpecification(DCryptoSpecification _Master)
         {
             this.ID = _Master.ID;
-            this.IterationCount = _Master.IterationCount;
-            this.KeySize = _Master.KeySize;
+            this.IterationCount = CopyBytes(_Master.IterationCount);
+            this.KeySize = CopyBytes(_Master.KeySize);
             this.Hash = _Master.Hash;
-            this.Password = _Master.Password;
-            this.Salt = _Master.Salt;
+            this.Password = CopyBytes(_Master.Password);
+            this.Salt = CopyBytes(_Master.Salt);
+        }
+
+        private static byte[] CopyBytes(byte[] source)
+        {
+            return source == null ? null : (byte[])source.Clone();
         }
 
         public void Clear()
