@@ -59,7 +59,7 @@ namespace TeltaNia.Crypto.Contract.Data
 
 		#region Standard properties
 
-        [XmlElement(ElementName = "Id", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "Id", Order = 1, DataType = "string", Type = typeof(string))]
         public string Id
         {
             [DebuggerStepThrough]
@@ -68,7 +68,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pId = value; }
         }
 
-        [XmlElement(ElementName = "TimeCreated", Order = 0, DataType = "DateTime", Type = typeof(System.DateTime))]
+        [XmlElement(ElementName = "TimeCreated", Order = 2, DataType = "dateTime", Type = typeof(System.DateTime))]
         public System.DateTime TimeCreated
         {
             [DebuggerStepThrough]
@@ -77,7 +77,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTimeCreated = value; }
         }
 
-        [XmlElement(ElementName = "TimeUpdated", Order = 0, DataType = "DateTime", Type = typeof(System.DateTime))]
+        [XmlElement(ElementName = "TimeUpdated", Order = 3, DataType = "dateTime", Type = typeof(System.DateTime))]
         public System.DateTime TimeUpdated
         {
             [DebuggerStepThrough]
@@ -86,7 +86,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTimeUpdated = value; }
         }
 
-        [XmlElement(ElementName = "Status", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "Status", Order = 4, DataType = "string", Type = typeof(string))]
         public string Status
         {
             [DebuggerStepThrough]
@@ -95,7 +95,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pStatus = value; }
         }
 
-        [XmlElement(ElementName = "Category", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "Category", Order = 5, DataType = "string", Type = typeof(string))]
         public string Category
         {
             [DebuggerStepThrough]
@@ -104,7 +104,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pCategory = value; }
         }
 
-        [XmlElement(ElementName = "Target", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "Target", Order = 6, DataType = "string", Type = typeof(string))]
         public string Target
         {
             [DebuggerStepThrough]
@@ -113,7 +113,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTarget = value; }
         }
 
-        [XmlElement(ElementName = "TargetSpec", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "TargetSpec", Order = 7, DataType = "string", Type = typeof(string))]
         public string TargetSpec
         {
             [DebuggerStepThrough]
@@ -122,7 +122,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTargetSpec = value; }
         }
 
-        [XmlElement(ElementName = "OrganizationId", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "OrganizationId", Order = 8, DataType = "string", Type = typeof(string))]
         public string OrganizationId
         {
             [DebuggerStepThrough]
@@ -135,7 +135,7 @@ namespace TeltaNia.Crypto.Contract.Data
         /// When true, the window is given by TimeLimitedValidFrom and TimeLimitedValidTo; nothing
         /// in this class checks it or orders the two ends.
         /// </summary>
-        [XmlElement(ElementName = "IsTimeLimited", Order = 0, DataType = "bool", Type = typeof(bool))]
+        [XmlElement(ElementName = "IsTimeLimited", Order = 9, DataType = "boolean", Type = typeof(bool))]
         public bool IsTimeLimited
         {
             [DebuggerStepThrough]
@@ -145,7 +145,7 @@ namespace TeltaNia.Crypto.Contract.Data
         }
 
 
-        [XmlElement(ElementName = "TimeLimitedValidFrom", Order = 0, DataType = "DateTime", Type = typeof(System.DateTime))]
+        [XmlElement(ElementName = "TimeLimitedValidFrom", Order = 10, DataType = "dateTime", Type = typeof(System.DateTime))]
         public System.DateTime TimeLimitedValidFrom
         {
             [DebuggerStepThrough]
@@ -154,7 +154,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTimeLimitedValidFrom = value; }
         }
 
-        [XmlElement(ElementName = "TimeLimitedValidTo", Order = 0, DataType = "DateTime", Type = typeof(System.DateTime))]
+        [XmlElement(ElementName = "TimeLimitedValidTo", Order = 11, DataType = "dateTime", Type = typeof(System.DateTime))]
         public System.DateTime TimeLimitedValidTo
         {
             [DebuggerStepThrough]
@@ -163,7 +163,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pTimeLimitedValidTo = value; }
         }
 
-        [XmlElement(ElementName = "CryptoType", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "CryptoType", Order = 12, DataType = "string", Type = typeof(string))]
         public string CryptoType
         {
             [DebuggerStepThrough]
@@ -172,7 +172,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pCryptoType = value; }
         }
 
-        [XmlElement(ElementName = "CryptoAlgorithm", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "CryptoAlgorithm", Order = 13, DataType = "string", Type = typeof(string))]
         public string CryptoAlgorithm
         {
             [DebuggerStepThrough]
@@ -181,7 +181,7 @@ namespace TeltaNia.Crypto.Contract.Data
             set { this.pCryptoAlgorithm = value; }
         }
 
-        [XmlElement(ElementName = "CryptoDataId", Order = 0, DataType = "string", Type = typeof(string))]
+        [XmlElement(ElementName = "CryptoDataId", Order = 14, DataType = "string", Type = typeof(string))]
         public string CryptoDataId
         {
             [DebuggerStepThrough]
@@ -279,8 +279,8 @@ namespace TeltaNia.Crypto.Contract.Data
 
         public override int GetHashCode()
         {
-            // Cached on first call and never reset by the setters, so mutating after hashing
-            // leaves a stale hash.
+            // Recomputed on every call from the current field values.
+            this.HashCode = 0;
             if (this.HashCode == 0)
             {
                 // XOR combining: equal values in two fields cancel out.
