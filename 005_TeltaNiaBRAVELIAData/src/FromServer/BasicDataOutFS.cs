@@ -66,9 +66,9 @@ namespace TeltaNia.BRAVELIA.Data.FromServer {
             // MsgArgumentList is stored as the array itself, not copied or null-guarded.
             _Session["MsgArgumentList"] = MsgArgumentList;
             _Session["MsgCode"] = MsgCode ?? string.Empty;
-            // Any detail list from an earlier response is removed, so a stale one is not shown
+            // Any detail list from an earlier response is replaced, so a stale one is not shown
             // with this message.
-            _Session.Remove("MsgDetailList");
+            _Session["MsgDetailList"] = MsgDetailList;
             _Session["MsgText"] = MsgText ?? string.Empty;
             _Session["NextMethod"] = NextMethod ?? string.Empty;
             // Stored as int, so readers must cast back to OperationStatus.
