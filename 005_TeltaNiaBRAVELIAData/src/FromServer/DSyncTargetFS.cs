@@ -88,13 +88,12 @@ namespace TeltaNia.BRAVELIA.Data.FromServer
         }
 
         /// <summary>
-        /// The hash also folds in UserID, which Equals(DSyncTargetFS) ignores; equal targets with
-        /// different users can hash differently, which breaks dictionary and set lookups. A null
-        /// UserID throws here.
+        /// The hash uses the same fields as Equals(DSyncTargetFS), organization and user context,
+        /// so equal targets hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            return OrganizationID.GetHashCode() ^ UserContextID.GetHashCode() ^ UserID.GetHashCode();
+            return OrganizationID.GetHashCode() ^ UserContextID.GetHashCode();
         }
 
         #endregion Methods
