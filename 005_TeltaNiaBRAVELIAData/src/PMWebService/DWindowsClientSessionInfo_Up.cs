@@ -98,8 +98,7 @@ namespace TeltaNia.BRAVELIA.Data.PMWebService
             // be written is silently left out.
             serializedObject.Set(ContainerKey.WCSessionInfoTimestamp, this.WCSessionInfoTimestamp);
             serializedObject.Set(ContainerKey.WCSessionInfoGUID, this.WCSessionInfoGUID);
-            // WCSessionInfoType is never written here, though DeSerialize reads it, so after a
-            // round trip it comes back with whatever Get leaves for a missing element.
+            serializedObject.Set(ContainerKey.WCSessionInfoType, this.WCSessionInfoType);
             serializedObject.Set(ContainerKey.WCSessionInfoHostname, this.WCSessionInfoHostname);
             serializedObject.Set(ContainerKey.WCSessionInfoDomainType, this.WCSessionInfoDomainType);
             serializedObject.Set(ContainerKey.WCSessionInfoDomain, this.WCSessionInfoDomain);
