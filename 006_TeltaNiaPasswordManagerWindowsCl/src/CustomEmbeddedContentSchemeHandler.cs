@@ -338,10 +338,20 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                         case "image/jpeg":
                                         case "image/png":
                                             this.MimeType = RequestUriMime;
-                                            // The resource value is cast to string, so a resource
-                                            // stored as another type throws here and ends in the
-                                            // exception branch with a 404.
-                                            this.Stream = new MemoryStream(Encoding.UTF8.GetBytes((string)RequestUriSourceValue));
+                                            // The resource value is served as raw bytes or encoded
+                                            // from an image, so a resource stored as another type
+                                            // throws here and ends in the exception branch with a 404.
+                                            if (RequestUriSourceValue is byte[])
+                                            {
+                                                this.Stream = new MemoryStream((byte[])RequestUriSourceValue);
+                                            }
+                                            else
+                                            {
+                                                var ImageStream = new MemoryStream();
+                                                ((System.Drawing.Image)RequestUriSourceValue).Save(ImageStream, RequestUriMime == "image/png" ? System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Jpeg);
+                                                ImageStream.Position = 0;
+                                                this.Stream = ImageStream;
+                                            }
                                             this.StatusCode = 200;
                                             callback.Continue();
                                             return CefReturnValue.ContinueAsync;
