@@ -1172,7 +1172,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                 //the renderer process crashes or is tapped or changed by the user (e.g. in omnibox or by using site settings).
                                 
                                 //The application requested chromiumWebBrowser subscribed permissions to be extended
-                                if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackContinue-Response") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackContinue-Response"].Equals("Accept", StringComparison.InvariantCultureIgnoreCase))
+                                if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackContinue-Response") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackContinue-Response"].Equals("Accept", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     // Every Continue branch sets returnValue to true before
                                     // calling the callback. If Continue throws, the catch below
@@ -1194,7 +1194,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                         AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", HandlerName, "OnShowPermissionPrompt", HandlerName, returnMsg, string.Join("\n\n", parametersToLogStringList)));
                                     }
                                 }
-                                else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackContinue-Response") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackContinue-Response"].Equals("Dismiss", StringComparison.InvariantCultureIgnoreCase))
+                                else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackContinue-Response") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackContinue-Response"].Equals("Dismiss", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     returnValue = true;
                                     // Dismiss and Ignore are both recorded as responseType 3, so
@@ -1212,7 +1212,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                         AuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", HandlerName, "OnShowPermissionPrompt", HandlerName, returnMsg, string.Join("\n\n", parametersToLogStringList)));
                                     }
                                 }
-                                else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackContinue-Response") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackContinue-Response"].Equals("Ignore", StringComparison.InvariantCultureIgnoreCase))
+                                else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackContinue-Response") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackContinue-Response"].Equals("Ignore", StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     returnValue = true;
                                     responseType = 3;
@@ -1247,7 +1247,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                     }
                                 }
                             }
-                            else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackNone") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnRequestMediaAccessPermission-ExecuteCallbackNone"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                            else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackNone") && Config.WindowsClientConfigOptions["BrowserWindow-CustomPermissionHandler-OnShowPermissionPrompt-ExecuteCallbackNone"].Equals("True", StringComparison.OrdinalIgnoreCase))
                             {
                                 returnValue = false;
                                 // Returning false hands the prompt to CefSharp's default handling.
