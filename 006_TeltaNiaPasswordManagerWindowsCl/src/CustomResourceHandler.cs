@@ -307,10 +307,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             }
                             else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomResourceHandler-ProcessRequestAsync-ReturnValue") && Config.WindowsClientConfigOptions["BrowserWindow-CustomResourceHandler-ProcessRequestAsync-ReturnValue"].Equals("ContinueAsync", StringComparison.InvariantCultureIgnoreCase))
                             {
-                                // With ContinueAsync the handler does not call the callback
-                                // itself. Whatever holds the callback has to resume or cancel the
-                                // request later.
+                                // With ContinueAsync the handler resumes the request through the
+                                // callback, since nothing else holds it.
                                 ReturnValue = CefReturnValue.ContinueAsync;
+                                callback.Continue();
 
                                 string fooInfo2 = "setting returnValue to 'ContinueAsync' to ???.";
                                 //Log4Net
