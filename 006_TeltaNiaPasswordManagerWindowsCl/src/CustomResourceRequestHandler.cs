@@ -1100,7 +1100,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", this.HandlerName, "GetResourceResponseFilter", this.HandlerName, log13, String.Join("\n\n", detailLogInfo)));
                             }
-                            returnValue = null;
+                            returnValue = new CustomResponseFilter();
                             logDirection = 2;
                         }
 
