@@ -127,6 +127,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                 logStringResult = GenerateLogString(methodIdentifier, (String)tupple.Item3, effectiveLoggingObject, detailLoggingEnabled);
                                 break;
                             case "Int":
+                            case "Int16":
+                            case "Int32":
+                            case "Int64":
+                            case "Double":
                             case "int":
                             case "int8":
                             case "int16":
@@ -209,7 +213,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             case "IDragData":
                                 logStringResult = GenerateLogString(methodIdentifier, (IDragData)tupple.Item3, effectiveLoggingObject, detailLoggingEnabled);
                                 break;
-                            case "IList<DraggableRegion>":
+                            case "IList`1":
                                 logStringResult = GenerateLogString(methodIdentifier, (IList<DraggableRegion>)tupple.Item3, effectiveLoggingObject, detailLoggingEnabled);
                                 break;
                             case "CefFocusSource":
