@@ -58,10 +58,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.BrowseRestriction
                     this.CallingMethodName = methodName;
                     this.CallingMethodIdentifier = methodIdentifier;
                     this.Phase = phase;
-                    // The stored phase depends only on whether a response is passed: "Response"
-                    // when one is given, otherwise "Request". This replaces the phase argument
-                    // assigned on the line above.
-                    this.Phase = response != null ? "Response" : "Request";
+                    // When no phase argument is given, the stored phase depends on whether a
+                    // response is passed: "Response" when one is given, otherwise "Request".
+                    this.Phase = phase ?? (response != null ? "Response" : "Request");
                     this.Scope = scope;
                     // Only the current reference is kept. If the caller later assigns a new cache
                     // to its ref variable, this instance still holds the earlier cache.
