@@ -2216,7 +2216,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon
         }
 
         /// <summary>
-        /// Logs drag data. All groups print whatever the detail setting is. Each group's properties
+        /// Logs drag data. All groups print whatever the detail setting is, except fragment text
+        /// and HTML, which print only in detail mode. Each group's properties
         /// are read only when its flag is true, so an absent kind of content is never queried.
         /// </summary>
         internal string GenerateLogString(string methodIdentifier, IDragData dragData, string loggingObject = null, string loggingObjectHeading = null, bool detailLoggingEnabled = false)
@@ -2295,10 +2296,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon
                 if (dragData.IsFragment)
                 {
                     logBuilder.AppendFormat(" [FragmentBaseUrl: {0}]," + "", dragData.FragmentBaseUrl);
-                    logBuilder.AppendFormat(" [FragmentText: {0}]," + "", dragData.FragmentText);
-                    // FragmentText and FragmentHtml hold the dragged page content and are copied
-                    // into the log verbatim.
-                    logBuilder.AppendFormat(" [FragmentHtml: {0}]," + "", dragData.FragmentHtml);
+                    if (alteredDetailLoggingEnabled)
+                    {
+                        // FragmentText and FragmentHtml hold the dragged page content and are
+                        // copied into the log verbatim, in detail mode only.
+                        logBuilder.AppendFormat(" [FragmentText: {0}]," + "", dragData.FragmentText);
+                        logBuilder.AppendFormat(" [FragmentHtml: {0}]," + "", dragData.FragmentHtml);
+                    }
                 }
 
                 logBuilder.AppendFormat(" [HasImage: {0}]," + "", dragData.HasImage);
