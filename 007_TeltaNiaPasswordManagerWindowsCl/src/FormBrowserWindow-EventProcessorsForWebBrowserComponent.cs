@@ -134,8 +134,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 					if (sInputUrl.IndexOf("?") != -1)
 					{
 						int iStartOfQuery = sInputUrl.IndexOf("?");
-						sNewUrl = sInputUrl.Substring(0, (iStartOfQuery - 1));
-						string sQueryString = sInputUrl.Substring(iStartOfQuery, (sInputUrl.Length - iStartOfQuery));
+						sNewUrl = sInputUrl.Substring(0, iStartOfQuery);
+						string sQueryString = sInputUrl.Substring(iStartOfQuery + 1, (sInputUrl.Length - iStartOfQuery - 1));
 
 						// Strip escape pages from end of URL
 						int iLastForwardSlash = sNewUrl.LastIndexOf("/");
