@@ -74,9 +74,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                             // Get the user selected page source
                             if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-StartPage-Content") &&
                                 ! Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content"].Equals("Default") &&
-                                remoteAssembly.GetManifestResourceNames().Contains(Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content"], StringComparer.InvariantCultureIgnoreCase))
+                                remoteAssembly.GetManifestResourceNames().Contains(string.Format("TeltaNia.PasswordManager.WindowsClient.Common.Resources.{0}", Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content"]), StringComparer.InvariantCultureIgnoreCase))
                             {
-                                // The resource names contain the configured name compared without
+                                // The resource names contain the prefixed configured name compared without
                                 // regard to case. The stream itself is then fetched by its full
                                 // prefixed name, so a case mismatch makes the stream null and the
                                 // read fails here. That failure is only logged, and the default
@@ -432,30 +432,29 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                             if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-StartPage-Image") &&
                                 Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Image"].Equals("Default",
                                  StringComparison.InvariantCultureIgnoreCase)) {
-                                // This compares with the CUSTOMIMAGE tag text as it was before the
-                                // prefix step. It matches only when the tag was written without
-                                // the `img src="` pattern that the step looks for.
-                                if (Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"].IndexOf("<img src=\"CUSTOMIMAGE\" alt=\"\" style=\"border: none; \"") > 0) {
+                                // This compares with the CUSTOMIMAGE tag text as it is after the
+                                // prefix step, with the temp folder URI in front of the name.
+                                if (Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"].IndexOf("<img src=\"" + new Uri(tempPath)?.ToString() + "CUSTOMIMAGE\" alt=\"\" style=\"border: none; \"") > 0) {
                                     if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-StartPage-AccessImagesByUrl") && 
                                         Config.WindowsClientConfigOptions["BrowserWindow-StartPage-AccessImagesByUrl"].Equals("False", StringComparison.OrdinalIgnoreCase) 
                                       && imageDataUri.ContainsKey("CUSTOMIMAGE") && string.IsNullOrEmpty(imageDataUri["CUSTOMIMAGE"])) {
                                         Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"] =
                                             Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"]
-                                                .Replace("<img src=\"CUSTOMIMAGE\"", "<img src=\"" + imageDataUri["CUSTOMIMAGE"] + "\"");
+                                                .Replace("<img src=\"" + new Uri(tempPath)?.ToString() + "CUSTOMIMAGE\"", "<img src=\"" + imageDataUri["CUSTOMIMAGE"] + "\"");
                                         
                                         } else {
                                             Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"] =
                                                 Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"]
-                                                    .Replace("<img src=\"CUSTOMIMAGE\"", "<img src=\"BrowserWindow-StartPage-Content-Image\"");
+                                                    .Replace("<img src=\"" + new Uri(tempPath)?.ToString() + "CUSTOMIMAGE\"", "<img src=\"BrowserWindow-StartPage-Content-Image\"");
                                         }
                                 }
                             } else {
                                 // A custom image that is not "Default", or a missing option,
                                 // removes this tag.
-                                if (Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"].IndexOf("<img src=\"CUSTOMIMAGE\" alt=\"\" style=\"border: none; \"") > 0) {
+                                if (Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"].IndexOf("<img src=\"" + new Uri(tempPath)?.ToString() + "CUSTOMIMAGE\" alt=\"\" style=\"border: none; \"") > 0) {
                                     Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"] =
                                                 Config.WindowsClientConfigOptions["BrowserWindow-StartPage-Content-Html"]
-                                                .Replace("<img src=\"CUSTOMIMAGE\" alt=\"\" style=\"border: none; \" />", "");
+                                                .Replace("<img src=\"" + new Uri(tempPath)?.ToString() + "CUSTOMIMAGE\" alt=\"\" style=\"border: none; \" />", "");
                                 }
                             }
 
