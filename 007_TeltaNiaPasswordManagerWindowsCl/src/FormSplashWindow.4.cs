@@ -206,15 +206,15 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                     }
                     else if (Config.ConfigOptionExistAndIsNotNull("SplashWindow-OnActivateHidingAction") && Config.WindowsClientConfigOptions["SplashWindow-OnActivateHidingAction"].Equals("Hide", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        this.Hide();
+                        this.Show();
                     }
                     else if (Config.ConfigOptionExistAndIsNotNull("SplashWindow-OnActivateHidingAction") && Config.WindowsClientConfigOptions["SplashWindow-OnActivateHidingAction"].Equals("SetVisibility", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        this.Visible = false;
+                        this.Visible = true;
                     }
                     else if (Config.ConfigOptionExistAndIsNotNull("SplashWindow-OnActivateHidingAction") && Config.WindowsClientConfigOptions["SplashWindow-OnActivateHidingAction"].Equals("Disable", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        this.Enabled = false;
+                        this.Enabled = true;
                     }
                     else
                     {
