@@ -261,10 +261,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                     // Adjust size and position of form and its parts onStartup, if instructed to do so
                     FormAdjustPositionAndSize.AdjustPosition("SplashWindow", this);
 
-                    // This indexer read has no existence check, unlike the other options here. If
-                    // the key is missing, the exception goes to the catch block, and the rest of
-                    // Shown, including work start, is skipped.
-                    if (Config.WindowsClientConfigOptions["SplashWindow-DisplayOptions-Window-DisplayTopMost"].Equals("True", StringComparison.OrdinalIgnoreCase))
+                    // A missing or null TopMost option leaves the window top-most, as set above.
+                    if (!Config.ConfigOptionExistAndIsNotNull("SplashWindow-DisplayOptions-Window-DisplayTopMost")
+                        || Config.WindowsClientConfigOptions["SplashWindow-DisplayOptions-Window-DisplayTopMost"].Equals("True", StringComparison.OrdinalIgnoreCase))
                     {
                         TopMost = true;
                     }
@@ -276,8 +275,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                     // Start working with delay (allow window to get fully visible)
                     DoWorkStarted = false;
                     // When the option exists but is not "true", or does not parse as a boolean,
-                    // neither the timer nor DoWork is started from here. DoWork runs directly only
-                    // when the option is absent or null.
+                    // DoWork runs directly, as it does when the option is absent or null.
                     if (Config.ConfigOptionExistAndIsNotNull("SplashWindow-StartWorkWithDelayEnabled"))
                     {
                         if (bool.TryParse(Config.WindowsClientConfigOptions["SplashWindow-StartWorkWithDelayEnabled"], out var SplashWindowStartWorkWithDelay)
@@ -301,6 +299,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                             TimerStartWork.Tag = 1; // one run timer, next run: false
                             TimerStartWork.Start();
                         }
+                        else
+                        {
+                            // Main processing (login or connect to main page)
+                            DoWork();
+                        }
                     }
                     else
                     {
@@ -321,9 +324,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                         {
                             KeepAliveInterval = 5000; // overwrite
                         }
-                        // This replaces the timer field with a new instance that has its own
-                        // handler. FormClosing stops and disposes only the instance the field
-                        // holds when it runs.
+                        // This stops and disposes the previous timer, then replaces the field with
+                        // a new instance that has its own handler. FormClosing stops and disposes
+                        // only the instance the field holds when it runs.
+                        TimerKeepAlive?.Stop();
+                        TimerKeepAlive?.Dispose();
                         TimerKeepAlive = new System.Windows.Forms.Timer();
                         TimerKeepAlive.Tick += new EventHandler(TimerKeepAliveEventProcessor);
                         TimerKeepAlive.Interval = KeepAliveInterval;
