@@ -13,6 +13,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
     class AbortableBackgroundWorker : BackgroundWorker
     {
         private Thread workerThread;
+        private readonly ManualResetEvent workDone = new ManualResetEvent(true);
 
         int zManagedThreadId;
         internal int ManagedThreadId
@@ -42,7 +43,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
         protected override void OnDoWork(DoWorkEventArgs e)
         {            
             // Captured on the pool thread running DoWork, so Abort, Interrupt and Join act on that
-            // thread; before DoWork starts they do nothing.
+            // thread; before DoWork starts or after it ends they do nothing.
+            workDone.Reset();
             workerThread = Thread.CurrentThread;
             ManagedThreadId = Thread.CurrentThread.ManagedThreadId;
 
@@ -52,6 +54,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
             }
             catch (ThreadAbortException)
             {
+                e.Cancel = true;
+                Thread.ResetAbort();
             }
             catch (ThreadInterruptedException)
             {
@@ -59,32 +63,39 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                 // an error.
                 e.Cancel = true;
             }
+            finally
+            {
+                workerThread = null;
+                workDone.Set();
+            }
         }
         internal void Abort()
         {
-            if (workerThread != null)
+            Thread thread = workerThread;
+            if (thread != null)
             {
                 // Set before the call, so the flag is already true when the work thread sees the
                 // exception.
                 IsAborted = true;
-                workerThread.Abort();
+                thread.Abort();
             }
         }
         internal void Interrupt()
         {
-            if (workerThread != null)
+            Thread thread = workerThread;
+            if (thread != null)
             {
                 IsAborted = true;
-                workerThread.Interrupt();
+                thread.Interrupt();
             }
         }
         internal void Join()
         {
             if (workerThread != null)
             {
-                // Blocks until the captured thread ends; that thread is a pool thread, so it may
-                // keep running other work after DoWork returns.
-                workerThread.Join();
+                // Blocks until DoWork on the captured thread returns; that thread is a pool thread,
+                // so it may keep running other work after DoWork returns.
+                workDone.WaitOne();
             }
         }
     }
