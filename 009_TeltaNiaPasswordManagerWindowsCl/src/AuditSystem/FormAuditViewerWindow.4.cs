@@ -88,13 +88,12 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
                                         bool bParentChecked = false;
                                         foreach (Control controlx in PanelFilteringContentPanel.Controls)
                                         {
-                                            // Every control satisfying this condition overwrites
-                                            // bParentChecked, so the value left after the loop is
-                                            // that of the last such control in Controls order.
-                                            if (controlx.GetType().Equals(typeof(CheckBox))
-                                                || (controlx.GetType().Equals(typeof(ReadOnlyCheckBox))
+                                            // Only the parent checkbox of this name sets
+                                            // bParentChecked.
+                                            if ((controlx.GetType().Equals(typeof(CheckBox))
+                                                || controlx.GetType().Equals(typeof(ReadOnlyCheckBox)))
                                                       && controlx.Tag.ToString().StartsWith("Parent")
-                                                      && controlx.Text.Equals(sParentName)))
+                                                      && controlx.Text.Equals(sParentName))
                                             {
                                                 bParentChecked = ((CheckBox)controlx).Checked;
                                             }
@@ -205,10 +204,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
                                         bool bParentChecked = false;
                                         foreach (Control controlx in PanelFilteringContentPanel.Controls)
                                         {
-                                            if (controlx.GetType().Equals(typeof(CheckBox))
-                                                || (controlx.GetType().Equals(typeof(ReadOnlyCheckBox))
+                                            if ((controlx.GetType().Equals(typeof(CheckBox))
+                                                || controlx.GetType().Equals(typeof(ReadOnlyCheckBox)))
                                                       && controlx.Tag.ToString().StartsWith("Parent")
-                                                      && controlx.Text.Equals(sParentName)))
+                                                      && controlx.Text.Equals(sParentName))
                                             {
                                                 bParentChecked = ((CheckBox)controlx).Checked;
                                             }
@@ -262,14 +261,14 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
                     PanelFiltering.TabStop = false;
                     Application.DoEvents();
 
-                    // The selection must exist before filtering: SelectedRows[0] is read here, and
-                    // an empty selection throws into the catch below. Leading zeros are trimmed so
+                    // The selection is read before filtering; with no selected row the identifier
+                    // stays null and the nearest row is chosen below. Leading zeros are trimmed so
                     // a padded identifier such as "000120" compares as "120" once the grid has
                     // been rebuilt.
-                    string sSelectedRowIdentifier = DataGridAuditLog.SelectedRows[0].Cells[0].Value.ToString().TrimStart('0');
+                    string sSelectedRowIdentifier = DataGridAuditLog.SelectedRows.Count > 0 ? DataGridAuditLog.SelectedRows[0].Cells[0].Value.ToString().TrimStart('0') : null;
                     // Cell 2 of the selected row is captured alongside the identifier; only the
                     // identifier is used for re-selection below.
-                    string sSelectedRowEntry = DataGridAuditLog.SelectedRows[0].Cells[2].Value.ToString();
+                    string sSelectedRowEntry = DataGridAuditLog.SelectedRows.Count > 0 ? DataGridAuditLog.SelectedRows[0].Cells[2].Value.ToString() : null;
 
                     bool bAlwaysAddAuditSystemEvents = true;
                     if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-LogToAuditSystem-AlwaysDisplayAuditSystemEvents")
