@@ -426,6 +426,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
                 try
                 {
                     var row = new Dictionary<string, bool>();
+                    if (e.RowIndex < 0)
+                    {
+                        return;
+                    }
+
                     // The audit system is paused while the details panel is open, so the grid does
                     // not change under the entry being viewed.
                     AuditSystem.Pause(true);
