@@ -80,9 +80,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Configuration
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static DomainInfo.MicrosoftAdDomainInfo zMicrosoftAdDomainInfo;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static DomainInfo.MicrosoftAzureAdDomainInfo zMicrosoftAzureAdDomainInfo;
 
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static readonly ArrayList zClientCertificatePaths;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static readonly ArrayList zClientCertificateDatas;
-        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static readonly ArrayList zClientCertificatePasswords;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static readonly ArrayList zClientCertificatePaths = new ArrayList();
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static readonly ArrayList zClientCertificateDatas = new ArrayList();
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static readonly ArrayList zClientCertificatePasswords = new ArrayList();
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static bool zServerAndProxySelectionThreadIsRunning;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)] private static bool zServerAndProxySelectionThreadHasCompleted;
