@@ -728,7 +728,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                 HttpWebRequest request = null;
                 HttpWebResponse response = null;
                 StringBuilder sb = new StringBuilder();
-                string dService = requestUri.Substring(8, requestUri.Substring(8).IndexOf('/'));
+                int hostStart = requestUri.IndexOf("://") + 3;
+                int hostEnd = requestUri.IndexOf('/', hostStart);
+                string dService = hostEnd < 0 ? requestUri.Substring(hostStart) : requestUri.Substring(hostStart, hostEnd - hostStart);
 
                 try
                 {
