@@ -43,14 +43,21 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
 		static TextLibrary()
 		{
 			ReadTextLibrary();
-			WindowsClientTextLibraryFileSystemWatcher = new FileSystemWatcher
+			try
 			{
-				Path = System.IO.Path.GetDirectoryName(WindowsClientTextLibraryFilePath),
-				Filter = System.IO.Path.GetFileName(WindowsClientTextLibraryFilePath),
-				NotifyFilter = NotifyFilters.LastWrite
-			};
-			WindowsClientTextLibraryFileSystemWatcher.Changed += OnTextLibraryFileChanged;
-			WindowsClientTextLibraryFileSystemWatcher.EnableRaisingEvents = true;
+				WindowsClientTextLibraryFileSystemWatcher = new FileSystemWatcher
+				{
+					Path = System.IO.Path.GetDirectoryName(WindowsClientTextLibraryFilePath),
+					Filter = System.IO.Path.GetFileName(WindowsClientTextLibraryFilePath),
+					NotifyFilter = NotifyFilters.LastWrite
+				};
+				WindowsClientTextLibraryFileSystemWatcher.Changed += OnTextLibraryFileChanged;
+				WindowsClientTextLibraryFileSystemWatcher.EnableRaisingEvents = true;
+			}
+			catch (Exception ex)
+			{
+				Logger.Error("An Exception occurred while watching the Text Library file!", ex);
+			}
 		}
 
 		#endregion
