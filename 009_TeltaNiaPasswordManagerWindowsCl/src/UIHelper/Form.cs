@@ -688,7 +688,14 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                         var oTimerForRetry = (System.Threading.Timer)null;
                         oTimerForRetry = new System.Threading.Timer((object state) =>
                         {
-                            AdjustDisplaySettings(configPrefix, form, bAdjustSizing, bAdjustPositioning, bAdjustStyling);
+                            if (form.InvokeRequired)
+                            {
+                                form.BeginInvoke((Action)(() => AdjustDisplaySettings(configPrefix, form, bAdjustSizing, bAdjustPositioning, bAdjustStyling)));
+                            }
+                            else
+                            {
+                                AdjustDisplaySettings(configPrefix, form, bAdjustSizing, bAdjustPositioning, bAdjustStyling);
+                            }
                             oTimerForRetry.Dispose();
                         }, null, 50, -1);
                     }
