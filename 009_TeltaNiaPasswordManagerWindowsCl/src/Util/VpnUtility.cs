@@ -210,15 +210,23 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Util
                     Thread.Sleep(VpnConfiguration.SecondsToWaitBeforeVpnOpen * 1000);
 
                 }
-                // These are set on this process, so every process it starts later inherits them,
-                // not only this script.
+                // These are set on this process, so every process it starts before they are
+                // cleared below inherits them, not only this script.
                 Environment.SetEnvironmentVariable("VpnProfile", VpnConfiguration.VpnProfile);
                 Environment.SetEnvironmentVariable("VpnUsername", _decryptedVpnUsername);
                 Environment.SetEnvironmentVariable("VpnPassword", _decryptedVpnPassword);
-                CommandLineUtility commandLineUtility = new CommandLineUtility();
-                commandLineUtility.ExecuteProcessInCommandLine(_script, null,    
-                                                               VpnConfiguration.SecondsToWaitOnExecuteVpnOpen,
-                                                               VpnConfiguration);
+                try
+                {
+                    CommandLineUtility commandLineUtility = new CommandLineUtility();
+                    commandLineUtility.ExecuteProcessInCommandLine(_script, null,
+                                                                   VpnConfiguration.SecondsToWaitOnExecuteVpnOpen,
+                                                                   VpnConfiguration);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("VpnUsername", null);
+                    Environment.SetEnvironmentVariable("VpnPassword", null);
+                }
                 Logger.Info("VPN Connection Opened.");
                 if (VpnConfiguration.SecondsToWaitAfterVpnOpen > 0)
                 {
@@ -251,10 +259,18 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.Util
                 Environment.SetEnvironmentVariable("VpnProfile", VpnConfiguration.VpnProfile);
                 Environment.SetEnvironmentVariable("VpnUsername", _decryptedVpnUsername);
                 Environment.SetEnvironmentVariable("VpnPassword", _decryptedVpnPassword);
-                CommandLineUtility commandLineUtility = new CommandLineUtility();
-                commandLineUtility.ExecuteProcessInCommandLine(_script, null,
-                                                               VpnConfiguration.SecondsToWaitOnExecuteVpnClose,
-                                                               VpnConfiguration);
+                try
+                {
+                    CommandLineUtility commandLineUtility = new CommandLineUtility();
+                    commandLineUtility.ExecuteProcessInCommandLine(_script, null,
+                                                                   VpnConfiguration.SecondsToWaitOnExecuteVpnClose,
+                                                                   VpnConfiguration);
+                }
+                finally
+                {
+                    Environment.SetEnvironmentVariable("VpnUsername", null);
+                    Environment.SetEnvironmentVariable("VpnPassword", null);
+                }
                 Logger.Info("VPN Connection Closed.");
                 if (VpnConfiguration.SecondsToWaitAfterVpnClose > 0)
                 {
