@@ -293,9 +293,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.WinFormControls
 
             if (anchorTop && anchorBottom)
             {
-                // Top is halved after scaling here and in the final branch. A Top of 40 at 1.5
-                // becomes 30.
-                control.Top = (int)Math.Ceiling(control.Top * scaleFactorY / 2);
+                // Top is scaled here and in the final branch. A Top of 40 at 1.5
+                // becomes 60.
+                control.Top = (int)Math.Ceiling(control.Top * scaleFactorY);
                 control.Height = (int)Math.Ceiling(control.Height * scaleFactorY);
             }
             else if (anchorTop)
@@ -304,7 +304,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.WinFormControls
             }
             else
             {
-                control.Top = (int)Math.Ceiling(control.Top * scaleFactorY / 2);
+                control.Top = (int)Math.Ceiling(control.Top * scaleFactorY);
                 control.Height = (int)Math.Ceiling(control.Height * scaleFactorY);
             }
             control.Margin = new Padding(
@@ -320,7 +320,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.WinFormControls
                 (int)(control.Padding.Bottom * scaleFactorY)
             );
 
-            control.Font = new Font(control.Font.FontFamily, control.Font.Size * scaleFactorY, control.Font.Style);
+            if (isFirstControl || !ReferenceEquals(control.Font, control.Parent?.Font))
+                control.Font = new Font(control.Font.FontFamily, control.Font.Size * scaleFactorY, control.Font.Style);
             // The image currently assigned is scaled, so repeated calls compound. A 16-pixel image
             // at 1.5 becomes 24, then 36.
             if (control is PictureBox pictureBox && pictureBox.Image != null)
