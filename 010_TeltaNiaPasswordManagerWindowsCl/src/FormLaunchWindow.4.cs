@@ -478,9 +478,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                                 iOffsetValue = int.Parse(Config.WindowsClientConfigOptions["LaunchWindow-OnActivateHidingActionArgMethodValue"]);
                             }
 
-                            // Example with X=200 and the default -10000: X becomes -2000000. Any
-                            // coordinate of 0 stays 0 under multiplication.
-                            Location = new Point(Location.X * iOffsetValue, Location.Y * iOffsetValue);
+                            // Example with the default -10000: HideForm made X=200 into -2000000,
+                            // and division brings it back to 200. A coordinate of 0 stays 0; a factor
+                            // of 0 cannot be undone, so the position is left as it is.
+                            if (iOffsetValue != 0) Location = new Point(Location.X / iOffsetValue, Location.Y / iOffsetValue);
                         }
                         else if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-OnActivateHidingActionArgMethod") && Config.WindowsClientConfigOptions["LaunchWindow-OnActivateHidingActionArgMethod"].Equals("Addition", StringComparison.InvariantCultureIgnoreCase))
                         {
@@ -504,15 +505,15 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                     }
                     else if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-OnActivateHidingAction") && Config.WindowsClientConfigOptions["LaunchWindow-OnActivateHidingAction"].Equals("Hide", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        Hide();
+                        Show();
                     }
                     else if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-OnActivateHidingAction") && Config.WindowsClientConfigOptions["LaunchWindow-OnActivateHidingAction"].Equals("SetVisibility", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        Visible = false;
+                        Visible = true;
                     }
                     else if (Config.ConfigOptionExistAndIsNotNull("LaunchWindow-OnActivateHidingAction") && Config.WindowsClientConfigOptions["LaunchWindow-OnActivateHidingAction"].Equals("Disable", StringComparison.InvariantCultureIgnoreCase))
                     {
-                        Enabled = false;
+                        Enabled = true;
                     }
                     else
                     {
