@@ -27,9 +27,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                     FileSignatureInfo sigInfo = GetAuthenticodeFileSignatureInfo(file);
                     if (sigInfo != null)
                     {
-                        // A certificate whose chain fails verification is refused unless this
-                        // config flag allows it; its default is false.
-                        if (sigInfo.SigningCertificate.Verify())
+                        // A file whose signature or certificate chain fails verification is refused
+                        // unless this config flag allows it; its default is false.
+                        if (sigInfo.State == SignatureState.SignedAndTrusted && sigInfo.SigningCertificate.Verify())
                         {
                             // The thumbprint comparison is ordinal and case-sensitive, so the
                             // stored value must match the certificate's Thumbprint casing exactly.
