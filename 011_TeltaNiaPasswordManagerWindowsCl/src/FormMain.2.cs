@@ -1687,7 +1687,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 {
                                     // Only an exact Bitmap from the common resources is accepted.
                                     // Anything else leaves img null.
-                                    object imgObj = CommonResources.ResourceManager.GetObject(Config.WindowsClientConfigOptions[imgSetting]);
+                                    object imgObj = CommonResources.ResourceManager.GetObject(imgSetting);
                                     if (imgObj != null
                                         && imgObj.GetType().Equals(typeof(System.Drawing.Bitmap))
                                     )
