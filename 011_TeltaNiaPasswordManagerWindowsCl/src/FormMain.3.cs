@@ -481,7 +481,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient {
           // That is the form the Enum.Parse calls in GetSavedUserInformation expect.
           // Each value is handed over as a string: Mono's registry, unlike Windows', converts no other type to REG_SZ.
           rkKey.SetValue(sValueNameOperationStatus, UserInformationFromServer.OperationStatus.ToString(), RegistryValueKind.String);
-          rkKey.SetValue(sValueNameOperationStatusDetail, UserInformationFromServer.OperationStatusDetail, RegistryValueKind.String);
+          rkKey.SetValue(sValueNameOperationStatusDetail, UserInformationFromServer.OperationStatusDetail ?? string.Empty, RegistryValueKind.String);
           // Ticks are the value that is read back. The formatted string below is a readable copy
           // that this class never parses.
           rkKey.SetValue(sValueNameOperationStatusTimeTicks, UserInformationFromServer.OperationStatusTime.Ticks.ToString(), RegistryValueKind.String);
