@@ -297,7 +297,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                 case "base64":
                     try
                     {
-                        using (MemoryStream MStream = new MemoryStream(Convert.FromBase64String(DisplayOptionImageSpec)))
+                        // The stream stays open for the lifetime of the image read from it.
+                        MemoryStream MStream = new MemoryStream(Convert.FromBase64String(DisplayOptionImageSpec));
                         {
                             MStream.Position = 0;
                             HeaderBackgroundImage = System.Drawing.Image.FromStream(MStream);
@@ -425,7 +426,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                 case "base64":
                     try
                     {
-                        using (MemoryStream MStream = new MemoryStream(Convert.FromBase64String(DisplayOptionImageSpec)))
+                        // The stream stays open for the lifetime of the image read from it.
+                        MemoryStream MStream = new MemoryStream(Convert.FromBase64String(DisplayOptionImageSpec));
                         {
                             MStream.Position = 0;
                             LogoImage = System.Drawing.Image.FromStream(MStream);
@@ -687,7 +689,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             // multiplication by 1000, so fractional seconds are dropped. For
                             // example, an interval of 60 minutes with 900.7 s elapsed gives
                             // (int)(3600 - 900.7) = 2699, and 2699 * 1000 = 2699000 ms.
-                            Offset = (int)((UserInformationFromServer.UserEnrollmentStatusCheckInterval * 60) - Elapsed) * 1000;
+                            Offset = Math.Max(1000, (int)((UserInformationFromServer.UserEnrollmentStatusCheckInterval * 60) - Elapsed) * 1000);
                         }
 
                         Logger.Info(string.Format("Setting TimerTraybarIcon to {0} ms. (Reason: Received this interval from a successfully completed server request)", Offset));
@@ -704,7 +706,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         }
                         else
                         {
-                            Offset = (int)((UserInformationFromServer.UserEnrollmentStatusCheckInterval * 60) - Elapsed) * 1000;
+                            Offset = Math.Max(1000, (int)((UserInformationFromServer.UserEnrollmentStatusCheckInterval * 60) - Elapsed) * 1000);
                         }
 
                         Logger.Info(string.Format("Setting TimerTraybarIcon to {0} ms. (Reason: Received this interval from a rejected completed server request)", Offset));
