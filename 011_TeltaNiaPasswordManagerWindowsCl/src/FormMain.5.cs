@@ -427,19 +427,18 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                     if (Logger.IsDebugEnabled)
                                         Logger.Debug("UserInformation #1: ", userInformationFromServer.ToString());
 
-                                    // A server-reported system error is rewritten to Success
-                                    // whatever the enrollment status is, so the grace-period block
-                                    // below and the clearing of the saved timestamp both treat it
-                                    // like a normal answer.
+                                    // A server-reported system error is kept as an error whatever
+                                    // the enrollment status is, so the grace-period block below and
+                                    // the clearing of the saved timestamp both skip it.
                                     if (userInformationFromServer.OperationStatus.Equals(OperationStatus.UnexpectedSystemError) || userInformationFromServer.OperationStatus.Equals(OperationStatus.ExpectedSystemError))
                                     {
                                         if (userInformationFromServer.UserEnrollmentStatus == UserEnrollmentStatus.NotEnrolled)
                                         {
-                                            userInformationFromServer.OperationStatus = OperationStatus.Success;
+                                            userInformationFromServer.OperationStatus = OperationStatus.ExpectedSystemError;
                                         }
                                         else
                                         {
-                                            userInformationFromServer.OperationStatus = OperationStatus.Success;
+                                            userInformationFromServer.OperationStatus = OperationStatus.ExpectedSystemError;
                                         }
                                     }
 
