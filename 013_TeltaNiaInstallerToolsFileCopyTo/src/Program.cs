@@ -57,6 +57,7 @@ namespace TeltaNia.InstallerTools.FileCopyToSystem32
             catch (Exception e)
             {
                 Console.WriteLine("An Exception occured in program PMCopyToSystem32! Details: " + e.Message);
+                System.Environment.ExitCode = -1; // -1 = general failure
             }
         }
 
