@@ -190,7 +190,7 @@ namespace TeltaNia.InstallerTools.FileDeleteFromSystem32
                                 // A null target with MOVEFILE_DELAY_UNTIL_REBOOT asks Windows to
                                 // delete the item at the next boot. True means it was queued, not
                                 // that it is already gone.
-                                bRVal = MoveFileEx(sTempFileName, null, MoveFileFlags.MOVEFILE_DELAY_UNTIL_REBOOT);
+                                bRVal = ScheduleDirectoryContentsDeletion(sTempFileName) && MoveFileEx(sTempFileName, null, MoveFileFlags.MOVEFILE_DELAY_UNTIL_REBOOT);
                                 Thread.Sleep(1000);
 
                                 if (bRVal)
@@ -220,7 +220,7 @@ namespace TeltaNia.InstallerTools.FileDeleteFromSystem32
                         try
                         {
                             WriteToLogFile("Trying to schedule deletion of directory '" + sFullDirectoryPath + "' (MOVEFILE_DELAY_UNTIL_REBOOT)...");
-                            bRVal = MoveFileEx(sFullDirectoryPath, null, MoveFileFlags.MOVEFILE_DELAY_UNTIL_REBOOT);
+                            bRVal = ScheduleDirectoryContentsDeletion(sFullDirectoryPath) && MoveFileEx(sFullDirectoryPath, null, MoveFileFlags.MOVEFILE_DELAY_UNTIL_REBOOT);
                             Thread.Sleep(1000);
 
                             if (bRVal)
@@ -263,6 +263,28 @@ namespace TeltaNia.InstallerTools.FileDeleteFromSystem32
             }
 
             return bRVal;
+        }
+
+        /// <summary>
+        /// Queues every file and subfolder below the directory for deletion at reboot, deepest
+        /// first, since Windows removes only empty directories. Links are queued, not followed.
+        /// </summary>
+        private bool ScheduleDirectoryContentsDeletion(string _sDirectory)
+        {
+            bool bOk = true;
+            foreach (string sFile in System.IO.Directory.GetFiles(_sDirectory))
+            {
+                bOk = MoveFileEx(sFile, null, MoveFileFlags.MOVEFILE_DELAY_UNTIL_REBOOT) && bOk;
+            }
+            foreach (string sSubDir in System.IO.Directory.GetDirectories(_sDirectory))
+            {
+                if ((System.IO.File.GetAttributes(sSubDir) & FileAttributes.ReparsePoint) == 0)
+                {
+                    bOk = ScheduleDirectoryContentsDeletion(sSubDir) && bOk;
+                }
+                bOk = MoveFileEx(sSubDir, null, MoveFileFlags.MOVEFILE_DELAY_UNTIL_REBOOT) && bOk;
+            }
+            return bOk;
         }
 
         /// <summary>
