@@ -15,7 +15,10 @@ namespace TeltaNia.InstallerTools.RegistryTool
         {
             if (rgParentKey != null && !String.IsNullOrEmpty(sKeyName) && !String.IsNullOrEmpty(sNewKeyName))
             {
-                CopyRegistryKey(rgParentKey, sKeyName, sNewKeyName);
+                if (!CopyRegistryKey(rgParentKey, sKeyName, sNewKeyName))
+                {
+                    return false;
+                }
                 // The whole old tree is removed, including subkeys that CopyRegistryKey copied
                 // recursively.
                 rgParentKey.DeleteSubKeyTree(sKeyName);
@@ -29,7 +32,7 @@ namespace TeltaNia.InstallerTools.RegistryTool
             // If sNewKey already exists, it is opened and the copied data is merged into it.
             RegistryKey rgNewKey = rgParentKey.CreateSubKey(sNewKey);
             RegistryKey rgSourceKey = rgParentKey.OpenSubKey(sSourceKey);
-            if (rgNewKey != null)
+            if (rgNewKey != null && rgSourceKey != null)
             {
                 CopyRegistryValue(rgSourceKey, rgNewKey);
             }
@@ -48,7 +51,7 @@ namespace TeltaNia.InstallerTools.RegistryTool
         {
             foreach (String sValue in rgSourceKey.GetValueNames())
             {
-                Object objVal = rgSourceKey.GetValue(sValue);
+                Object objVal = rgSourceKey.GetValue(sValue, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
                 RegistryValueKind regValKind = rgSourceKey.GetValueKind(sValue);
                 // Write the original value....
                 rgNewKey.SetValue(sValue, objVal, regValKind);
