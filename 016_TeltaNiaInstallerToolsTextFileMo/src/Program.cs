@@ -27,7 +27,7 @@ namespace TeltaNia.InstallerTools.TextFileModifier
                 // Call the method and evaluate the return value
                 success = ReplaceStringsInFile(filePath, searchString, replaceString);
                 Console.WriteLine("The ReplaceStringsInFile() method returned " + success.ToString());
-                _ = success;
+                if (!success) { Environment.ExitCode = 1; }
             }
             else if (action.Equals("RemoveStringsInFile") && args.Length == 3)
             {
@@ -40,7 +40,7 @@ namespace TeltaNia.InstallerTools.TextFileModifier
                 // Call the method and evaluate the return value
                 success = RemoveStringsInFile(filePath, searchString);
                 Console.WriteLine("The RemoveStringsInFile() method returned " + success.ToString());
-                _ = success;
+                if (!success) { Environment.ExitCode = 1; }
             }
             else
             {
@@ -51,8 +51,7 @@ namespace TeltaNia.InstallerTools.TextFileModifier
                 Console.WriteLine("         [ReplaceStringsInFile \"filePath\" \"searchString\" \"replaceString\"]");
                 Console.WriteLine("         [RemoveStringsInFile \"filePath\" \"searchString\"]");
                 Console.WriteLine();
-                // Exit code 2 is used only for wrong usage. A failed edit still ends with the
-                // default exit code, and only the printed message tells it apart.
+                // Exit code 2 is used only for wrong usage. A failed edit ends with exit code 1.
                 Environment.Exit(2);
             }
         }
