@@ -105,10 +105,9 @@ namespace TeltaNia.Tests.P001
         [Fact]
         public void PasswordGeneratorV2MeetsItsPolicy()
         {
+            var generator = new PasswordGeneratorV2 { PasswordSize = 16, MinDifferentTypes = 4 };
             for (int i = 0; i < 25; i++)
             {
-                // One instance makes one password: it keeps the types of the last one (CurrentTypes).
-                var generator = new PasswordGeneratorV2 { PasswordSize = 16, MinDifferentTypes = 4 };
                 string password = generator.GetRandomPassword();
                 Assert.Equal(16, password.Length);
                 Assert.Contains(password, generator.LegalCharactersLowercase.Contains);
