@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using log4net.Appender;
 using log4net.Repository.Hierarchy;
+using TeltaNia.Common.Config;
 using TeltaNia.Common.Logging;
 using Xunit;
 
@@ -36,6 +37,30 @@ namespace TeltaNia.Tests.P002
             Assert.Single(text.Split('\n'), l => l.Contains("P002 log line"));
             Assert.Contains("-->> TracedWork", text);
             Assert.Contains("<<-- TracedWork", text);
+        }
+
+        [Fact]
+        public void AggregatedLogWithTimeInformationIsWrittenWithEachKeyedEntryOnce()
+        {
+            Environment.SetEnvironmentVariable("PMLogFileName", Path.Combine(ToolRunner.NewTempFolder(), "p002.log"));
+            ALogManager.DalneNorConfigureLogger();
+            var hierarchy = (Hierarchy)log4net.LogManager.GetRepository(typeof(ALogManager).Assembly);
+            hierarchy.Root.Level = log4net.Core.Level.All;
+            IALog logger = ALogManager.GetLogger(typeof(LoggingTests));
+
+            logger.InitializeLogAggregation(ConfigBase.ConfigSource.ConfigurationData, "Info", false, false, true, "; ", "P002-aggregate");
+            logger.AggregateKey("user", "alice");
+            logger.AggregateFlush(logger);
+
+            string file = hierarchy.Root.Appenders.OfType<FileAppender>().First().File;
+            string text;
+            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                text = reader.ReadToEnd();
+            }
+            string line = Assert.Single(text.Split('\n'), l => l.Contains("[SessionId: P002-aggregate]"));
+            Assert.Contains("[Duration: ", line);
+            Assert.Contains("{ user: alice }", line);
         }
     }
 }
