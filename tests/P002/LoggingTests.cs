@@ -5,6 +5,7 @@ using log4net.Appender;
 using log4net.Repository.Hierarchy;
 using TeltaNia.Common.Config;
 using TeltaNia.Common.Logging;
+using TeltaNia.Common.Logging.Configuration;
 using Xunit;
 
 namespace TeltaNia.Tests.P002
@@ -61,6 +62,24 @@ namespace TeltaNia.Tests.P002
             string line = Assert.Single(text.Split('\n'), l => l.Contains("[SessionId: P002-aggregate]"));
             Assert.Contains("[Duration: ", line);
             Assert.Contains("{ user: alice }", line);
+        }
+
+        [Fact]
+        public void RootLevelIsSetInACompactConfigurationAndAgainAfterItsBackupIsRestored()
+        {
+            string root = ToolRunner.NewTempFolder();
+            string file = Path.Combine(root, "Client", LogConfigRepository.ConfigFileName);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "<log4net><root><appender-ref ref=\"File\" /><level value=\"INFO\" /></root></log4net>");
+            var api = new LogConfigTopAPI(root);
+
+            api.BackupOperation(BackupOperations.Create);
+            api.SetRootLogLevel(Level.Debug);
+            Assert.Contains("<level value=\"DEBUG\"", File.ReadAllText(file));
+
+            api.BackupOperation(BackupOperations.Restore);
+            api.SetRootLogLevel(Level.Warn);
+            Assert.Contains("<level value=\"WARN\"", File.ReadAllText(file));
         }
     }
 }
