@@ -94,6 +94,17 @@ namespace TeltaNia.Tests.P006
         }
 
         [Fact]
+        public void EmbeddedContentImage_IsServedFromAPackagedResource()
+        {
+            Browsers.Configure(Browsers.ClientPathOnly());
+            using (var web = Browsers.Create(new List<string>()))
+            {
+                Assert.True(web.LoadUrlAsync("EmbeddedContent://image/png;Symbols_DarkBlue_White_Lock_Key_128x128").Result.Success);
+                Assert.StartsWith("\uFFFDPNG", web.GetBrowser().MainFrame.GetSourceAsync().Result);
+            }
+        }
+
+        [Fact]
         public void RenderHandler_RemovesAConfiguredFunctionFromANewContext()
         {
             Browsers.Configure(Browsers.ClientPathOnly(),
