@@ -71,6 +71,13 @@ namespace TeltaNia.Tests.P005
         }
 
         [Fact]
+        public void WindowsClientSessionInfo_KeepsItsSessionTypeThroughTheEncryptedPackage()
+        {
+            var sent = new DWindowsClientSessionInfo_Up { WCSessionInfoGUID = "g-1", WCSessionInfoType = "WindowsClient" };
+            Assert.Equal("WindowsClient", DWindowsClientSessionInfo_Up.DeSerialize(sent.Serialize(Engine), Engine).WCSessionInfoType);
+        }
+
+        [Fact]
         public void UserIdentification_IsSerialized_AndTheServersUserInformationIsDeserialized()
         {
             var id = new DUserIdentification { UserID = "jdoe", OrganizationID = "", UserContextID = "", AdditionalData = "<a/>" };
