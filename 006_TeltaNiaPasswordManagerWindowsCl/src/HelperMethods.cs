@@ -1369,7 +1369,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
 
         /// <summary>
         /// Each content group is logged only when its flag is true, so a line shows just the kinds
-        /// of data the drag actually carries. All of this is independent of the detail flag.
+        /// of data the drag actually carries. All of this is independent of the detail flag, except
+        /// fragment text and HTML, which are logged only in detail mode.
         /// </summary>
         internal String GenerateLogString(String methodIdentifier, IDragData dragData, String loggingObject = null, Boolean detailLoggingEnabled = false)
         {
@@ -1424,8 +1425,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                 if (dragData.IsFragment)
                 {
                     logString.AppendFormat(" [FragmentBaseUrl: {0}],", dragData.FragmentBaseUrl);
-                    logString.AppendFormat(" [FragmentText: {0}],", dragData.FragmentText);
-                    logString.AppendFormat(" [FragmentHtml: {0}],", dragData.FragmentHtml);
+                    if (detailLoggingEnabled)
+                    {
+                        logString.AppendFormat(" [FragmentText: {0}],", dragData.FragmentText);
+                        logString.AppendFormat(" [FragmentHtml: {0}],", dragData.FragmentHtml);
+                    }
                 }
                 logString.AppendFormat(" [HasImage: {0}],", dragData.HasImage);
                 if (dragData.HasImage)
