@@ -373,7 +373,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
 
                 if (fileSignatureInfo != null)
                 {
-                    if (fileSignatureInfo.SigningCertificate.Verify())
+                    if (fileSignatureInfo.State == SignatureState.SignedAndTrusted && fileSignatureInfo.SigningCertificate.Verify())
                     {
                         if (fileSignatureInfo.SigningCertificate.Thumbprint.Equals("DALNENORTHUMB"))
                         {
