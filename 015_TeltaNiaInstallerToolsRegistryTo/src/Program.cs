@@ -581,7 +581,7 @@ namespace TeltaNia.InstallerTools.RegistryTool
                 {
                     // The data and its kind are read before the delete, because both are gone once
                     // DeleteValue runs.
-                    Object objVal = rgSourceKey.GetValue(sValueName);
+                    Object objVal = rgSourceKey.GetValue(sValueName, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
                     RegistryValueKind regValKind = rgSourceKey.GetValueKind(sValueName);
                     rgSourceKey.DeleteValue(sValueName);
                     // Writing with the saved kind keeps, for example, a DWORD a DWORD under the
