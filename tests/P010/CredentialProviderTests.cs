@@ -124,9 +124,13 @@ namespace TeltaNia.Tests.P010
             }
         }
 
-        [Fact]
-        public void TheLaunchStartsBrowserMainWithLogonUIAndTheMonitorShowsTheWindowWhenItEnds()
+        [Theory]
+        [InlineData(null)]
+        [InlineData("Hide")]
+        [InlineData("Disable")]
+        public void TheLaunchStartsBrowserMainWithLogonUIAndTheMonitorShowsTheWindowWhenItEnds(string hidingAction)
         {
+            if (hidingAction != null) Config.WindowsClientConfigOptions["LaunchWindow-OnActivateHidingAction"] = hidingAction;
             string folder = ToolRunner.NewTempFolder();
             string arguments = Path.Combine(folder, "arguments.txt");
             string browserMain = Path.Combine(folder, "BrowserMain.sh");
@@ -150,12 +154,14 @@ namespace TeltaNia.Tests.P010
                 Thread.Sleep(1000);
                 Func<Point> location = () => (Point)window.Invoke(new Func<Point>(() => window.Location));
                 var start = location();
+                Func<bool> back = () => (bool)window.Invoke(new Func<bool>(() => window.Location == start && window.Visible && window.Enabled));
 
                 window.Invoke(new Action(() => window.StartBrowserMain(folder, browserMain)));
 
-                Assert.Equal(start.X - 10000, location().X);
+                if (hidingAction == null) Assert.Equal(start.X - 10000, location().X);
+                Assert.False(back());
                 Assert.True(WaitUntil(() => File.Exists(arguments) && File.ReadAllText(arguments).Trim() == "LogonUI"));
-                Assert.True(WaitUntil(() => location() == start));
+                Assert.True(WaitUntil(back));
             }
             finally
             {
