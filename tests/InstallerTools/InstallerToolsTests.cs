@@ -88,6 +88,39 @@ namespace TeltaNia.Tests.InstallerTools
         }
 
         [Fact]
+        public void RegistryTool_RenamingAKeyOrAValue_KeepsAnExpandableValueUnexpanded()
+        {
+            string temp = ToolRunner.NewTempFolder();
+            var environment = new Dictionary<string, string> { ["HOME"] = temp, ["MONO_REGISTRY_PATH"] = Path.Combine(temp, "registry"), ["TELTANIA_FOLDER"] = "before" };
+            string Run(params string[] args) => ToolRunner.Run("TeltaNia.InstallerTools.RegistryTool.exe", environment, null, args).Output.Trim();
+            const string parent = @"HKEY_CURRENT_USER\Software";
+            const string key = parent + @"\TeltaNiaTest";
+
+            Run("CreateKey", "keyname=" + parent);
+            Run("CreateKey", "keyname=" + key);
+            Run("CreateValue", "keyname=" + key, "valuename=Folder", "valuetype=REG_EXPAND_SZ", @"value=%TELTANIA_FOLDER%\a");
+            Run("ModifyValueName", "keyname=" + key, "valuename=Folder", "newvaluename=Renamed");
+            Run("ModifyKey", "keyname=" + key, "newkeyname=TeltaNiaMoved");
+            environment["TELTANIA_FOLDER"] = "after";
+
+            Assert.Equal(@"after\a", Run("GetValue", "keyname=" + parent + @"\TeltaNiaMoved", "valuename=Renamed"));
+        }
+
+        [Fact]
+        public void FileCopyToSystem32AndTextFileModifier_ReportAFailureByTheirExitCode()
+        {
+            string temp = ToolRunner.NewTempFolder();
+            string notAFolder = Path.Combine(temp, "windows");
+            File.WriteAllText(notAFolder, "");
+            string source = Path.Combine(temp, "source.dll");
+            File.WriteAllText(source, "new");
+
+            Assert.Equal(255, ToolRunner.Run("TeltaNia.InstallerTools.FileCopyToSystem32.exe",
+                new Dictionary<string, string> { ["SystemRoot"] = notAFolder }, null, source, "target.dll", temp).ExitCode);
+            Assert.Equal(1, ToolRunner.Run("TeltaNia.InstallerTools.TextFileModifier.exe", null, null, "ReplaceStringsInFile", Path.Combine(temp, "missing.txt"), "old", "new").ExitCode);
+        }
+
+        [Fact]
         public void TextFileModifier_ReplacesAndRemovesIgnoringCase_AndRefusesWrongUsage()
         {
             string file = Path.Combine(ToolRunner.NewTempFolder(), "config.txt");
