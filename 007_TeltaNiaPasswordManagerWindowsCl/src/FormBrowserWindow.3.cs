@@ -24,8 +24,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain {
                     TeltaNia.PasswordManager.WindowsClient.Common.Configuration.Config.ExecutionPhase = "InSession";
                     FormStatus = "Showing";
 
-                    // Any value other than "True", ignoring case, leaves the window not topmost.
-                    if (TeltaNia.PasswordManager.WindowsClient.Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-Window-DisplayTopMost"].Equals("True", StringComparison.OrdinalIgnoreCase)) {
+                    // A missing option, or any value other than "True" ignoring case, leaves the window not topmost.
+                    if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-DisplayOptions-Window-DisplayTopMost") && TeltaNia.PasswordManager.WindowsClient.Common.Configuration.Config.WindowsClientConfigOptions["BrowserWindow-DisplayOptions-Window-DisplayTopMost"].Equals("True", StringComparison.OrdinalIgnoreCase)) {
                         this.TopMost = true;
                     }
                     else {
