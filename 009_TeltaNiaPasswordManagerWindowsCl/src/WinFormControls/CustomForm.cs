@@ -192,7 +192,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.WinFormControls
         /// </summary>
         private void ScaleControl(Control control, float scaleFactorX, float scaleFactorY, bool scaleChildren)
         {
-            control.Font = new Font(control.Font.FontFamily, control.Font.Size * scaleFactorY, control.Font.Style);
+            if (!ReferenceEquals(control.Font, control.Parent?.Font))
+                control.Font = new Font(control.Font.FontFamily, control.Font.Size * scaleFactorY, control.Font.Style);
             control.Left = (int)(control.Left * scaleFactorX);
             control.Width = (int)(control.Width * scaleFactorX);
             control.Top = (int)(control.Top * scaleFactorY);
