@@ -94,19 +94,35 @@ namespace TeltaNia.Tests.P007
             }
         }
 
-        [Fact]
-        public void Splash_SelectsTheAnsweringServer_AndEndsWithOk()
+        /// <summary>
+        /// The splash starts its work after the configured start delay, or at once when the delay is off; a
+        /// splash that never starts it is hidden after a minute, which ends it with Cancel.
+        /// </summary>
+        [Theory]
+        [InlineData("True")]
+        [InlineData("False")]
+        public void Splash_SelectsTheAnsweringServer_AndEndsWithOk(string startWorkWithDelay)
         {
             using (var backend = new BackendServer(Prefix))
+            using (var watchdog = new System.Windows.Forms.Timer { Interval = 60000 })
             {
                 backend.Start();
                 PointServersAt(Prefix);
                 ResetSelection();
                 Program.ApplyCommandLineArguments(new[] { "LogonUI" });
-
-                Assert.Equal(DialogResult.OK, RunSplash("InitializeSession", out FormSplashWindow splash));
-                Assert.StartsWith(Prefix, Config.SelectedServer.Url);
-                Assert.Equal("", splash.ErrorMessage);
+                Config.WindowsClientConfigOptions["SplashWindow-StartWorkWithDelayEnabled"] = startWorkWithDelay;
+                watchdog.Tick += (s, e) => Application.OpenForms.OfType<FormSplashWindow>().FirstOrDefault()?.Hide();
+                watchdog.Start();
+                try
+                {
+                    Assert.Equal(DialogResult.OK, RunSplash("InitializeSession", out FormSplashWindow splash));
+                    Assert.StartsWith(Prefix, Config.SelectedServer.Url);
+                    Assert.Equal("", splash.ErrorMessage);
+                }
+                finally
+                {
+                    Config.WindowsClientConfigOptions["SplashWindow-StartWorkWithDelayEnabled"] = "True";
+                }
             }
         }
 
@@ -203,20 +219,32 @@ namespace TeltaNia.Tests.P007
         /// <summary>
         /// The browser window's first navigation goes to the selected server, or to its
         /// InitiateTrack.aspx with the track the caller asked for, with the session package wSInf
-        /// (here passed in through BrowserWindow-WindowsClientSessionInfo, as a caller may).
+        /// (here passed in through BrowserWindow-WindowsClientSessionInfo, as a caller may). The arguments of
+        /// a server address that carries some follow the track's.
         /// </summary>
         [Theory]
         [InlineData("LogonUI", null, "Default.aspx?wSInf=")]
         [InlineData("EnforcementClient", "InitiateTrackWithEnrollUser", "InitiateTrack.aspx?CurrentTrackID=TRACK_ENROLL_USER&wSInf=")]
-        public void BrowserWindow_FirstNavigation_CarriesTheSessionPackage(string caller, string variant, string page)
+        [InlineData("EnforcementClient", "InitiateTrackWithEnrollUser", "InitiateTrack.aspx?CurrentTrackID=TRACK_ENROLL_USER&Lang=en&wSInf=", "?Lang=en")]
+        public void BrowserWindow_FirstNavigation_CarriesTheSessionPackage(string caller, string variant, string page, string serverPage = "Default.aspx")
         {
-            using (var backend = new BackendServer(Prefix))
+            DServer server = Config.WindowsClientConfig.Services[0].Servers[0];
+            string shipped = server.Url;
+            server.Url = new Uri(new Uri(shipped), serverPage).ToString();
+            try
             {
-                backend.Start();
-                string address = null;
-                RunBrowserWindow(window => AtStartPage(window) && (address = window.WebBrowser.Address) != null, caller, variant);
+                using (var backend = new BackendServer(Prefix))
+                {
+                    backend.Start();
+                    string address = null;
+                    RunBrowserWindow(window => AtStartPage(window) && (address = window.WebBrowser.Address) != null, caller, variant);
 
-                Assert.Equal(Prefix + "DalneNorClient/" + page + SessionInfo, address);
+                    Assert.Equal(Prefix + "DalneNorClient/" + page + SessionInfo, address);
+                }
+            }
+            finally
+            {
+                server.Url = shipped;
             }
         }
 
