@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using TeltaNia.PasswordManager.WindowsClient.Common.Configuration;
 using TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem;
 using Xunit;
 
@@ -55,6 +56,32 @@ namespace TeltaNia.Tests.P009
                 flushes.Wait();
                 Assert.False(viewer.IsDisposed);
                 Assert.Equal(2001, shown());
+                viewer.Close();
+            }
+            AuditSystem.Resume(true);
+        }
+
+        /// <summary>Saving a filter while no row is selected (as when a filter hid every row) lets the paused log run on again.</summary>
+        [Fact]
+        public void SavingAFilterWithNoRowSelectedResumesTheLog()
+        {
+            AuditSystem.Start();
+            using (var viewer = new FormAuditViewerWindow())
+            {
+                viewer.Show();
+                Func<string, Control> control = name => (Control)typeof(FormAuditViewerWindow).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(viewer);
+                var grid = (DataGridView)control("DataGridAuditLog");
+                var watch = Stopwatch.StartNew();
+                while (grid.DataSource != AuditSystem.AuditDataTable && watch.ElapsedMilliseconds < 15000)
+                {
+                    Application.DoEvents();
+                }
+                grid.ClearSelection();
+                ((Button)control("PanelToolBarFilterLevelsButton")).PerformClick();
+                Assert.True(Config.LogToAuditSystemPaused);
+                ((Button)control("PanelFilteringSaveButton")).PerformClick();
+
+                Assert.False(Config.LogToAuditSystemPaused);
                 viewer.Close();
             }
             AuditSystem.Resume(true);
