@@ -319,10 +319,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
 
           if (FileSignatureInfo != null)
           {
-            // The signing certificate must chain to a valid root; a signature whose certificate
-            // fails verification falls to the AcceptNoAuthenticode setting rather than being
+            // The signature must be trusted and the signing certificate must chain to a valid root;
+            // a file failing either falls to the AcceptNoAuthenticode setting rather than being
             // rejected outright.
-            if (FileSignatureInfo.SigningCertificate.Verify()) // Check that the certificate is valid...
+            if (FileSignatureInfo.State == SignatureState.SignedAndTrusted && FileSignatureInfo.SigningCertificate.Verify()) // Check that the certificate is valid...
             {
               // A matching thumbprint passes without consulting configuration; any other valid
               // certificate is accepted only if the AcceptWrongThumbprint setting is true, which
