@@ -15,7 +15,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
     {
         #region Logging
 
-        // The logger is declared in FormAuditViewerWindow.6.cs.
+        // The logger is declared in FormAuditViewerWindow.Logger.cs.
 
         #endregion Logging
 
