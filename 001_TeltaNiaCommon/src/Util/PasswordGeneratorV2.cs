@@ -22,7 +22,7 @@ namespace TeltaNia.Common.Util
 
 		//oracle char exceptions: required and invalid <>\"#_$|%^&'{}()=/.?,;:!-* 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		const string DefaultLegalCharactgersSpecial = "@#%&()-_{}";
+		const string DefaultLegalCharactersSpecial = "@#%&()-_{}";
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string zLegalCharactersLowercase = null;
@@ -31,7 +31,7 @@ namespace TeltaNia.Common.Util
 		private string zLegalCharactersUppercase = null;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private string zLegalCharactgersSpecial = null;
+		private string zLegalCharactersSpecial = null;
 
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private bool zCanStartWithSpecial = false;
@@ -280,8 +280,8 @@ namespace TeltaNia.Common.Util
 
 		public string LegalCharactersSpecial
 		{
-			get { return zLegalCharactgersSpecial ?? (zLegalCharactgersSpecial = DefaultLegalCharactgersSpecial); }
-			set { zLegalCharactgersSpecial = value; }
+			get { return zLegalCharactersSpecial ?? (zLegalCharactersSpecial = DefaultLegalCharactersSpecial); }
+			set { zLegalCharactersSpecial = value; }
 		}
 
 		public int SelectionRatioSpecial
