@@ -147,7 +147,7 @@ namespace TeltaNia.Common.Logging
                 var lDiff = lStop.Subtract(StartTime);
                 // Ticks are 100 ns, so dividing by 10000 gives milliseconds; 1234 ms prints "1.234
                 // s " followed by 2 stars.
-                double lDuration = 1.0 * lDiff.Ticks / 10000;
+                double lDuration = 1.0 * lDiff.Ticks / TimeSpan.TicksPerMillisecond;
                 if (lDuration > 10)
                 {
                     lPrefixMessage += (0.001 * lDuration).ToString("##,##0.000 s;;") + " ";
