@@ -301,8 +301,7 @@ namespace TeltaNia.Common.Logging
             // called directly from the traced method.
             string lMethodName = ReflectionUtil.CallingMethodName();
             _Logger.SetAggregateLogHeader(lMethodName);
-            Tracer lResult = GetTracer(lMethodName, _Logger);
-            return lResult;
+            return GetTracer(lMethodName, _Logger);
         }
 
         public static Tracer GetTracer(IALog _Logger, bool _SuppressBreakoutWarning)
@@ -311,14 +310,12 @@ namespace TeltaNia.Common.Logging
             _Logger.SetAggregateLogHeader(lMethodName);
             // The bool binds to the overload setting IsSuccess, so true makes a stop without
             // Success count as successful.
-            Tracer lResult = GetTracer(lMethodName, _Logger, _SuppressBreakoutWarning);
-            return lResult;
+            return GetTracer(lMethodName, _Logger, _SuppressBreakoutWarning);
         }
 
         public static Tracer GetTracer(IALog _Logger, TracerFlags _TracerFlag)
         {
-            Tracer lResult = GetTracer(ReflectionUtil.CallingMethodName(), _Logger, _TracerFlag);
-            return lResult;
+            return GetTracer(ReflectionUtil.CallingMethodName(), _Logger, _TracerFlag);
         }
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -134,15 +134,13 @@ namespace TeltaNia.Common.Util {
         private static TDataType DeSerializeXml(Stream _Stream) {
             System.Xml.Serialization.XmlSerializer vSerializer = new System.Xml.Serialization.XmlSerializer(typeof(TDataType));
             object vObj = vSerializer.Deserialize(_Stream);
-            TDataType vXmlData = vObj as TDataType;
-            return vXmlData;
+            return vObj as TDataType;
         }
 
         private static TDataType DeSerializeBinary(Stream _Stream) {
             IFormatter vFormatter = new BinaryFormatter();
             object vObj = vFormatter.Deserialize(_Stream);
-            TDataType vXmlData = vObj as TDataType;
-            return vXmlData;
+            return vObj as TDataType;
         }
 
         private delegate TDataType DeSerializeDelegate(Stream _Stream);

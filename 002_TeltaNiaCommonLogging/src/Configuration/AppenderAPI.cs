@@ -242,8 +242,7 @@ namespace TeltaNia.Common.Logging.Configuration
             if (temp == null)
                 throw new ArgumentOutOfRangeException("AppenderName", "Not found");
 
-            AppenderAPI retVal = new AppenderAPI(_Configuration, temp);
-            return retVal;
+            return new AppenderAPI(_Configuration, temp);
         }
 
         /// <summary>

@@ -40,8 +40,7 @@ namespace TeltaNia.BRAVELIA.Data.ChallengeResponse
 
 		public override string ToString()
 		{
-			String returnValue = new ToStringSupport().ToString(this);
-			return returnValue;
+			return new ToStringSupport().ToString(this);
 		}
 
 

@@ -70,8 +70,7 @@ namespace TeltaNia.BRAVELIA.Data.OpenService
         {
             // This uses the default root tag. Call the overload that takes a tag when a different
             // element name is needed.
-            var _Result = Serialize("DWindowsClientGetResetPasswordData_Down");
-            return _Result;
+            return Serialize("DWindowsClientGetResetPasswordData_Down");
         }
 		public String Serialize(String _tag)
 		{
@@ -270,8 +269,7 @@ namespace TeltaNia.BRAVELIA.Data.OpenService
             // The decrypted text goes straight to DeSerialize without checking the decrypt result.
             // That text must be the XML that Serialize produced.
             _CryptoEngine.Decrypt(_SerializedObject, out decryptedText);
-            var _Result = DeSerialize(decryptedText);
-            return _Result;
+            return DeSerialize(decryptedText);
         }
         #endregion
         #region OperationStatus -------------------------------

@@ -22,8 +22,7 @@ namespace TeltaNia.BRAVELIA.Data.OpenService
 
         public override string ToString()
         {
-            string result = new TeltaNia.Common.Util.ToStringSupport().ToString(this);
-            return result;
+            return new TeltaNia.Common.Util.ToStringSupport().ToString(this);
         }
 
         /// <summary>
