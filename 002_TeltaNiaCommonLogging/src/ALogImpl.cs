@@ -208,7 +208,7 @@ namespace TeltaNia.Common.Logging
 
         /// <summary>
         /// Cheap Way so Log4Net Hierachies can be brought up without
-        /// trying to create JIRA,TFS 495355, HttpContext references
+        /// trying to create HttpContext references
         /// in <see cref="ALogRepo"/>
         /// </summary>
         /// <returns></returns>
