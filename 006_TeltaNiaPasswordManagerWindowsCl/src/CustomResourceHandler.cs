@@ -296,13 +296,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                             {
                                 ReturnValue = CefReturnValue.Continue;
 
-                                string fooInfo2 = "setting returnValue to 'Continue' to leave unfiltered.";
+                                string returnValueInfo = "setting returnValue to 'Continue' to leave unfiltered.";
                                 //Log4Net
-                                if (Logger.IsInfoEnabled) { Logger.Info(fooInfo2); }
+                                if (Logger.IsInfoEnabled) { Logger.Info(returnValueInfo); }
                                 //Audit system
                                 if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
                                 {
-                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, fooInfo2, string.Join("\n\n", AdditionalInformationList)));
+                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, returnValueInfo, string.Join("\n\n", AdditionalInformationList)));
                                 }
                             }
                             else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomResourceHandler-ProcessRequestAsync-ReturnValue") && Config.WindowsClientConfigOptions["BrowserWindow-CustomResourceHandler-ProcessRequestAsync-ReturnValue"].Equals("ContinueAsync", StringComparison.InvariantCultureIgnoreCase))
@@ -312,39 +312,39 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                                 ReturnValue = CefReturnValue.ContinueAsync;
                                 callback.Continue();
 
-                                string fooInfo2 = "setting returnValue to 'ContinueAsync' to ???.";
+                                string returnValueInfo = "setting returnValue to 'ContinueAsync' to ???.";
                                 //Log4Net
-                                if (Logger.IsInfoEnabled) { Logger.Info(fooInfo2); }
+                                if (Logger.IsInfoEnabled) { Logger.Info(returnValueInfo); }
                                 //Audit system
                                 if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
                                 {
-                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, fooInfo2, string.Join("\n\n", AdditionalInformationList)));
+                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, returnValueInfo, string.Join("\n\n", AdditionalInformationList)));
                                 }
                             }
                             else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-CustomResourceHandler-ProcessRequestAsync-ReturnValue") && Config.WindowsClientConfigOptions["BrowserWindow-CustomResourceHandler-ProcessRequestAsync-ReturnValue"].Equals("Cancel", StringComparison.InvariantCultureIgnoreCase))
                             {
                                 ReturnValue = CefReturnValue.Cancel;
 
-                                string fooInfo2 = "setting returnValue to 'Cancel' to filter.";
+                                string returnValueInfo = "setting returnValue to 'Cancel' to filter.";
                                 //Log4Net
-                                if (Logger.IsInfoEnabled) { Logger.Info(fooInfo2); }
+                                if (Logger.IsInfoEnabled) { Logger.Info(returnValueInfo); }
                                 //Audit system
                                 if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
                                 {
-                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, fooInfo2, string.Join("\n\n", AdditionalInformationList)));
+                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, returnValueInfo, string.Join("\n\n", AdditionalInformationList)));
                                 }
                             }
                             else
                             {
                                 ReturnValue = CefReturnValue.Continue;
 
-                                string fooInfo2 = "setting returnValue to 'Continue' to leave unfiltered.";
+                                string returnValueInfo = "setting returnValue to 'Continue' to leave unfiltered.";
                                 //Log4Net
-                                if (Logger.IsInfoEnabled) { Logger.Info(fooInfo2); }
+                                if (Logger.IsInfoEnabled) { Logger.Info(returnValueInfo); }
                                 //Audit system
                                 if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
                                 {
-                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, fooInfo2, string.Join("\n\n", AdditionalInformationList)));
+                                    dAuditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", this.HandlerName, "ProcessRequestAsync", this.HandlerName, returnValueInfo, string.Join("\n\n", AdditionalInformationList)));
                                 }
                             }
 
@@ -441,34 +441,34 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         else if (Flag == 3)
                         {
                             //Log4Net
-                            string fooInfo = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + tempString;
-                            if (Logger.IsInfoEnabled) { Logger.Info(fooInfo); }
+                            string finalString = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + tempString;
+                            if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
                             //Audit System
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
                             {
-                                dAuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", this.HandlerName, "ProcessRequestAsync", this.HandlerName, fooInfo, string.Join("\n\n", AdditionalInformationList)));
+                                dAuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", this.HandlerName, "ProcessRequestAsync", this.HandlerName, finalString, string.Join("\n\n", AdditionalInformationList)));
                             }
                         }
                         else if (Flag == 4)
                         {
                             //Log4Net
-                            string fooInfo = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + tempString;
-                            if (Logger.IsInfoEnabled) { Logger.Info(fooInfo); }
+                            string finalString = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + tempString;
+                            if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
                             //Audit System
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
                             {
-                                dAuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", this.HandlerName, "ProcessRequestAsync", this.HandlerName, fooInfo, string.Join("\n\n", AdditionalInformationList)));
+                                dAuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", this.HandlerName, "ProcessRequestAsync", this.HandlerName, finalString, string.Join("\n\n", AdditionalInformationList)));
                             }
                         }
                         else if (Flag == 5)
                         {
                             //Log4Net
-                            string fooInfo = string.Format(CompletingString, "breached. The identified sitituation should have been avoided by other protective blockings. ") + tempString;
-                            if (Logger.IsInfoEnabled) { Logger.Info(fooInfo); }
+                            string finalString = string.Format(CompletingString, "breached. The identified sitituation should have been avoided by other protective blockings. ") + tempString;
+                            if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
                             //Audit System
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
                             {
-                                dAuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Breach", this.HandlerName, "ProcessRequestAsync", this.HandlerName, fooInfo, string.Join("\n\n", AdditionalInformationList)));
+                                dAuditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Breach", this.HandlerName, "ProcessRequestAsync", this.HandlerName, finalString, string.Join("\n\n", AdditionalInformationList)));
                             }
                         }
                     }
