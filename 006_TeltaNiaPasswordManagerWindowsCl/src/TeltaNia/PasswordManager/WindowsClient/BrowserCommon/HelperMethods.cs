@@ -624,7 +624,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon
                     IDictionary<string, object> preferencesA = requestContextA.GetAllPreferences(true);
                     if (preferencesA != null)
                     {
-                        int zzz = preferencesA.Count;
                     }
                 }
 
