@@ -149,7 +149,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                 // The cache is per call and exists only when both audit flags are on. Every later
                 // audit write tests for null, so switching auditing off skips all of them.
                 AuditEntryCache auditEntryCache = null;
-                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache == null))
+                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache == null))
                 {
                     auditEntryCache = new AuditEntryCache();
                     auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnContextCreated", HandlerName, @"Entrance"));
@@ -204,9 +204,9 @@ Return Value:
                     // Parameters are gathered when verbose logging is on and detail logging is
                     // "True", or whenever auditing is active. With neither, the log list stays
                     // empty.
-                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                     {
-                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                         {
                             parameters.Add(@"chromiumWebBrowser", new Tuple<string, Type, dynamic>(null, typeof(IWebBrowser), chromiumWebBrowser));
                             parameters.Add(@"browser", new Tuple<string, Type, dynamic>(null, typeof(IBrowser), browser));
@@ -239,7 +239,7 @@ Return Value:
                             Logger.Verbose(entry);
                         }
                     }
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         foreach (string entry in log)
                         {
@@ -253,7 +253,7 @@ Return Value:
                     {
                         string message = @"Configured to use default implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -262,7 +262,7 @@ Return Value:
 
                         message = String.Format(@"Finished execution of default implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -273,7 +273,7 @@ Return Value:
                     {
                         string message = @"Configured to use custom implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -287,7 +287,7 @@ Return Value:
                         {
                             message = @"Nothing to do.";
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -298,7 +298,7 @@ Return Value:
                         {
                             message = String.Format(@"An Exception ocurred while executing custom implementation!", exc);
                             if ((Logger.IsWarnEnabled)) { Logger.Warn(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -309,7 +309,7 @@ Return Value:
 
                         string finishMessage = String.Format(@"Finished execution of custom implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(finishMessage); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextCreated", HandlerName, finishMessage, String.Join(@"
 
@@ -323,7 +323,7 @@ Return Value:
                     // receives the exception object separately.
                     string errorMessage = @"An Exception occurred! Details: " + exc.ToString();
                     if ((Logger.IsWarnEnabled)) { Logger.Warn(@"An Exception occurred!", exc); };
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnContextCreated", HandlerName, errorMessage, String.Join(@"
 
@@ -347,7 +347,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Allow", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -360,7 +360,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Deny", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -371,7 +371,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -382,7 +382,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -393,7 +393,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "breached. The identified sitituation should have been avoided by other protective blockings. ") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Breach", HandlerName, @"OnContextCreated", HandlerName, message, String.Join(@"
 
@@ -403,7 +403,7 @@ Return Value:
                     }
                     // The exit entry is written before the flush, so it is included in the same
                     // flush as the entrance entry.
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnContextCreated", HandlerName, @"Exit"));
                         auditEntryCache.Flush();
@@ -432,7 +432,7 @@ Return Value:
                 List<string> log = new List<string>();
 
                 AuditEntryCache auditEntryCache = null;
-                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache == null))
+                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache == null))
                 {
                     auditEntryCache = new AuditEntryCache();
                     auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnContextReleased", HandlerName, @"Entrance"));
@@ -481,9 +481,9 @@ Return Value:
 
                     // When neither verbose detail logging nor auditing is active, nothing is
                     // collected.
-                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                     {
-                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                         {
                             parameters.Add(@"chromiumWebBrowser", new Tuple<string, Type, dynamic>(null, typeof(IWebBrowser), chromiumWebBrowser));
                             parameters.Add(@"browser", new Tuple<string, Type, dynamic>(null, typeof(IBrowser), browser));
@@ -510,7 +510,7 @@ Return Value:
                             Logger.Verbose(entry);
                         }
                     }
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         foreach (string entry in log)
                         {
@@ -523,7 +523,7 @@ Return Value:
                     {
                         string message = @"Configured to use default implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -532,7 +532,7 @@ Return Value:
 
                         message = String.Format(@"Finished execution of default implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -543,7 +543,7 @@ Return Value:
                     {
                         string message = @"Configured to use custom implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -555,7 +555,7 @@ Return Value:
                         {
                             message = @"Nothing to do.";
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -566,7 +566,7 @@ Return Value:
                         {
                             message = String.Format(@"An Exception ocurred while executing custom implementation!", exc);
                             if ((Logger.IsWarnEnabled)) { Logger.Warn(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -577,7 +577,7 @@ Return Value:
 
                         string finishMessage = String.Format(@"Finished execution of custom implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(finishMessage); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnContextReleased", HandlerName, finishMessage, String.Join(@"
 
@@ -589,7 +589,7 @@ Return Value:
                 {
                     string errorMessage = @"An Exception occurred! Details: " + exc.ToString();
                     if ((Logger.IsWarnEnabled)) { Logger.Warn(@"An Exception occurred!", exc); };
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnContextReleased", HandlerName, errorMessage, String.Join(@"
 
@@ -609,7 +609,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Allow", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -622,7 +622,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Deny", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -633,7 +633,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -644,7 +644,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -655,7 +655,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "breached. The identified sitituation should have been avoided by other protective blockings. ") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Breach", HandlerName, @"OnContextReleased", HandlerName, message, String.Join(@"
 
@@ -665,7 +665,7 @@ Return Value:
                     }
                     // The flush happens before the exit fault, so the buffered entries persist
                     // even if that fault is configured.
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnContextReleased", HandlerName, @"Exit"));
                         auditEntryCache.Flush();
@@ -693,7 +693,7 @@ Return Value:
                 List<string> log = new List<string>();
 
                 AuditEntryCache auditEntryCache = null;
-                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache == null))
+                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache == null))
                 {
                     auditEntryCache = new AuditEntryCache();
                     auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, @"Entrance"));
@@ -738,9 +738,9 @@ Return Value:
                 {
                     HelperMethods.ConfiguredThrowException(@"BrowserWindow-CustomRenderProcessMessageHandler-OnFocusedNodeChanged", "ThrowExceptionInExecution");
 
-                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                     {
-                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                         {
                             parameters.Add(@"chromiumWebBrowser", new Tuple<string, Type, dynamic>(null, typeof(IWebBrowser), chromiumWebBrowser));
                             parameters.Add(@"browser", new Tuple<string, Type, dynamic>(null, typeof(IBrowser), browser));
@@ -780,7 +780,7 @@ Return Value:
                             Logger.Verbose(entry);
                         }
                     }
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         foreach (string entry in log)
                         {
@@ -792,7 +792,7 @@ Return Value:
                     {
                         string message = @"Configured to use default implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -801,7 +801,7 @@ Return Value:
 
                         message = String.Format(@"Finished execution of default implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -812,7 +812,7 @@ Return Value:
                     {
                         string message = @"Configured to use custom implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -824,7 +824,7 @@ Return Value:
                         {
                             message = @"Nothing to do.";
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -835,7 +835,7 @@ Return Value:
                         {
                             message = String.Format(@"An Exception ocurred while executing custom implementation!", exc);
                             if ((Logger.IsWarnEnabled)) { Logger.Warn(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -846,7 +846,7 @@ Return Value:
 
                         string finishMessage = String.Format(@"Finished execution of custom implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(finishMessage); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, finishMessage, String.Join(@"
 
@@ -858,7 +858,7 @@ Return Value:
                 {
                     string errorMessage = @"An Exception occurred! Details: " + exc.ToString();
                     if ((Logger.IsWarnEnabled)) { Logger.Warn(@"An Exception occurred!", exc); };
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, errorMessage, String.Join(@"
 
@@ -878,7 +878,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Allow", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -891,7 +891,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Deny", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -902,7 +902,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -913,7 +913,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -924,7 +924,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "breached. The identified sitituation should have been avoided by other protective blockings. ") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Breach", HandlerName, @"OnFocusedNodeChanged", HandlerName, message, String.Join(@"
 
@@ -932,7 +932,7 @@ Return Value:
                             }
                         }
                     }
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnFocusedNodeChanged", HandlerName, @"Exit"));
                         auditEntryCache.Flush();
@@ -964,7 +964,7 @@ Return Value:
                 List<string> log = new List<string>();
 
                 AuditEntryCache auditEntryCache = null;
-                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache == null))
+                if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache == null))
                 {
                     auditEntryCache = new AuditEntryCache();
                     auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnUncaughtException", HandlerName, @"Entrance"));
@@ -1010,9 +1010,9 @@ Return Value:
                 {
                     HelperMethods.ConfiguredThrowException(@"BrowserWindow-CustomRenderProcessMessageHandler-OnUncaughtException", "ThrowExceptionInExecution");
 
-                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                    if (Logger.IsVerboseEnabled || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                     {
-                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null)))
+                        if (((Config.ConfigOptionExistAndIsNotNull("BrowserWindow-BrowserSettings-DetailLogging")) && (Config.WindowsClientConfigOptions["BrowserWindow-BrowserSettings-DetailLogging"].Equals(@"True", StringComparison.OrdinalIgnoreCase))) || ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null)))
                         {
                             parameters.Add(@"chromiumWebBrowser", new Tuple<string, Type, dynamic>(null, typeof(IWebBrowser), chromiumWebBrowser));
                             parameters.Add(@"browser", new Tuple<string, Type, dynamic>(null, typeof(IBrowser), browser));
@@ -1042,7 +1042,7 @@ Return Value:
                             Logger.Verbose(entry);
                         }
                     }
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         foreach (string entry in log)
                         {
@@ -1054,7 +1054,7 @@ Return Value:
                     {
                         string message = @"Configured to use default implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1063,7 +1063,7 @@ Return Value:
 
                         message = String.Format(@"Finished execution of default implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1074,7 +1074,7 @@ Return Value:
                     {
                         string message = @"Configured to use custom implementation.";
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(message); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1086,7 +1086,7 @@ Return Value:
                         {
                             message = @"Nothing to do.";
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Info", "-", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1097,7 +1097,7 @@ Return Value:
                         {
                             message = String.Format(@"An Exception ocurred while executing custom implementation!", exc);
                             if ((Logger.IsWarnEnabled)) { Logger.Warn(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1108,7 +1108,7 @@ Return Value:
 
                         string finishMessage = String.Format(@"Finished execution of custom implementation.");
                         if ((Logger.IsDebugEnabled)) { Logger.Debug(finishMessage); };
-                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                        if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                         {
                             auditEntryCache.LogAuditEntry(new DAuditEntry("Debug", "-", HandlerName, @"OnUncaughtException", HandlerName, finishMessage, String.Join(@"
 
@@ -1122,7 +1122,7 @@ Return Value:
                     // script exception is recorded only through the parameter log.
                     string errorMessage = @"An Exception occurred! Details: " + exc.ToString();
                     if ((Logger.IsWarnEnabled)) { Logger.Warn(@"An Exception occurred!", exc); };
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Warn", "-", HandlerName, @"OnUncaughtException", HandlerName, errorMessage, String.Join(@"
 
@@ -1142,7 +1142,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Allow", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1155,7 +1155,7 @@ Return Value:
                             if (!String.IsNullOrEmpty(permissionDetails)) { message = message + "\n\n" + permissionDetails; }
                             if (!String.IsNullOrEmpty(logText)) { message = message + logText; }
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Deny", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1168,7 +1168,7 @@ Return Value:
                             // "Uncertain" status, so the audit entry cannot tell them apart.
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1179,7 +1179,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "denied, but experienced failure during execution of actions.") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Uncertain", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1190,7 +1190,7 @@ Return Value:
                         {
                             string message = String.Format(permissionMessageTemplate, "breached. The identified sitituation should have been avoided by other protective blockings. ") + logText;
                             if ((Logger.IsInfoEnabled)) { Logger.Info(message); };
-                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                            if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                             {
                                 auditEntryCache.LogAuditEntry(new DAuditEntry("Permission", "Breach", HandlerName, @"OnUncaughtException", HandlerName, message, String.Join(@"
 
@@ -1198,7 +1198,7 @@ Return Value:
                             }
                         }
                     }
-                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && ((AuditEntryCache)auditEntryCache != null))
+                    if ((Config.LogToAuditSystemEnabled) && (Config.LogToAuditSystemActivated) && (auditEntryCache != null))
                     {
                         auditEntryCache.LogAuditEntry(new DAuditEntry("Flow", "-", HandlerName, @"OnUncaughtException", HandlerName, @"Exit"));
                         // Flushing here makes the entrance through exit entries of this call

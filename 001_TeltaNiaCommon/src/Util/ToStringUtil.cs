@@ -226,7 +226,7 @@ namespace TeltaNia.Common.Util
                     // Each pair becomes "key" + SeparatorCharacter + "value" in the inner
                     // instance. The inner instance keeps the default ": ", not this instance's
                     // SeparatorCharacter.
-                    values.Add((string)vObj.Key, vObj.Value);
+                    values.Add(vObj.Key, vObj.Value);
                 }
 
                 addSeparator();
