@@ -238,11 +238,11 @@ namespace TeltaNia.Common.Logging.Configuration
             // The name is inserted into the XPath unescaped; only the first match is used.
             string findNode = string.Format("log4net/appender[@name='{0}']", _AppenderName);
 
-            XmlNode temp = _Configuration.SelectSingleNode(findNode);
-            if (temp == null)
+            XmlNode namedAppender = _Configuration.SelectSingleNode(findNode);
+            if (namedAppender == null)
                 throw new ArgumentOutOfRangeException("AppenderName", "Not found");
 
-            return new AppenderAPI(_Configuration, temp);
+            return new AppenderAPI(_Configuration, namedAppender);
         }
 
         /// <summary>
@@ -253,9 +253,9 @@ namespace TeltaNia.Common.Logging.Configuration
         {
             string findNode = string.Format("log4net/appender[@name='{0}']", _NewAppenderName);
 
-            XmlNode temp = _Configuration.SelectSingleNode(findNode);
+            XmlNode namedAppender = _Configuration.SelectSingleNode(findNode);
             // Refuses duplicate names so lookups by name stay unambiguous.
-            if (temp != null)
+            if (namedAppender != null)
                 throw new ArgumentOutOfRangeException("AppenderName", "Exists");
 
 
@@ -318,11 +318,11 @@ namespace TeltaNia.Common.Logging.Configuration
 
             string findNode = string.Format("log4net/appender[@name='{0}']", _AppenderName);
 
-            XmlNode temp = _Configuration.SelectSingleNode(findNode);
-            if (temp == null)
+            XmlNode namedAppender = _Configuration.SelectSingleNode(findNode);
+            if (namedAppender == null)
                 throw new ArgumentOutOfRangeException("AppenderName", "Not found");
 
-            temp.ParentNode.RemoveChild(temp);
+            namedAppender.ParentNode.RemoveChild(namedAppender);
         }
 
         public static List<string> GetAppenderNameList(XmlDocument _Configuration)
