@@ -400,13 +400,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                     //Block order counting: yes
                     if (Flag > 0)
                     {
-                        string tempString = "";
+                        string additionalInformationText = "";
                         try
                         {
                             // Every line gets its own blank-line prefix. For example, two lines A
                             // and B produce "\n\nA\n\nB", which is then appended to the summary
                             // text.
-                            foreach (var str in AdditionalInformationList) { tempString += "\n\n" + str; }
+                            foreach (var str in AdditionalInformationList) { additionalInformationText += "\n\n" + str; }
                         }
                         catch { }
                         //Free text logging
@@ -414,7 +414,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         {
                             string finalString = string.Format(CompletingString, "allowed.");
                             if (!string.IsNullOrEmpty(RequestedAPinfo)) { finalString += "\n\n" + RequestedAPinfo; }
-                            if (!string.IsNullOrEmpty(tempString)) { finalString += tempString; }
+                            if (!string.IsNullOrEmpty(additionalInformationText)) { finalString += additionalInformationText; }
 
                             //Log4Net
                             if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
@@ -428,7 +428,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         {
                             string finalString = string.Format(CompletingString, "denied.");
                             if (!string.IsNullOrEmpty(RequestedAPinfo)) { finalString += "\n\n" + RequestedAPinfo; }
-                            if (!string.IsNullOrEmpty(tempString)) { finalString += tempString; }
+                            if (!string.IsNullOrEmpty(additionalInformationText)) { finalString += additionalInformationText; }
 
                             //Log4Net
                             if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
@@ -441,7 +441,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         else if (Flag == 3)
                         {
                             //Log4Net
-                            string finalString = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + tempString;
+                            string finalString = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + additionalInformationText;
                             if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
                             //Audit System
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
@@ -452,7 +452,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         else if (Flag == 4)
                         {
                             //Log4Net
-                            string finalString = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + tempString;
+                            string finalString = string.Format(CompletingString, "denied, but experienced failure during execution of actions.") + additionalInformationText;
                             if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
                             //Audit System
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
@@ -463,7 +463,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         else if (Flag == 5)
                         {
                             //Log4Net
-                            string finalString = string.Format(CompletingString, "breached. The identified sitituation should have been avoided by other protective blockings. ") + tempString;
+                            string finalString = string.Format(CompletingString, "breached. The identified sitituation should have been avoided by other protective blockings. ") + additionalInformationText;
                             if (Logger.IsInfoEnabled) { Logger.Info(finalString); }
                             //Audit System
                             if (Config.LogToAuditSystemEnabled && Config.LogToAuditSystemActivated && dAuditEntryCache != null)
