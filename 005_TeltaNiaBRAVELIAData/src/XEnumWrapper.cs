@@ -218,9 +218,9 @@ namespace TeltaNia.BRAVELIA.Data
         {
             // The number is written with invariant formatting and parsed back, so bits with no
             // named member still produce a string, such as a plain number.
-            Enum tmp = (Enum)Enum.Parse(typeof(TEnum), zValue.ToString(Provider));
+            Enum parsedValue = (Enum)Enum.Parse(typeof(TEnum), zValue.ToString(Provider));
 
-            return tmp.ToString(_Format);
+            return parsedValue.ToString(_Format);
         }
 
         /// <summary>
