@@ -19,12 +19,12 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
         BrowserRenderer = ConfigurationLoaded,
         EnableCredentialProvider = ConfigurationLoaded,
         ContinueOnConfigurationFailure = ConfigurationLoaded,
-        FlowControlFlag_133581_EnableEnrollmentEnforcementClientWindowsClient = ConfigurationLoaded,
+        EnableEnrollmentEnforcementClientWindowsClient = ConfigurationLoaded,
 
         // Set by TextLibrary once the texts are read, removed when it fails.
         TextLoaded = 1 << 1,
         TextLibrary = TextLoaded,
-        FlowControlFlag_367447_EnableTextLibrary = TextLoaded,
+        EnableTextLibrary = TextLoaded,
 
         LocaleIdentified = 1 << 2,
         OnLocalNetwork = 1 << 3,

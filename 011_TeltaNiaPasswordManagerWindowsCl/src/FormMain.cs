@@ -143,7 +143,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     // flow flag set, or the process terminates at once with exit code -1.
                     // Environment.Exit is used because the message loop is not running yet, so
                     // Application.Exit would not stop the process here.
-                    if ((object)Config.WindowsClientConfig == null || !Config.FlowControl.HasFlag(FlowControls.FlowControlFlag_133581_EnableEnrollmentEnforcementClientWindowsClient))
+                    if ((object)Config.WindowsClientConfig == null || !Config.FlowControl.HasFlag(FlowControls.EnableEnrollmentEnforcementClientWindowsClient))
                     {
                         Environment.Exit(-1);
                     }
@@ -151,7 +151,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     // Every visible string comes from TextLibrary, and the postpone handler
                     // compares combo box text against it, so without the library the form cannot
                     // work and the process exits.
-                    if ((object)TextLibrary.TextDictionary == null || !Config.FlowControl.HasFlag(FlowControls.FlowControlFlag_367447_EnableTextLibrary))
+                    if ((object)TextLibrary.TextDictionary == null || !Config.FlowControl.HasFlag(FlowControls.EnableTextLibrary))
                     {
                         Environment.Exit(-1);
                     }
