@@ -158,9 +158,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
 
                     ApplyRandomWaitTimeBeforeFetch = true;
                     base.ControlBox = false;
-                    bool flag = DomainInfo.IsInMicrosoftAdDomain();
-                    bool flag2 = DomainInfo.IsInMicrosoftAzureAdDomain();
-                    // This test reads the Config values, while flag and flag2 below come from
+                    bool isInAdDomain = DomainInfo.IsInMicrosoftAdDomain();
+                    bool isInAzureAdDomain = DomainInfo.IsInMicrosoftAzureAdDomain();
+                    // This test reads the Config values, while isInAdDomain and isInAzureAdDomain below come from
                     // fresh DomainInfo calls. The two can disagree, so a computer can pass this
                     // test and still match neither branch; it then continues with both domain info
                     // objects left null.
@@ -176,7 +176,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     DomainInfo.MicrosoftAzureAdDomainInfo microsoftAzureAdDomainInfo = null;
                     // The on-premises domain is checked first, so a computer reported as both
                     // domain-joined and cloud-joined is handled only by this branch.
-                    if (flag)
+                    if (isInAdDomain)
                     {
                         microsoftAdDomainInfo = DomainInfo.GetMicrosoftAdDomainInformation(true);
                         if ((object)microsoftAdDomainInfo == null)
@@ -235,7 +235,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             return;
                         }
                     }
-                    else if (flag2)
+                    else if (isInAzureAdDomain)
                     {
                         microsoftAzureAdDomainInfo = DomainInfo.GetMicrosoftAzureAdDomainInformation(true);
                         if ((object)microsoftAzureAdDomainInfo == null)
