@@ -81,9 +81,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         // included.
                         CountEnrollmentStatusChecks++;
 
-                        var tap = new ServerAndProxySelection();
+                        var serverAndProxySelection = new ServerAndProxySelection();
                         // A failure in server and proxy selection is only logged. The request
-                        // still goes ahead with whatever SelectedServer and tap properties hold at
+                        // still goes ahead with whatever SelectedServer and serverAndProxySelection properties hold at
                         // that point.
                         try
                         {
@@ -103,7 +103,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 CommonConfiguration.Config.WindowsClientConfigOptions["BrowserWindow-ExecutionId"] = TargetExecutionId;
                             }
 
-                            tap.Process("FetchUserInformation", TargetExecutionId, null);
+                            serverAndProxySelection.Process("FetchUserInformation", TargetExecutionId, null);
                         }
                         catch (Exception exception)
                         {
@@ -131,7 +131,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             // A certificate file path takes priority over inline certificate data.
                             // Inline data is used only when the path is empty or the file does not
                             // exist.
-                            if (!String.IsNullOrEmpty(tap.ClientCertificatePath) && File.Exists(tap.ClientCertificatePath))
+                            if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePath) && File.Exists(serverAndProxySelection.ClientCertificatePath))
                             {
                                 // Client certificate # using path
                                 if (Logger.IsDebugEnabled)
@@ -144,7 +144,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 // decrypted with it. Any other non-empty password is passed to the
                                 // configured custom decryption class, and an empty password loads
                                 // the certificate without one.
-                                if (!String.IsNullOrEmpty(tap.ClientCertificatePassword) && CryptoEngine.IsValid(tap.ClientCertificatePassword, false))
+                                if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword) && CryptoEngine.IsValid(serverAndProxySelection.ClientCertificatePassword, false))
                                 {
                                     // Using default encryption
 
@@ -155,10 +155,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                     }
 
                                     string ClientCertificatePassword = "";
-                                    CryptoEngine.Decrypt(tap.ClientCertificatePassword, out ClientCertificatePassword);
-                                    myX509Certificate = new X509Certificate2(tap.ClientCertificatePath, ClientCertificatePassword);
+                                    CryptoEngine.Decrypt(serverAndProxySelection.ClientCertificatePassword, out ClientCertificatePassword);
+                                    myX509Certificate = new X509Certificate2(serverAndProxySelection.ClientCertificatePath, ClientCertificatePassword);
                                 }
-                                else if (!String.IsNullOrEmpty(tap.ClientCertificatePassword))
+                                else if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword))
                                 {
                                     // Using custom encryption
 
@@ -203,8 +203,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                                 // Decrypt the certificate key
                                                 var myCustomCryptoClass = (ICustomCrypto) myCustomCryptoClassType;
                                                 Logger.Info("Successfully loaded Custom Crypto DLL.");
-                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(tap.ClientCertificatePassword);
-                                                myX509Certificate = new X509Certificate2(tap.ClientCertificatePath, ClientCertificatePassword);
+                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(serverAndProxySelection.ClientCertificatePassword);
+                                                myX509Certificate = new X509Certificate2(serverAndProxySelection.ClientCertificatePath, ClientCertificatePassword);
                                             }
                                             else
                                             {
@@ -240,21 +240,21 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 else
                                 {
                                     // No decryption necessary
-                                    myX509Certificate = new X509Certificate2(tap.ClientCertificatePath);
+                                    myX509Certificate = new X509Certificate2(serverAndProxySelection.ClientCertificatePath);
                                 }
                             }
-                            else if (!String.IsNullOrEmpty(tap.ClientCertificateData))
+                            else if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificateData))
                             {
                                 // Client certificate # using content only
-                                byte[] ClientCertificateByteArray = Encoding.UTF8.GetBytes(tap.ClientCertificateData);
-                                if (!String.IsNullOrEmpty(tap.ClientCertificatePassword) && CryptoEngine.IsValid(tap.ClientCertificatePassword, false))
+                                byte[] ClientCertificateByteArray = Encoding.UTF8.GetBytes(serverAndProxySelection.ClientCertificateData);
+                                if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword) && CryptoEngine.IsValid(serverAndProxySelection.ClientCertificatePassword, false))
                                 {
                                     // Using default encryption
                                     string ClientCertificatePassword = "";
-                                    CryptoEngine.Decrypt(tap.ClientCertificatePassword, out ClientCertificatePassword);
+                                    CryptoEngine.Decrypt(serverAndProxySelection.ClientCertificatePassword, out ClientCertificatePassword);
                                     myX509Certificate = new X509Certificate2(ClientCertificateByteArray, ClientCertificatePassword);
                                 }
-                                else if (!String.IsNullOrEmpty(tap.ClientCertificatePassword))
+                                else if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword))
                                 {
                                     // Using custom encryption
                                     string ClientCertificatePassword = "";
@@ -279,7 +279,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                                 // Decrypt the certificate key
                                                 var myCustomCryptoClass = (ICustomCrypto) myCustomCryptoClassType;
                                                 Logger.Info("Successfully loaded CustomCrypto DLL.");
-                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(tap.ClientCertificatePassword);
+                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(serverAndProxySelection.ClientCertificatePassword);
                                                 myX509Certificate = new X509Certificate2(ClientCertificateByteArray, ClientCertificatePassword);
                                             }
                                             else
@@ -369,15 +369,15 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
 
 
                             // Proxy
-                            if (!String.IsNullOrEmpty(tap.Proxy))
+                            if (!String.IsNullOrEmpty(serverAndProxySelection.Proxy))
                             {
                                 // Proxy   -
                                 if (Logger.IsDebugEnabled)
-                                    Logger.Debug("Proxy: " + tap.Proxy);
+                                    Logger.Debug("Proxy: " + serverAndProxySelection.Proxy);
                                 // The proxy is also set as the process-wide default proxy, and the
                                 // Expect: 100-continue header is turned off for all requests. Both
                                 // settings last beyond this call.
-                                var proxyObject = new WebProxy(tap.Proxy, true);
+                                var proxyObject = new WebProxy(serverAndProxySelection.Proxy, true);
                                 WebRequest.DefaultWebProxy = proxyObject;
                                 ServicePointManager.Expect100Continue = false;
                                 o.Proxy = proxyObject;
