@@ -1925,16 +1925,16 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
         {
             try
             {
-                foreach (System.Net.NetworkInformation.NetworkInterface ni in NetworkAdapterUtil.GetValidNetworkInteraces())
+                foreach (System.Net.NetworkInformation.NetworkInterface networkInterface in NetworkAdapterUtil.GetValidNetworkInteraces())
                 {
-                    FPAdapter cl1 = new FPAdapter(ni);
-                    foreach (System.Net.NetworkInformation.UnicastIPAddressInformation ipAddressInformation in cl1.IpAddressList)
+                    FPAdapter adapter = new FPAdapter(networkInterface);
+                    foreach (System.Net.NetworkInformation.UnicastIPAddressInformation ipAddressInformation in adapter.IpAddressList)
                     {
-                        FPIPAddress cl =
+                        FPIPAddress ipAddress =
                                         new FPIPAddress(ipAddressInformation.Address.GetAddressBytes());
-                        if (cl.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                        if (ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                         {
-                            return cl.ToString();
+                            return ipAddress.ToString();
                         }
                     }
                 }
