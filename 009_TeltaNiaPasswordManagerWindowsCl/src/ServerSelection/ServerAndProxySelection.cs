@@ -1276,7 +1276,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                     probeStartTime = DateTime.UtcNow;
                     
                     //Start cancellation task
-                    var tokenSource2 = new CancellationTokenSource();
+                    var tokenSource = new CancellationTokenSource();
 
                     try
                     {
@@ -1286,13 +1286,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.ServerSelection
                         // as the cancel action. Faults come back wrapped in an AggregateException
                         // through .Result, and the catch below reads the inner exception's message
                         // to tell a timeout from a cancellation.
-                        response = (System.Net.HttpWebResponse)request.GetResponseAsync().WithCancellation(tokenSource2.Token, request.Abort, timeout, true).Result; //conveys an InnerException
+                        response = (System.Net.HttpWebResponse)request.GetResponseAsync().WithCancellation(tokenSource.Token, request.Abort, timeout, true).Result; //conveys an InnerException
                         Logger.Debug($"Returned from executing WebProbe targeting '{request.RequestUri.AbsoluteUri}'. Details: [Response: {response.ToString()}]");
                     }
                     catch (ThreadAbortException threadAbortEx)
                     {
                         //Cancel request
-                        tokenSource2.Cancel(true);
+                        tokenSource.Cancel(true);
                     }
                     catch (Exception ex)
                     {
