@@ -1152,8 +1152,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                         // The query is limited to the session this process runs in, so sign-in
                         // screens in other sessions are not touched. Session 0 is rejected by the
                         // assert above, so this never lists session-0 services.
-                        var obj1 = new ManagementObjectSearcher("Select SessionId, ProcessId, ParentProcessId, Name, ExecutablePath, Handle From Win32_Process Where SessionId=" + currentSessionId.ToString());
-                        foreach (ManagementObject mo1 in obj1.Get())
+                        var processSearcher = new ManagementObjectSearcher("Select SessionId, ProcessId, ParentProcessId, Name, ExecutablePath, Handle From Win32_Process Where SessionId=" + currentSessionId.ToString());
+                        foreach (ManagementObject processObject in processSearcher.Get())
                         {
                             try
                             {
@@ -1161,7 +1161,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                                 // match is a case-insensitive prefix on the full path, so
                                 // processes whose WMI path is null or empty, which is common for
                                 // protected processes, are skipped.
-                                if (mo1["ExecutablePath"] != null && !string.IsNullOrEmpty(mo1["ExecutablePath"].ToString()) && mo1["ExecutablePath"].ToString().StartsWith(programFilesDirectory, StringComparison.InvariantCultureIgnoreCase))
+                                if (processObject["ExecutablePath"] != null && !string.IsNullOrEmpty(processObject["ExecutablePath"].ToString()) && processObject["ExecutablePath"].ToString().StartsWith(programFilesDirectory, StringComparison.InvariantCultureIgnoreCase))
                                 {
                                     // A process counts as BrowserMain only if its parent is this
                                     // process and its path ends with the BrowserMain file name.
@@ -1170,14 +1170,14 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                                     // instead. So the kill stage can reach every SYSTEM-owned
                                     // program from the install folder in this session, not only
                                     // the ones this process started.
-                                    if (mo1["ParentProcessId"] != null && !string.IsNullOrEmpty(mo1["ParentProcessId"].ToString()) && int.TryParse(mo1["ParentProcessId"].ToString(), out var t) && t.Equals(currentProcess.Id) && mo1["ExecutablePath"] != null && !string.IsNullOrEmpty(mo1["ExecutablePath"].ToString()) && mo1["ExecutablePath"].ToString().EndsWith("\\TeltaNia.PasswordManager.WindowsClient.BrowserMain.exe", StringComparison.InvariantCultureIgnoreCase))
+                                    if (processObject["ParentProcessId"] != null && !string.IsNullOrEmpty(processObject["ParentProcessId"].ToString()) && int.TryParse(processObject["ParentProcessId"].ToString(), out var t) && t.Equals(currentProcess.Id) && processObject["ExecutablePath"] != null && !string.IsNullOrEmpty(processObject["ExecutablePath"].ToString()) && processObject["ExecutablePath"].ToString().EndsWith("\\TeltaNia.PasswordManager.WindowsClient.BrowserMain.exe", StringComparison.InvariantCultureIgnoreCase))
                                     {
                                         var strRet = new string[2];
                                         // Win32_Process.GetOwner fills the two-element array with
                                         // the user name and then the domain. They stay null if the
                                         // call cannot resolve an owner, and the null check below
                                         // then excludes the process.
-                                        mo1.InvokeMethod("GetOwner", strRet);
+                                        processObject.InvokeMethod("GetOwner", strRet);
                                         var userName = strRet[0];
                                         var userDomain = strRet[1];
 
@@ -1186,8 +1186,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                                         // left alone, however they were matched above.
                                         if (!string.IsNullOrEmpty(userName) && userName.Equals("SYSTEM", StringComparison.InvariantCultureIgnoreCase))
                                         {
-                                            Logger.Debug($"Identified a BrowserMain process. Details: [SessionId: {mo1["SessionId"]}], [ParentProcessID: {mo1["ParentProcessId"]}], [ProcessId: {mo1["ProcessId"]}], [ProcessName: {mo1["Name"]}], [ProcessOwner: {userDomain}\\{userName}], [ExecutablePath: {mo1["ExecutablePath"]}]");
-                                            var pbrowserMainProcess = Process.GetProcessById(int.Parse(mo1["ProcessId"].ToString()));
+                                            Logger.Debug($"Identified a BrowserMain process. Details: [SessionId: {processObject["SessionId"]}], [ParentProcessID: {processObject["ParentProcessId"]}], [ProcessId: {processObject["ProcessId"]}], [ProcessName: {processObject["Name"]}], [ProcessOwner: {userDomain}\\{userName}], [ExecutablePath: {processObject["ExecutablePath"]}]");
+                                            var pbrowserMainProcess = Process.GetProcessById(int.Parse(processObject["ProcessId"].ToString()));
                                             if (pbrowserMainProcess != null)
                                             {
                                                 Logger.Debug("Adding identified process to input list for close actions...");
@@ -1199,7 +1199,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                                     else
                                     {
                                         var strRet = new string[2];
-                                        mo1.InvokeMethod("GetOwner", strRet);
+                                        processObject.InvokeMethod("GetOwner", strRet);
                                         var userName = strRet[0];
                                         var userDomain = strRet[1];
 
@@ -1209,8 +1209,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                                         // screen.
                                         if (!string.IsNullOrEmpty(userName) && userName.Equals("SYSTEM", StringComparison.InvariantCultureIgnoreCase))
                                         {
-                                            Logger.Debug($"Identified a possibly related process. Details: [SessionId: {mo1["SessionId"]}], [ParentProcessID: {mo1["ParentProcessId"]}], [ProcessId: {mo1["ProcessId"]}], [ProcessName: {mo1["Name"]}], [ProcessOwner: {userDomain}\\{userName}], [ExecutablePath: {mo1["ExecutablePath"]}]");
-                                            var ppossibleRelatedProcess = Process.GetProcessById(int.Parse(mo1["ProcessId"].ToString()));
+                                            Logger.Debug($"Identified a possibly related process. Details: [SessionId: {processObject["SessionId"]}], [ParentProcessID: {processObject["ParentProcessId"]}], [ProcessId: {processObject["ProcessId"]}], [ProcessName: {processObject["Name"]}], [ProcessOwner: {userDomain}\\{userName}], [ExecutablePath: {processObject["ExecutablePath"]}]");
+                                            var ppossibleRelatedProcess = Process.GetProcessById(int.Parse(processObject["ProcessId"].ToString()));
                                             if (ppossibleRelatedProcess != null)
                                             {
                                                 Logger.Debug("Adding identified process to input list for close actions...");
@@ -1545,11 +1545,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                     {
                         Logger.Debug("Process still exist.");
 
-                        var obj1 = new ManagementObjectSearcher("Select ProcessId, ParentProcessId from Win32_process Where ParentProcessId=" + process.Id.ToString());
-                        foreach (ManagementObject mo1 in obj1.Get())
+                        var processSearcher = new ManagementObjectSearcher("Select ProcessId, ParentProcessId from Win32_process Where ParentProcessId=" + process.Id.ToString());
+                        foreach (ManagementObject processObject in processSearcher.Get())
                         {
                             Logger.Debug("Found child process #1");
-                            if (mo1["ProcessId"] != null && int.TryParse(mo1["ProcessId"].ToString(), out var childProcessId))
+                            if (processObject["ProcessId"] != null && int.TryParse(processObject["ProcessId"].ToString(), out var childProcessId))
                             {
                                 Logger.Debug("Found child process #2");
                                 var childProcess = Process.GetProcessById(childProcessId);
