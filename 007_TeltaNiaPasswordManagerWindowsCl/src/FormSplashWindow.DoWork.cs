@@ -152,13 +152,13 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
                 supportedResolutions.Sort((a, b) => a.width != b.width ? a.width.CompareTo(b.width) : a.height.CompareTo(b.height));
                 int last = supportedResolutions.Count - 1;
 
-                if (ResoultionSwitchActionTimestamp != DateTime.MinValue)
+                if (ResolutionSwitchActionTimestamp != DateTime.MinValue)
                 {
-                    if ((DateTime.UtcNow - ResoultionSwitchActionTimestamp).TotalSeconds > 2)
+                    if ((DateTime.UtcNow - ResolutionSwitchActionTimestamp).TotalSeconds > 2)
                     {
                         ResoulutionIndex = -2;
                     }
-                    ResoultionSwitchActionTimestamp = DateTime.MinValue;
+                    ResolutionSwitchActionTimestamp = DateTime.MinValue;
                 }
 
                 if (ResoulutionIndex < 0)
@@ -208,7 +208,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
         {
             if (FeatureEnabled("SplashWindow-FeatureAdjustResolutionEnabled"))
             {
-                ResoultionSwitchActionTimestamp = DateTime.UtcNow;
+                ResolutionSwitchActionTimestamp = DateTime.UtcNow;
             }
         }
 

@@ -56,7 +56,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain
         /// <summary>
         /// Static, so the value is shared across all splash window instances.
         /// </summary>
-        internal static DateTime ResoultionSwitchActionTimestamp;
+        internal static DateTime ResolutionSwitchActionTimestamp;
         private Timer TimerKeepAlive = new Timer();
         private string zLastText = string.Empty;
 

@@ -538,20 +538,20 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                             Logger.Debug(String.Format("Identified {0} resolutions. Details: ", supportedResolutions.Count) + String.Join(", ", supportedResolutions.Select((r, index) => String.Format("[{0}: {1} x {2}]", index + 1, r.width, r.height))));
                         }
 
-                        // ResoultionSwitchActionTimestamp is set in MouseDown. If more than 2
+                        // ResolutionSwitchActionTimestamp is set in MouseDown. If more than 2
                         // seconds pass between press and click, the press counts as a long press
                         // and the index jumps to the largest resolution. The timestamp is cleared
                         // so that the next click is judged on its own press.
-                        if (ResoultionSwitchActionTimestamp != DateTime.MinValue)
+                        if (ResolutionSwitchActionTimestamp != DateTime.MinValue)
                         {
-                            TimeSpan timeSpan = DateTime.UtcNow - ResoultionSwitchActionTimestamp;
+                            TimeSpan timeSpan = DateTime.UtcNow - ResolutionSwitchActionTimestamp;
 
                             if (timeSpan.TotalSeconds > 2)
                             {
                                 ResoulutionIndex = -2;
                             }
 
-                            ResoultionSwitchActionTimestamp = DateTime.MinValue;
+                            ResolutionSwitchActionTimestamp = DateTime.MinValue;
                         }
 
                         // The values -1 and -2 both mean "go to the largest". An index past the
@@ -655,7 +655,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                 if (Config.WindowsClientConfigOptions.ContainsKey("LaunchWindow-FeatureAdjustResolutionEnabled") == true &&
                     Config.WindowsClientConfigOptions["LaunchWindow-FeatureAdjustResolutionEnabled"].Equals("True", StringComparison.InvariantCultureIgnoreCase) == true)
                 {
-                    FormLaunchWindow.ResoultionSwitchActionTimestamp = DateTime.UtcNow;
+                    FormLaunchWindow.ResolutionSwitchActionTimestamp = DateTime.UtcNow;
                 }
             }
             catch (Exception e2)

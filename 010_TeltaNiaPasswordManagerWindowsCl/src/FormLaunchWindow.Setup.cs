@@ -28,7 +28,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
         /// <summary>
         /// When the resolution test buttons were pressed; MinValue when no press is pending.
         /// </summary>
-        internal static DateTime ResoultionSwitchActionTimestamp = DateTime.MinValue;
+        internal static DateTime ResolutionSwitchActionTimestamp = DateTime.MinValue;
 
         private System.ComponentModel.IContainer components = null;
 

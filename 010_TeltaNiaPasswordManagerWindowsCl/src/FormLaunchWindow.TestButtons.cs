@@ -104,16 +104,16 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                 // The MouseDown handler stamps the press time. A press held for more than 2
                 // seconds before release restarts the walk from the lowest resolution. The stamp
                 // is cleared so each press is measured only once.
-                if (ResoultionSwitchActionTimestamp != DateTime.MinValue)
+                if (ResolutionSwitchActionTimestamp != DateTime.MinValue)
                 {
-                    var timeDifference = DateTime.UtcNow - ResoultionSwitchActionTimestamp;
+                    var timeDifference = DateTime.UtcNow - ResolutionSwitchActionTimestamp;
 
                     if (timeDifference.TotalSeconds > 2)
                     {
                         ResoulutionIndex = -2;
                     }
 
-                    ResoultionSwitchActionTimestamp = DateTime.MinValue;
+                    ResolutionSwitchActionTimestamp = DateTime.MinValue;
                 }
 
                 #endregion
@@ -263,7 +263,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
 
                 // Runs on press, before Click, so the Click handler can measure how long the
                 // button was held. When the feature is off, no stamp is recorded.
-                ResoultionSwitchActionTimestamp = DateTime.UtcNow;
+                ResolutionSwitchActionTimestamp = DateTime.UtcNow;
             }
             catch (Exception E)
             {
