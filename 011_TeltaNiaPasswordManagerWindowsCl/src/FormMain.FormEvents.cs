@@ -107,7 +107,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
         /// already fits is never enlarged. For example, max 400x300 and an image of 800x400 give
         /// factors 2 and 1.333, so the result is 400x200.
         /// </summary>
-        protected void CalcuateImageDimensionForSettings(double maxWidth, double maxHeight, float physicalWidth, float physicalHeight, out float calculatedWidth, out float calculatedHeight)
+        protected void CalculateImageDimensionForSettings(double maxWidth, double maxHeight, float physicalWidth, float physicalHeight, out float calculatedWidth, out float calculatedHeight)
         {
             //If the physicalWidth and physicalHeight values are smaller than allowed
             //size for the max width & height

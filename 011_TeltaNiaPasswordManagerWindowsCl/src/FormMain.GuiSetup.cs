@@ -370,7 +370,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
             float NewImageHeight;
             // The bitmap is scaled to the calculated size. The panel itself takes the configured
             // width and height, so the two can differ.
-            CalcuateImageDimensionForSettings(ImageWidth, ImageHeight, HeaderBackgroundImage.Width, HeaderBackgroundImage.Height, out NewImageWidth, out NewImageHeight);
+            CalculateImageDimensionForSettings(ImageWidth, ImageHeight, HeaderBackgroundImage.Width, HeaderBackgroundImage.Height, out NewImageWidth, out NewImageHeight);
 
             HeaderPanel.BackgroundImage = new Bitmap(HeaderBackgroundImage, new Size(Convert.ToInt32(NewImageWidth), Convert.ToInt32(NewImageHeight)));
             HeaderPanel.Size = new Size(ImageWidth, ImageHeight);
@@ -522,7 +522,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
 
             float NewImageWidth;
             float NewImageHeight;
-            CalcuateImageDimensionForSettings(ImageWidth, ImageHeight, LogoImage.Width, LogoImage.Height, out NewImageWidth, out NewImageHeight);
+            CalculateImageDimensionForSettings(ImageWidth, ImageHeight, LogoImage.Width, LogoImage.Height, out NewImageWidth, out NewImageHeight);
 
             // An empty transparency option leaves the back colour unchanged. "true", in any case,
             // makes the logo transparent. Any other value uses the configured RGB background.
