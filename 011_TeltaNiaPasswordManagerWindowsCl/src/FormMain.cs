@@ -143,7 +143,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     // flow flag set, or the process terminates at once with exit code -1.
                     // Environment.Exit is used because the message loop is not running yet, so
                     // Application.Exit would not stop the process here.
-                    if ((object)Config.WindowsClientConfig == null || !Config.FlowControl.HasFlag(FlowControls.EnableEnrollmentEnforcementClientWindowsClient))
+                    if (Config.WindowsClientConfig == null || !Config.FlowControl.HasFlag(FlowControls.EnableEnrollmentEnforcementClientWindowsClient))
                     {
                         Environment.Exit(-1);
                     }
@@ -151,7 +151,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     // Every visible string comes from TextLibrary, and the postpone handler
                     // compares combo box text against it, so without the library the form cannot
                     // work and the process exits.
-                    if ((object)TextLibrary.TextDictionary == null || !Config.FlowControl.HasFlag(FlowControls.EnableTextLibrary))
+                    if (TextLibrary.TextDictionary == null || !Config.FlowControl.HasFlag(FlowControls.EnableTextLibrary))
                     {
                         Environment.Exit(-1);
                     }
@@ -179,7 +179,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     if (isInAdDomain)
                     {
                         microsoftAdDomainInfo = DomainInfo.GetMicrosoftAdDomainInformation(true);
-                        if ((object)microsoftAdDomainInfo == null)
+                        if (microsoftAdDomainInfo == null)
                         {
                             Logger.Error("Failed to identify domain information of the computer!");
                             Logger.Error("-> Exiting");
@@ -238,7 +238,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     else if (isInAzureAdDomain)
                     {
                         microsoftAzureAdDomainInfo = DomainInfo.GetMicrosoftAzureAdDomainInformation(true);
-                        if ((object)microsoftAzureAdDomainInfo == null)
+                        if (microsoftAzureAdDomainInfo == null)
                         {
                             Logger.Error("Failed to identify domain information of the computer!");
                             Logger.Error("-> Exiting");
