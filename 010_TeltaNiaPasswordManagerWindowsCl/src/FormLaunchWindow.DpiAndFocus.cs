@@ -404,12 +404,12 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
 
                     // This first call passes no buffer and only fills bufferSize with the number
                     // of bytes needed. Information class 2 is the object name.
-                    WindowsApi.GetUserObjectInformation(desktopHandle, 2, IntPtr.Zero, 0, ref bufferSize);
+                    WindowsApi.GetUserObjectInformation(desktopHandle, WindowsApi.UOI_NAME, IntPtr.Zero, 0, ref bufferSize);
 
                     var buffer = Marshal.AllocHGlobal(bufferSize);
 
                     // The second call fills the buffer. The name is read as ANSI text.
-                    if (WindowsApi.GetUserObjectInformation(desktopHandle, 2, buffer, bufferSize, ref bufferSize))
+                    if (WindowsApi.GetUserObjectInformation(desktopHandle, WindowsApi.UOI_NAME, buffer, bufferSize, ref bufferSize))
                     {
                         value = Marshal.PtrToStringAnsi(buffer);
                     }

@@ -92,7 +92,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         ReleaseCapture();
                         // HTCAPTION (2) makes Windows treat the press as one on the title bar, so
                         // the system's own move loop drags the window.
-                        SendMessage(this.Handle, WM_NCLBUTTONDOWN, 0x2, 0);
+                        SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
                     }
                 }
                 catch (Exception ex)
