@@ -353,7 +353,6 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.AuditSystem
         {
             // The row colour follows the status in column 4; only when no status matches does
             // column 5 decide, and "AuditSystem" rows are grey.
-            var status1 = DataGridAuditLog.Rows[e.RowIndex].Cells[4].Value.ToString();
 
             if (DataGridAuditLog.Rows[e.RowIndex].Cells[4].Value.ToString().Equals("Allow"))
             {
