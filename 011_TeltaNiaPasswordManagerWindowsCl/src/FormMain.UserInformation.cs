@@ -31,7 +31,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                 {
                     Logger.Info("Requesting user information from the DalneNor Server...");
 
-                    using (var o = new Common.OpenService.OpenService())
+                    using (var openService = new Common.OpenService.OpenService())
                     {
                         // Create the User Identification structure
                         DUserIdentification myUserId = new DUserIdentification();
@@ -111,9 +111,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         }
 
                         // Set OpenService URL
-                        o.Url = CommonConfiguration.Config.SelectedServer.Url.Substring(0, CommonConfiguration.Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
+                        openService.Url = CommonConfiguration.Config.SelectedServer.Url.Substring(0, CommonConfiguration.Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
                         if (Logger.IsDebugEnabled)
-                            Logger.Debug("Defined OpenServiceUrl as: " + o.Url);
+                            Logger.Debug("Defined OpenServiceUrl as: " + openService.Url);
 
 
                         // Encrypt the serialized User Identification structure
@@ -324,7 +324,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 // Client certificate   -
                                 if (Logger.IsDebugEnabled)
                                     Logger.Debug("Adding a Client Certificate to the request object.");
-                                o.ClientCertificates.Add(myX509Certificate);
+                                openService.ClientCertificates.Add(myX509Certificate);
 
                                 // Should the certificate be imported into the Windows Certificate Store to make authentications easier for our host platform
                                 if ((new ConfigBoolean("UserEnrollmentEnforcementImportCertificate", true)).Value())
@@ -364,7 +364,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                     Logger.Debug("Clearing Client Certificate list on the request object.");
                                 // Clearing the list makes sure a certificate from an earlier state
                                 // of this object is never sent.
-                                o.ClientCertificates.Clear();
+                                openService.ClientCertificates.Clear();
                             }
 
 
@@ -380,7 +380,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 var proxyObject = new WebProxy(serverAndProxySelection.Proxy, true);
                                 WebRequest.DefaultWebProxy = proxyObject;
                                 ServicePointManager.Expect100Continue = false;
-                                o.Proxy = proxyObject;
+                                openService.Proxy = proxyObject;
                             }
 
                             // A timeout set for this operation overrides the general
@@ -388,18 +388,18 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             ConfigInteger _ServerRequestTimeoutDefault = new ConfigInteger("ServerRequestTimeout", 30 * 1000);
                             ConfigInteger _ServerRequestTimeout = new ConfigInteger("ServerRequestTimeout" + operationStr,
                                 _ServerRequestTimeoutDefault.Value());
-                            o.Timeout = _ServerRequestTimeout.Value();
+                            openService.Timeout = _ServerRequestTimeout.Value();
                             try
                             {
                                 Logger.Info("Executing the request to the DalneNor Server...");
-                                response = o.Service(operationStr, encrWebRequest);
+                                response = openService.Service(operationStr, encrWebRequest);
                                 Logger.Info("Request completed");
                             }
                             catch (TimeoutException)
                             {
                                 // The pending call is aborted before the exception is re-thrown,
                                 // so the outer handler logs it as a timeout.
-                                o.Abort();
+                                openService.Abort();
                                 throw;
                             }
 
