@@ -1833,9 +1833,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                         password = _sImpersonationPassword;
                     }
 
-                    IntPtr hToken2 = IntPtr.Zero;
+                    IntPtr hToken = IntPtr.Zero;
                     if (!Advapi32Native.LogonUser(username, domain, password, (int)Advapi32Native.LogonType.Interactive,
-                                          (int)Advapi32Native.LogonProvider.LOGON32_PROVIDER_DEFAULT, ref hToken2))
+                                          (int)Advapi32Native.LogonProvider.LOGON32_PROVIDER_DEFAULT, ref hToken))
                     {
                         // LogonUser failure surfaces as a Win32Exception carrying the native error
                         // code.
@@ -1844,7 +1844,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                     }
 
                     // Use the token handle returned by LogonUser.
-                    _oImpersonationContext = WindowsIdentity.Impersonate(hToken2);
+                    _oImpersonationContext = WindowsIdentity.Impersonate(hToken);
                     Logger.Info(string.Format("Succesfully impersonated user '\\\\{0}\\{1}'", domain, username));
                 }
                 else if (_sImpersonationMode.Equals("Impersonate as the IIS App Pool User") || _sImpersonationMode.Equals("Impersonate as the Executing User"))
