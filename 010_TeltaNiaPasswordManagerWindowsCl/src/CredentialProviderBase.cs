@@ -1170,7 +1170,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.CredentialProvider
                                     // instead. So the kill stage can reach every SYSTEM-owned
                                     // program from the install folder in this session, not only
                                     // the ones this process started.
-                                    if (processObject["ParentProcessId"] != null && !string.IsNullOrEmpty(processObject["ParentProcessId"].ToString()) && int.TryParse(processObject["ParentProcessId"].ToString(), out var t) && t.Equals(currentProcess.Id) && processObject["ExecutablePath"] != null && !string.IsNullOrEmpty(processObject["ExecutablePath"].ToString()) && processObject["ExecutablePath"].ToString().EndsWith("\\TeltaNia.PasswordManager.WindowsClient.BrowserMain.exe", StringComparison.InvariantCultureIgnoreCase))
+                                    if (processObject["ParentProcessId"] != null && !string.IsNullOrEmpty(processObject["ParentProcessId"].ToString()) && int.TryParse(processObject["ParentProcessId"].ToString(), out var parentProcessId) && parentProcessId.Equals(currentProcess.Id) && processObject["ExecutablePath"] != null && !string.IsNullOrEmpty(processObject["ExecutablePath"].ToString()) && processObject["ExecutablePath"].ToString().EndsWith("\\TeltaNia.PasswordManager.WindowsClient.BrowserMain.exe", StringComparison.InvariantCultureIgnoreCase))
                                     {
                                         var strRet = new string[2];
                                         // Win32_Process.GetOwner fills the two-element array with
