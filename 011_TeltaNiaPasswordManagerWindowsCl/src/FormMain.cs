@@ -317,95 +317,95 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                     // in place.
                     EECSettings.ConfigurationVersion = "2";
                     EECSettings.DefaultCheckInterval = 90;
-                    int result;
+                    int defaultCheckInterval;
                     // ContainsOnlyNumbers rejects signs and spaces, and TryParse rejects values
                     // above int.MaxValue. Together they allow only non-negative whole numbers.
                     // Zero is still accepted for every interval except StartupDelay.
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-DefaultCheckInterval") && StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-DefaultCheckInterval"]) &&
-                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-DefaultCheckInterval"], out result))
+                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-DefaultCheckInterval"], out defaultCheckInterval))
                     {
-                        EECSettings.DefaultCheckInterval = result;
+                        EECSettings.DefaultCheckInterval = defaultCheckInterval;
                     }
 
                     EECSettings.FailureCheckInterval = 90;
-                    int result2;
+                    int failureCheckInterval;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-FailureCheckInterval") && StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-FailureCheckInterval"]) &&
-                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-FailureCheckInterval"], out result2))
+                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-FailureCheckInterval"], out failureCheckInterval))
                     {
-                        EECSettings.FailureCheckInterval = result2;
+                        EECSettings.FailureCheckInterval = failureCheckInterval;
                     }
 
                     EECSettings.PostponedCheckInterval = 5;
-                    int result3;
+                    int postponedCheckInterval;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-PostponedCheckInterval") && StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-PostponedCheckInterval"]) &&
-                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-PostponedCheckInterval"], out result3))
+                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-PostponedCheckInterval"], out postponedCheckInterval))
                     {
-                        EECSettings.PostponedCheckInterval = result3;
+                        EECSettings.PostponedCheckInterval = postponedCheckInterval;
                     }
 
                     EECSettings.StartupDelay = 30;
-                    int result4;
+                    int startupDelay;
                     // StartupDelay alone also requires a value greater than 0, so a configured 0
                     // keeps the default of 30.
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-StartupDelay") && StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-StartupDelay"]) &&
-                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-StartupDelay"], out result4) && result4 > 0)
+                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-StartupDelay"], out startupDelay) && startupDelay > 0)
                     {
-                        EECSettings.StartupDelay = result4;
+                        EECSettings.StartupDelay = startupDelay;
                     }
 
                     // The variance pairs default to 0/0. No check keeps Minimum at or below
                     // Maximum, so anything that later draws a random value from these pairs must
                     // handle an inverted range.
                     EECSettings.MinimumRandomTimingVariance = 0;
-                    int result5;
+                    int minimumRandomTimingVariance;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-MinimumRandomTimingVariance") && StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MinimumRandomTimingVariance"]) &&
-                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MinimumRandomTimingVariance"], out result5))
+                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MinimumRandomTimingVariance"], out minimumRandomTimingVariance))
                     {
-                        EECSettings.MinimumRandomTimingVariance = result5;
+                        EECSettings.MinimumRandomTimingVariance = minimumRandomTimingVariance;
                     }
 
                     EECSettings.MaximumRandomTimingVariance = 0;
-                    int result6;
+                    int maximumRandomTimingVariance;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-MaximumRandomTimingVariance") && StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MaximumRandomTimingVariance"]) &&
-                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MaximumRandomTimingVariance"], out result6))
+                        int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MaximumRandomTimingVariance"], out maximumRandomTimingVariance))
                     {
-                        EECSettings.MaximumRandomTimingVariance = result6;
+                        EECSettings.MaximumRandomTimingVariance = maximumRandomTimingVariance;
                     }
 
                     EECSettings.MinimumRandomTimingVarianceAfterPostpone = 0;
-                    int result7;
+                    int minimumRandomTimingVarianceAfterPostpone;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-MinimumRandomTimingVarianceAfterPostpone") &&
                         StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MinimumRandomTimingVarianceAfterPostpone"]) && int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MinimumRandomTimingVarianceAfterPostpone"],
-                            out result7))
+                            out minimumRandomTimingVarianceAfterPostpone))
                     {
-                        EECSettings.MinimumRandomTimingVarianceAfterPostpone = result7;
+                        EECSettings.MinimumRandomTimingVarianceAfterPostpone = minimumRandomTimingVarianceAfterPostpone;
                     }
 
                     EECSettings.MaximumRandomTimingVarianceAfterPostpone = 0;
-                    int result8;
+                    int maximumRandomTimingVarianceAfterPostpone;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-MaximumRandomTimingVarianceAfterPostpone") &&
                         StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MaximumRandomTimingVarianceAfterPostpone"]) && int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MaximumRandomTimingVarianceAfterPostpone"],
-                            out result8))
+                            out maximumRandomTimingVarianceAfterPostpone))
                     {
-                        EECSettings.MaximumRandomTimingVarianceAfterPostpone = result8;
+                        EECSettings.MaximumRandomTimingVarianceAfterPostpone = maximumRandomTimingVarianceAfterPostpone;
                     }
 
                     EECSettings.MinimumRandomTimingVarianceAfterFailure = 0;
-                    int result9;
+                    int minimumRandomTimingVarianceAfterFailure;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-MinimumRandomTimingVarianceAfterFailure") &&
                         StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MinimumRandomTimingVarianceAfterFailure"]) && int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MinimumRandomTimingVarianceAfterFailure"],
-                            out result9))
+                            out minimumRandomTimingVarianceAfterFailure))
                     {
-                        EECSettings.MinimumRandomTimingVarianceAfterFailure = result9;
+                        EECSettings.MinimumRandomTimingVarianceAfterFailure = minimumRandomTimingVarianceAfterFailure;
                     }
 
                     EECSettings.MaximumRandomTimingVarianceAfterFailure = 0;
-                    int result10;
+                    int maximumRandomTimingVarianceAfterFailure;
                     if (Config.ConfigOptionExistAndIsNotNull("EnrollmentEnforcementClient-MaximumRandomTimingVarianceAfterFailure") &&
                         StringUtil.ContainsOnlyNumbers(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MaximumRandomTimingVarianceAfterFailure"]) && int.TryParse(Config.WindowsClientConfigOptions["EnrollmentEnforcementClient-MaximumRandomTimingVarianceAfterFailure"],
-                            out result10))
+                            out maximumRandomTimingVarianceAfterFailure))
                     {
-                        EECSettings.MaximumRandomTimingVarianceAfterFailure = result10;
+                        EECSettings.MaximumRandomTimingVarianceAfterFailure = maximumRandomTimingVarianceAfterFailure;
                     }
 
                     // The saved state is restored before SetupGUI, so the initial window and tray
