@@ -1687,9 +1687,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                             CryptoEngine.Encrypt(_AdditionalData);
 
                         String
-                            url1 = Config.SelectedServer.Url.Substring(0,
+                            selectedServerUrl = Config.SelectedServer.Url.Substring(0,
                                     Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
-                        openService.Url = url1;
+                        openService.Url = selectedServerUrl;
 
                         String
                             c_sDataPlaintext = oDWindowsClientInteractServerSession_Up.Serialize();
