@@ -1687,9 +1687,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                             CryptoEngine.Encrypt(_AdditionalData);
 
                         String
-                            url1 = Config.SelectedServer.Url.Substring(0,
+                            selectedServerUrl = Config.SelectedServer.Url.Substring(0,
                                     Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
-                        openService.Url = url1;
+                        openService.Url = selectedServerUrl;
 
                         String
                             c_sDataPlaintext = oDWindowsClientInteractServerSession_Up.Serialize();
@@ -1833,9 +1833,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                         password = _sImpersonationPassword;
                     }
 
-                    IntPtr hToken2 = IntPtr.Zero;
+                    IntPtr hToken = IntPtr.Zero;
                     if (!Advapi32Native.LogonUser(username, domain, password, (int)Advapi32Native.LogonType.Interactive,
-                                          (int)Advapi32Native.LogonProvider.LOGON32_PROVIDER_DEFAULT, ref hToken2))
+                                          (int)Advapi32Native.LogonProvider.LOGON32_PROVIDER_DEFAULT, ref hToken))
                     {
                         // LogonUser failure surfaces as a Win32Exception carrying the native error
                         // code.
@@ -1844,7 +1844,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
                     }
 
                     // Use the token handle returned by LogonUser.
-                    _oImpersonationContext = WindowsIdentity.Impersonate(hToken2);
+                    _oImpersonationContext = WindowsIdentity.Impersonate(hToken);
                     Logger.Info(string.Format("Succesfully impersonated user '\\\\{0}\\{1}'", domain, username));
                 }
                 else if (_sImpersonationMode.Equals("Impersonate as the IIS App Pool User") || _sImpersonationMode.Equals("Impersonate as the Executing User"))
@@ -1925,16 +1925,16 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
         {
             try
             {
-                foreach (System.Net.NetworkInformation.NetworkInterface ni in NetworkAdapterUtil.GetValidNetworkInteraces())
+                foreach (System.Net.NetworkInformation.NetworkInterface networkInterface in NetworkAdapterUtil.GetValidNetworkInteraces())
                 {
-                    FPAdapter cl1 = new FPAdapter(ni);
-                    foreach (System.Net.NetworkInformation.UnicastIPAddressInformation ipAddressInformation in cl1.IpAddressList)
+                    FPAdapter adapter = new FPAdapter(networkInterface);
+                    foreach (System.Net.NetworkInformation.UnicastIPAddressInformation ipAddressInformation in adapter.IpAddressList)
                     {
-                        FPIPAddress cl =
+                        FPIPAddress ipAddress =
                                         new FPIPAddress(ipAddressInformation.Address.GetAddressBytes());
-                        if (cl.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
+                        if (ipAddress.AddressFamily == System.Net.Sockets.AddressFamily.InterNetwork)
                         {
-                            return cl.ToString();
+                            return ipAddress.ToString();
                         }
                     }
                 }

@@ -92,7 +92,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         ReleaseCapture();
                         // HTCAPTION (2) makes Windows treat the press as one on the title bar, so
                         // the system's own move loop drags the window.
-                        SendMessage(this.Handle, WM_NCLBUTTONDOWN, 0x2, 0);
+                        SendMessage(this.Handle, WM_NCLBUTTONDOWN, HT_CAPTION, 0);
                     }
                 }
                 catch (Exception ex)
@@ -107,7 +107,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
         /// already fits is never enlarged. For example, max 400x300 and an image of 800x400 give
         /// factors 2 and 1.333, so the result is 400x200.
         /// </summary>
-        protected void CalcuateImageDimensionForSettings(double maxWidth, double maxHeight, float physicalWidth, float physicalHeight, out float calculatedWidth, out float calculatedHeight)
+        protected void CalculateImageDimensionForSettings(double maxWidth, double maxHeight, float physicalWidth, float physicalHeight, out float calculatedWidth, out float calculatedHeight)
         {
             //If the physicalWidth and physicalHeight values are smaller than allowed
             //size for the max width & height

@@ -31,7 +31,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                 {
                     Logger.Info("Requesting user information from the DalneNor Server...");
 
-                    using (var o = new Common.OpenService.OpenService())
+                    using (var openService = new Common.OpenService.OpenService())
                     {
                         // Create the User Identification structure
                         DUserIdentification myUserId = new DUserIdentification();
@@ -81,9 +81,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         // included.
                         CountEnrollmentStatusChecks++;
 
-                        var tap = new ServerAndProxySelection();
+                        var serverAndProxySelection = new ServerAndProxySelection();
                         // A failure in server and proxy selection is only logged. The request
-                        // still goes ahead with whatever SelectedServer and tap properties hold at
+                        // still goes ahead with whatever SelectedServer and serverAndProxySelection properties hold at
                         // that point.
                         try
                         {
@@ -103,7 +103,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 CommonConfiguration.Config.WindowsClientConfigOptions["BrowserWindow-ExecutionId"] = TargetExecutionId;
                             }
 
-                            tap.Process("FetchUserInformation", TargetExecutionId, null);
+                            serverAndProxySelection.Process("FetchUserInformation", TargetExecutionId, null);
                         }
                         catch (Exception exception)
                         {
@@ -111,9 +111,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                         }
 
                         // Set OpenService URL
-                        o.Url = CommonConfiguration.Config.SelectedServer.Url.Substring(0, CommonConfiguration.Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
+                        openService.Url = CommonConfiguration.Config.SelectedServer.Url.Substring(0, CommonConfiguration.Config.SelectedServer.Url.LastIndexOf("/") + 1) + "OpenService.asmx";
                         if (Logger.IsDebugEnabled)
-                            Logger.Debug("Defined OpenServiceUrl as: " + o.Url);
+                            Logger.Debug("Defined OpenServiceUrl as: " + openService.Url);
 
 
                         // Encrypt the serialized User Identification structure
@@ -131,7 +131,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             // A certificate file path takes priority over inline certificate data.
                             // Inline data is used only when the path is empty or the file does not
                             // exist.
-                            if (!String.IsNullOrEmpty(tap.ClientCertificatePath) && File.Exists(tap.ClientCertificatePath))
+                            if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePath) && File.Exists(serverAndProxySelection.ClientCertificatePath))
                             {
                                 // Client certificate # using path
                                 if (Logger.IsDebugEnabled)
@@ -144,7 +144,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 // decrypted with it. Any other non-empty password is passed to the
                                 // configured custom decryption class, and an empty password loads
                                 // the certificate without one.
-                                if (!String.IsNullOrEmpty(tap.ClientCertificatePassword) && CryptoEngine.IsValid(tap.ClientCertificatePassword, false))
+                                if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword) && CryptoEngine.IsValid(serverAndProxySelection.ClientCertificatePassword, false))
                                 {
                                     // Using default encryption
 
@@ -155,10 +155,10 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                     }
 
                                     string ClientCertificatePassword = "";
-                                    CryptoEngine.Decrypt(tap.ClientCertificatePassword, out ClientCertificatePassword);
-                                    myX509Certificate = new X509Certificate2(tap.ClientCertificatePath, ClientCertificatePassword);
+                                    CryptoEngine.Decrypt(serverAndProxySelection.ClientCertificatePassword, out ClientCertificatePassword);
+                                    myX509Certificate = new X509Certificate2(serverAndProxySelection.ClientCertificatePath, ClientCertificatePassword);
                                 }
-                                else if (!String.IsNullOrEmpty(tap.ClientCertificatePassword))
+                                else if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword))
                                 {
                                     // Using custom encryption
 
@@ -203,8 +203,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                                 // Decrypt the certificate key
                                                 var myCustomCryptoClass = (ICustomCrypto) myCustomCryptoClassType;
                                                 Logger.Info("Successfully loaded Custom Crypto DLL.");
-                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(tap.ClientCertificatePassword);
-                                                myX509Certificate = new X509Certificate2(tap.ClientCertificatePath, ClientCertificatePassword);
+                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(serverAndProxySelection.ClientCertificatePassword);
+                                                myX509Certificate = new X509Certificate2(serverAndProxySelection.ClientCertificatePath, ClientCertificatePassword);
                                             }
                                             else
                                             {
@@ -240,21 +240,21 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 else
                                 {
                                     // No decryption necessary
-                                    myX509Certificate = new X509Certificate2(tap.ClientCertificatePath);
+                                    myX509Certificate = new X509Certificate2(serverAndProxySelection.ClientCertificatePath);
                                 }
                             }
-                            else if (!String.IsNullOrEmpty(tap.ClientCertificateData))
+                            else if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificateData))
                             {
                                 // Client certificate # using content only
-                                byte[] ClientCertificateByteArray = Encoding.UTF8.GetBytes(tap.ClientCertificateData);
-                                if (!String.IsNullOrEmpty(tap.ClientCertificatePassword) && CryptoEngine.IsValid(tap.ClientCertificatePassword, false))
+                                byte[] ClientCertificateByteArray = Encoding.UTF8.GetBytes(serverAndProxySelection.ClientCertificateData);
+                                if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword) && CryptoEngine.IsValid(serverAndProxySelection.ClientCertificatePassword, false))
                                 {
                                     // Using default encryption
                                     string ClientCertificatePassword = "";
-                                    CryptoEngine.Decrypt(tap.ClientCertificatePassword, out ClientCertificatePassword);
+                                    CryptoEngine.Decrypt(serverAndProxySelection.ClientCertificatePassword, out ClientCertificatePassword);
                                     myX509Certificate = new X509Certificate2(ClientCertificateByteArray, ClientCertificatePassword);
                                 }
-                                else if (!String.IsNullOrEmpty(tap.ClientCertificatePassword))
+                                else if (!String.IsNullOrEmpty(serverAndProxySelection.ClientCertificatePassword))
                                 {
                                     // Using custom encryption
                                     string ClientCertificatePassword = "";
@@ -279,7 +279,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                                 // Decrypt the certificate key
                                                 var myCustomCryptoClass = (ICustomCrypto) myCustomCryptoClassType;
                                                 Logger.Info("Successfully loaded CustomCrypto DLL.");
-                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(tap.ClientCertificatePassword);
+                                                ClientCertificatePassword = myCustomCryptoClass.Decrypt(serverAndProxySelection.ClientCertificatePassword);
                                                 myX509Certificate = new X509Certificate2(ClientCertificateByteArray, ClientCertificatePassword);
                                             }
                                             else
@@ -324,7 +324,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                 // Client certificate   -
                                 if (Logger.IsDebugEnabled)
                                     Logger.Debug("Adding a Client Certificate to the request object.");
-                                o.ClientCertificates.Add(myX509Certificate);
+                                openService.ClientCertificates.Add(myX509Certificate);
 
                                 // Should the certificate be imported into the Windows Certificate Store to make authentications easier for our host platform
                                 if ((new ConfigBoolean("UserEnrollmentEnforcementImportCertificate", true)).Value())
@@ -364,23 +364,23 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                                     Logger.Debug("Clearing Client Certificate list on the request object.");
                                 // Clearing the list makes sure a certificate from an earlier state
                                 // of this object is never sent.
-                                o.ClientCertificates.Clear();
+                                openService.ClientCertificates.Clear();
                             }
 
 
                             // Proxy
-                            if (!String.IsNullOrEmpty(tap.Proxy))
+                            if (!String.IsNullOrEmpty(serverAndProxySelection.Proxy))
                             {
                                 // Proxy   -
                                 if (Logger.IsDebugEnabled)
-                                    Logger.Debug("Proxy: " + tap.Proxy);
+                                    Logger.Debug("Proxy: " + serverAndProxySelection.Proxy);
                                 // The proxy is also set as the process-wide default proxy, and the
                                 // Expect: 100-continue header is turned off for all requests. Both
                                 // settings last beyond this call.
-                                var proxyObject = new WebProxy(tap.Proxy, true);
+                                var proxyObject = new WebProxy(serverAndProxySelection.Proxy, true);
                                 WebRequest.DefaultWebProxy = proxyObject;
                                 ServicePointManager.Expect100Continue = false;
-                                o.Proxy = proxyObject;
+                                openService.Proxy = proxyObject;
                             }
 
                             // A timeout set for this operation overrides the general
@@ -388,18 +388,18 @@ namespace TeltaNia.PasswordManager.WindowsClient.EnrollmentEnforcementClient
                             ConfigInteger _ServerRequestTimeoutDefault = new ConfigInteger("ServerRequestTimeout", 30 * 1000);
                             ConfigInteger _ServerRequestTimeout = new ConfigInteger("ServerRequestTimeout" + operationStr,
                                 _ServerRequestTimeoutDefault.Value());
-                            o.Timeout = _ServerRequestTimeout.Value();
+                            openService.Timeout = _ServerRequestTimeout.Value();
                             try
                             {
                                 Logger.Info("Executing the request to the DalneNor Server...");
-                                response = o.Service(operationStr, encrWebRequest);
+                                response = openService.Service(operationStr, encrWebRequest);
                                 Logger.Info("Request completed");
                             }
                             catch (TimeoutException)
                             {
                                 // The pending call is aborted before the exception is re-thrown,
                                 // so the outer handler logs it as a timeout.
-                                o.Abort();
+                                openService.Abort();
                                 throw;
                             }
 
