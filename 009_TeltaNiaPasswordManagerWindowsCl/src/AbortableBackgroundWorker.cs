@@ -91,12 +91,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common
         }
         internal void Join()
         {
-            if (workerThread != null)
-            {
-                // Blocks until DoWork on the captured thread returns; that thread is a pool thread,
-                // so it may keep running other work after DoWork returns.
-                workDone.WaitOne();
-            }
+            // Blocks until DoWork returns; before DoWork starts or after it ends the event is
+            // set, so this returns at once.
+            workDone.WaitOne();
         }
     }
 }
