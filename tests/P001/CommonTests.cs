@@ -137,6 +137,30 @@ namespace TeltaNia.Tests.P001
             Assert.NotEqual(hash, HashingUtilV2.ComputeHash("Secret#1"));
         }
 
+        [Fact]
+        public void HashingUtilV2IteratesAConfiguredShaAndItsHeaderNamesTheRounds()
+        {
+            using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ConfigBase.TELTANIA_SUBKEY_MAIN))
+            {
+                key.SetValue("CryptoSpecification_HashAlgorithm", "SHA512");
+            }
+            try
+            {
+                string hash = HashingUtilV2.ComputeHash("Secret#1");
+                // A stored hash is checked by hashing again with the rounds its header names.
+                int rounds = int.Parse(Base64.DecodeBase64(hash.Substring(2)).Substring(6, 5), System.Globalization.NumberStyles.HexNumber);
+                Assert.Equal(hash, HashingUtilV2.ComputeHash("Secret#1", "SHA512", "", rounds));
+                Assert.NotEqual(HashingUtilV2.ComputeHash("Secret#1", "SHA512", "", 0), hash);
+            }
+            finally
+            {
+                using (RegistryKey key = Registry.LocalMachine.CreateSubKey(ConfigBase.TELTANIA_SUBKEY_MAIN))
+                {
+                    key.DeleteValue("CryptoSpecification_HashAlgorithm");
+                }
+            }
+        }
+
         [Theory]
         [InlineData("Nullable<String>:abc", "abc")]
         [InlineData("abc", "abc")]

@@ -27,8 +27,9 @@ namespace TeltaNia.Common.Util
             {
 
                 // The setting is compared case-insensitively and stored in canonical upper case;
-                // any unrecognised value falls through to PBKDF2. Only the PBKDF2 branches set
-                // iterations, length and salt size, so a SHA setting leaves HashIterations at 0.
+                // any unrecognised value falls through to PBKDF2. A SHA setting takes the same
+                // 10000 iterations as PBKDF2; only the PBKDF2 branches set length and salt size.
+                this.HashIterations = 10000;
                 if (objHashAlgorithmNameString.Value().Equals("SHA512", StringComparison.InvariantCultureIgnoreCase))
                 {
                     this.HashAlgorithmName = "SHA512";
@@ -382,10 +383,11 @@ namespace TeltaNia.Common.Util
                                 objBuilder.Append(sHex);
                             }
                         }
-                        // SHA hashes use the same header as PBKDF2 with all fields zero and an
-                        // empty salt, "000000000000" followed by the hex digest, so IsValid parses
-                        // both forms.
-                        HashedText = "H" + (iHashVersion.ToString()) + Convert.ToBase64String(objUTF8.GetBytes(string.Format("{0:X3}{1:X3}{2:X5}{3}{4}", 0, 0, 0, "", objBuilder)));
+                        // SHA hashes use the same header as PBKDF2 with zero salt fields and an
+                        // empty salt, e.g. "00000002710" followed by the hex digest, so IsValid
+                        // parses both forms; a check rehashes with the iterations of the header
+                        // (0 in hashes stored before SHA was iterated, which hash once).
+                        HashedText = "H" + (iHashVersion.ToString()) + Convert.ToBase64String(objUTF8.GetBytes(string.Format("{0:X3}{1:X3}{2:X5}{3}{4}", 0, 0, HashIterations, "", objBuilder)));
                         return HashedText;
                     }
                     else
