@@ -162,6 +162,14 @@ namespace TeltaNia.Tests.P001
         }
 
         [Theory]
+        [InlineData(true, "x=y")]
+        [InlineData(false, "x%3Dy")]
+        public void QueryStringUtilKeepsAnEncodedEqualsSignInItsValue(bool urlDecode, string expected)
+        {
+            Assert.Equal(expected, QueryStringUtil.GetDictionary("a=x%3Dy;b=1", urlDecode)["a"]);
+        }
+
+        [Theory]
         [InlineData("Nullable<String>:abc", "abc")]
         [InlineData("abc", "abc")]
         [InlineData("Nullable<String>:", "")]

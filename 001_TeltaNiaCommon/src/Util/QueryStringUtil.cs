@@ -25,9 +25,8 @@ namespace TeltaNia.Common.Util
 			for (var i = 0; i < m; i++)
 			{
 				var param = arr[i];
-				// Each segment is decoded before splitting, so an encoded '=' becomes a separator.
-				// _urlDecode then decodes a second time.
-				param = HttpUtility.UrlDecode(param);
+				// Each segment is split before decoding, so an encoded '=' stays in the value;
+				// name and value are decoded only when _urlDecode asks for it.
 				var pair = param.Split('=');
 				// Segments without exactly one '=' are skipped.
 				if (pair.Length != 2)
