@@ -561,12 +561,14 @@ namespace TeltaNia.Common.Logging
                 Assembly assembly1 = System.Reflection.MethodBase.GetCurrentMethod().DeclaringType.Assembly;
                 Type type = typeof(ALogManager);
                 // The appender is attached to the root of the hierarchy, so every logger in this
-                // repository writes to it.
+                // repository writes to it. It replaces the root's appenders, as an XML configuration
+                // does, so that a repeated setup does not write every line once more.
                 IALog logger = ALogManager.WrapLogger(log4net.Core.LoggerManager.GetLogger(assembly1, type));
                 log4net.Repository.Hierarchy.Logger oHierarchyLogger = (log4net.Repository.Hierarchy.Logger)logger.Logger;
                 // The hierarchy is marked as configured, so log4net does not treat it as
                 // unconfigured without an XML config.
                 oHierarchyLogger.Hierarchy.Configured = true;
+                oHierarchyLogger.Hierarchy.Root.RemoveAllAppenders();
                 oHierarchyLogger.Hierarchy.Root.AddAppender(oRollingFileAppender);
                 
                 // evaluate log level

@@ -41,6 +41,26 @@ namespace TeltaNia.Tests.P002
         }
 
         [Fact]
+        public void RepeatedLoggerRequestsWithAFallbackContextWriteEachLineOnce()
+        {
+            // No ApplicationContext setting and no XML file: each request with a fallback context sets logging up again.
+            Environment.SetEnvironmentVariable("PMLogFileName", Path.Combine(ToolRunner.NewTempFolder(), "p002.log"));
+            ALogManager.GetLogger(typeof(LoggingTests), "", "P002Context");
+            IALog logger = ALogManager.GetLogger(typeof(LoggingTests), "", "P002Context");
+
+            logger.Info("P002 fallback line");
+
+            var hierarchy = (Hierarchy)log4net.LogManager.GetRepository(typeof(ALogManager).Assembly);
+            string file = hierarchy.Root.Appenders.OfType<FileAppender>().Last().File;
+            string text;
+            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                text = reader.ReadToEnd();
+            }
+            Assert.Single(text.Split('\n'), l => l.Contains("P002 fallback line"));
+        }
+
+        [Fact]
         public void AggregatedLogWithTimeInformationIsWrittenWithEachKeyedEntryOnce()
         {
             Environment.SetEnvironmentVariable("PMLogFileName", Path.Combine(ToolRunner.NewTempFolder(), "p002.log"));
