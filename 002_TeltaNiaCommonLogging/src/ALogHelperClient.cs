@@ -100,7 +100,7 @@ namespace TeltaNia.Common.Logging
                 {
                     Session["TrackName"] = value;
                     // A new track starts with an empty page name and flags the counters for reset
-                    // on the next UpdateLogger run on a fresh thread.
+                    // on the next UpdateLogger call.
                     PageNamePersistent = "";
                     MustResetCountersPersistent = true;
                 }
@@ -229,47 +229,48 @@ namespace TeltaNia.Common.Logging
         }
 
         /// <summary>
-        /// Call once per request. Counters are reset only when the thread has no name yet, which
-        /// makes the first call on a fresh thread the start of a new request. After that only the
-        /// thread context is refreshed.
+        /// Call once per request. Every call starts a request, also on a pooled thread that an
+        /// earlier request has named already: a thread name is set only once, so the session's log
+        /// reference is carried in the thread context, which GetLogReference reads first.
         /// </summary>
         public void UpdateLogger()
         {
-            //first time global aspx runs per thread
-            if (string.IsNullOrEmpty(Thread.CurrentThread.Name))
+            // Backend calls and web events are counted per request, so they restart at 1.
+            BackendCallCountPersistent = 1;
+            LogReferenceSub = 1;
+
+            //if it runs the first time execute this
+            if (string.IsNullOrEmpty(ThreadNamePersistent) 
+                || MustResetCountersPersistent)
             {
-                // Backend calls and web events are counted per request, so they restart at 1.
-                BackendCallCountPersistent = 1;
-                LogReferenceSub = 1;
+                // This is a first request for the session, or a new track was set. It starts a
+                // fresh log reference and request count, not one an earlier request left on the thread.
+                WebRequestCountPersistent = 1;
+                log4net.ThreadContext.Properties["GlobalLogReference"] = "";
+                // The flag must be cleared only after the new reference is stored, otherwise
+                // the next request would reset again.
+                ThreadNamePersistent = Logger.GetLogReference();
 
-                //if it runs the first time execute this
-                if (string.IsNullOrEmpty(ThreadNamePersistent) 
-                    || MustResetCountersPersistent)
-                {
-                    // This is a first request for the session, or a new track was set. It starts a
-                    // fresh log reference and request count.
-                    WebRequestCountPersistent = 1;
-                    // The flag must be cleared only after the new reference is stored, otherwise
-                    // the next request would reset again.
-                    ThreadNamePersistent = Logger.GetLogReference();
-
-                    MustResetCountersPersistent = false;
-                }
-                else
-                //not first time execute this
-                {
-                    // to access the same file as in the previous runs
-                    Thread.CurrentThread.Name = ThreadNamePersistent;
-
-                    //increment by the number of web application events after start of this website.
-                    WebRequestCountPersistent =
-                        WebRequestCountPersistent + 1;
-                }
-
-                //always use the aggregate log handler of the current request to clean up when the 
-                //thread deletes it.
-                AggregateLogHandler.Instance = null;
+                MustResetCountersPersistent = false;
             }
+            else
+            //not first time execute this
+            {
+                // to access the same file as in the previous runs
+                if (string.IsNullOrEmpty(Thread.CurrentThread.Name))
+                {
+                    Thread.CurrentThread.Name = ThreadNamePersistent;
+                }
+                log4net.ThreadContext.Properties["GlobalLogReference"] = ThreadNamePersistent;
+
+                //increment by the number of web application events after start of this website.
+                WebRequestCountPersistent =
+                    WebRequestCountPersistent + 1;
+            }
+
+            //always use the aggregate log handler of the current request to clean up when the 
+            //thread deletes it.
+            AggregateLogHandler.Instance = null;
 
             // Runs on every call, including repeat calls on an already named thread.
             UpdateLog4NetThreadContextProperties();            

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using log4net.Appender;
 using log4net.Repository.Hierarchy;
 using TeltaNia.Common.Config;
@@ -58,6 +59,28 @@ namespace TeltaNia.Tests.P002
                 text = reader.ReadToEnd();
             }
             Assert.Single(text.Split('\n'), l => l.Contains("P002 fallback line"));
+        }
+
+        [Fact]
+        public void UpdateLoggerStartsANewRequestOnAPooledThreadNamedByAnEarlierOne()
+        {
+            object count = null, reference = null;
+            var worker = new Thread(() =>
+            {
+                // An earlier request on this pooled thread logged, and left its counter and session reference behind.
+                ALogManager.GetLogger(typeof(LoggingTests)).Info("P002 earlier request");
+                log4net.ThreadContext.Properties["BackendCallCount"] = 3;
+                log4net.ThreadContext.Properties["GlobalLogReference"] = "P002-other-session";
+
+                new ALogHelperClient(null).UpdateLogger();
+                count = log4net.ThreadContext.Properties["BackendCallCount"];
+                reference = log4net.ThreadContext.Properties["GlobalLogReference"];
+            }) { Name = "P002-pooled" };
+            worker.Start();
+            worker.Join();
+
+            Assert.Equal(1, count);
+            Assert.Equal("P002-pooled", reference);
         }
 
         [Fact]
