@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using log4net.Appender;
 using log4net.Repository.Hierarchy;
 using TeltaNia.Common.Config;
@@ -38,6 +39,48 @@ namespace TeltaNia.Tests.P002
             Assert.Single(text.Split('\n'), l => l.Contains("P002 log line"));
             Assert.Contains("-->> TracedWork", text);
             Assert.Contains("<<-- TracedWork", text);
+        }
+
+        [Fact]
+        public void RepeatedLoggerRequestsWithAFallbackContextWriteEachLineOnce()
+        {
+            // No ApplicationContext setting and no XML file: each request with a fallback context sets logging up again.
+            Environment.SetEnvironmentVariable("PMLogFileName", Path.Combine(ToolRunner.NewTempFolder(), "p002.log"));
+            ALogManager.GetLogger(typeof(LoggingTests), "", "P002Context");
+            IALog logger = ALogManager.GetLogger(typeof(LoggingTests), "", "P002Context");
+
+            logger.Info("P002 fallback line");
+
+            var hierarchy = (Hierarchy)log4net.LogManager.GetRepository(typeof(ALogManager).Assembly);
+            string file = hierarchy.Root.Appenders.OfType<FileAppender>().Last().File;
+            string text;
+            using (var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+            {
+                text = reader.ReadToEnd();
+            }
+            Assert.Single(text.Split('\n'), l => l.Contains("P002 fallback line"));
+        }
+
+        [Fact]
+        public void UpdateLoggerStartsANewRequestOnAPooledThreadNamedByAnEarlierOne()
+        {
+            object count = null, reference = null;
+            var worker = new Thread(() =>
+            {
+                // An earlier request on this pooled thread logged, and left its counter and session reference behind.
+                ALogManager.GetLogger(typeof(LoggingTests)).Info("P002 earlier request");
+                log4net.ThreadContext.Properties["BackendCallCount"] = 3;
+                log4net.ThreadContext.Properties["GlobalLogReference"] = "P002-other-session";
+
+                new ALogHelperClient(null).UpdateLogger();
+                count = log4net.ThreadContext.Properties["BackendCallCount"];
+                reference = log4net.ThreadContext.Properties["GlobalLogReference"];
+            }) { Name = "P002-pooled" };
+            worker.Start();
+            worker.Join();
+
+            Assert.Equal(1, count);
+            Assert.Equal("P002-pooled", reference);
         }
 
         [Fact]
