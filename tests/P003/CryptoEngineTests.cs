@@ -26,13 +26,17 @@ namespace TeltaNia.Tests.P003
             {
                 SetKeyStoreRoot(Path.Combine(ToolRunner.NewTempFolder(), "keys"));
             }
+            // Custom engines ('C') are read as where a customer enables custom crypto.
+            SetAppSetting("CustomCryptoEnabled", "True");
         }
 
-        private static void SetKeyStoreRoot(string root)
+        private static void SetKeyStoreRoot(string root) => SetAppSetting("CryptoKeyStoreFileRoot", root);
+
+        private static void SetAppSetting(string name, string value)
         {
             var settings = (NameValueCollection)WebConfigurationManager.GetSection("appSettings");
             typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false);
-            settings["CryptoKeyStoreFileRoot"] = root;
+            settings[name] = value;
         }
 
         /// <summary>Another program on the machine: an application domain of its own, sharing only the key store.</summary>
@@ -111,6 +115,21 @@ namespace TeltaNia.Tests.P003
             Assert.Throws<DalneNorAssertException>(() => Decrypt(engine, tampered, TypeCode.String));
             var wrongType = Assert.Throws<DalneNorAssertException>(() => Decrypt(engine, cipher, TypeCode.Int32));
             Assert.Equal("String", wrongType.Data["ReturnedDataType"]);
+        }
+
+        [Theory]
+        [InlineData('M', false)]
+        [InlineData('C', false)]
+        public void EngineCarryingNoIvValidatesAndDecryptsWhatItEncrypted(char id, bool integrityChecking)
+        {
+            var engine = (CryptoEngine)CryptoService.GetInstance().GetCryptoEngine();
+            engine.ID = id;
+            engine.IVMethodology = "None";
+            engine.IntegrityCheckingEnabled = integrityChecking;
+            string cipher = Encrypt(engine, "secret", TypeCode.String);
+
+            Assert.True(IsOk(engine.GetCryptStatus(cipher)));
+            Assert.Equal("secret", Decrypt(engine, cipher, TypeCode.String));
         }
 
         [Fact]

@@ -584,7 +584,7 @@ namespace TeltaNia.Crypto.Application.Service
 
                 var lPosition = 0;
 
-                var lInitializationVectorLength = SymmetricCryptographyAlgorithm.BlockSize / 8;
+                var lInitializationVectorLength = IVMethodology == "None" ? 0 : SymmetricCryptographyAlgorithm.BlockSize / 8;
                 var lChecksumLength = SymmetricCryptographyAlgorithm.BlockSize / 8;
 
                 var lIntegrityCheck = false;
@@ -669,7 +669,7 @@ namespace TeltaNia.Crypto.Application.Service
                 {
                     Monitor.Enter(lLock, ref lLockTaken);
 
-                    if (lInitializationVector != null)
+                    if (lInitializationVectorLength > 0)
                     {
                         SymmetricCryptographyAlgorithm.IV = lInitializationVector;
                     }
@@ -726,7 +726,7 @@ namespace TeltaNia.Crypto.Application.Service
 
                 var lPosition = 0;
 
-                var lInitializationVectorLength = SymmetricCryptographyAlgorithm.BlockSize / 8;
+                var lInitializationVectorLength = IVMethodology == "None" ? 0 : SymmetricCryptographyAlgorithm.BlockSize / 8;
                 var lChecksumLength = SymmetricCryptographyAlgorithm.BlockSize / 8;
 
                 var lIntegrityCheck = false;
@@ -811,7 +811,10 @@ namespace TeltaNia.Crypto.Application.Service
                 {
                     Monitor.Enter(lLock, ref lLockTaken);
 
-                    SymmetricCryptographyAlgorithm.IV = lInitializationVector;
+                    if (lInitializationVectorLength > 0)
+                    {
+                        SymmetricCryptographyAlgorithm.IV = lInitializationVector;
+                    }
 
                     var lCryptoTransform = SymmetricCryptographyAlgorithm.CreateDecryptor();
 
@@ -1180,7 +1183,10 @@ namespace TeltaNia.Crypto.Application.Service
                         {
                             Monitor.Enter(lLock, ref lLockTaken);
 
-                            SymmetricCryptographyAlgorithm.IV = lCarriedIv;
+                            if (lCarriedIv != null)
+                            {
+                                SymmetricCryptographyAlgorithm.IV = lCarriedIv;
+                            }
 
                             var lCryptoTransform = SymmetricCryptographyAlgorithm.CreateDecryptor();
 
@@ -1406,7 +1412,10 @@ namespace TeltaNia.Crypto.Application.Service
                         {
                             Monitor.Enter(lLock, ref lLockTaken);
 
-                            SymmetricCryptographyAlgorithm.IV = lCarriedIv;
+                            if (lCarriedIv != null)
+                            {
+                                SymmetricCryptographyAlgorithm.IV = lCarriedIv;
+                            }
 
                             var lCryptoTransform = SymmetricCryptographyAlgorithm.CreateDecryptor();
 
