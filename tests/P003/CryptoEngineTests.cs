@@ -120,6 +120,8 @@ namespace TeltaNia.Tests.P003
         [Theory]
         [InlineData('M', false)]
         [InlineData('C', false)]
+        [InlineData('M', true)]
+        [InlineData('C', true)]
         public void EngineCarryingNoIvValidatesAndDecryptsWhatItEncrypted(char id, bool integrityChecking)
         {
             var engine = (CryptoEngine)CryptoService.GetInstance().GetCryptoEngine();

@@ -406,7 +406,7 @@ namespace TeltaNia.Crypto.Application.Service
                     using (var sha256 = SHA256.Create())
                     {
                         byte[] lHashResult =
-                            sha256.ComputeHash(Combine(lInitializationVector, lCypherBytes));
+                            sha256.ComputeHash(lCypherBytes);
 
                         System.Buffer.BlockCopy(lHashResult, 0, lChecksumAndCypherValue, lPosition,
                             lHashResult.Length);
