@@ -4,10 +4,14 @@ using System.Reflection;
 using System.Web.Configuration;
 using System.Text;
 using System.Xml.Linq;
+using System.Xml.Serialization;
+using System.IO;
 using TeltaNia.BRAVELIA.Data;
 using TeltaNia.BRAVELIA.Data.ChallengeResponse;
+using TeltaNia.BRAVELIA.Data.FromServer;
 using TeltaNia.BRAVELIA.Data.OpenService;
 using TeltaNia.BRAVELIA.Data.PMWebService;
+using TeltaNia.Common.Util;
 using TeltaNia.Crypto.Contract.Interface;
 using Xunit;
 
@@ -93,6 +97,17 @@ namespace TeltaNia.Tests.P005
             Assert.Equal(60, info.UserEnrollmentStatusCheckInterval);
             Assert.Equal("Window", info.UserEnrollmentEnforcementMethod);
             Assert.Equal(5, info.UserEnrollmentEnforcementGracePeriod);
+        }
+
+        [Theory]
+        [InlineData(typeof(DActionData), "Open")]
+        public void APlainValueThatLooksLikeBase64_IsSentEncoded_AndDecodesToItselfAfterTheExchange(Type type, string plain)
+        {
+            var serializer = new XmlSerializer(type);
+            var text = new StringWriter();
+            serializer.Serialize(text, Activator.CreateInstance(type, "Key", plain));
+            object read = serializer.Deserialize(new StringReader(text.ToString()));
+            Assert.Equal(plain, Base64.DecodeBase64((string)type.GetProperty("Value").GetValue(read)));
         }
 
         [Theory]
