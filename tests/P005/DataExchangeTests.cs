@@ -101,6 +101,7 @@ namespace TeltaNia.Tests.P005
 
         [Theory]
         [InlineData(typeof(DActionData), "Open")]
+        [InlineData(typeof(DOrganizationData), "ACME")]
         public void APlainValueThatLooksLikeBase64_IsSentEncoded_AndDecodesToItselfAfterTheExchange(Type type, string plain)
         {
             var serializer = new XmlSerializer(type);
