@@ -102,6 +102,7 @@ namespace TeltaNia.Tests.P005
         [Theory]
         [InlineData(typeof(DActionData), "Open")]
         [InlineData(typeof(DOrganizationData), "ACME")]
+        [InlineData(typeof(DCategoryData), "Help")]
         public void APlainValueThatLooksLikeBase64_IsSentEncoded_AndDecodesToItselfAfterTheExchange(Type type, string plain)
         {
             var serializer = new XmlSerializer(type);

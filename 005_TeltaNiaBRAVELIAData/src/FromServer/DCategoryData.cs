@@ -18,7 +18,8 @@ namespace TeltaNia.BRAVELIA.Data.FromServer {
 
         public DCategoryData(string _key, string _value) {
             Key = _key;
-            Value = _value;
+            // Plain text here, so always encoded: the setter keeps text that already reads as Base64.
+            Value = Base64.EncodeBase64(_value ?? "");
         }
 
         [XmlAttribute("Key")]
