@@ -1305,7 +1305,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserCommon.Handlers
                         {
                             // The third argument is true, so any existing user-agent header is
                             // replaced instead of a second one being added.
-                            request.SetHeaderByName("user-agent", Config.UserAgentStringSecondary, true);
+                            request.SetHeaderByName("user-agent", Config.UserAgentStringPrimary, true);
                         }
                         else if (Config.ConfigOptionExistAndIsNotNull("BrowserWindow-UserAgentSwitching-SecondaryUrlPattern") && Regex.IsMatch(request.Url, Config.WindowsClientConfigOptions["BrowserWindow-UserAgentSwitching-SecondaryUrlPattern"], RegexOptions.IgnoreCase))
                         {

@@ -22,6 +22,7 @@ namespace TeltaNia.Tests.P006
     {
         private readonly HttpListener listener = new HttpListener();
         internal readonly List<string> Requested = new List<string>();
+        internal readonly List<string> UserAgents = new List<string>();
         internal readonly string Root;
 
         internal Site()
@@ -43,7 +44,7 @@ namespace TeltaNia.Tests.P006
                 HttpListenerContext context;
                 try { context = listener.GetContext(); } catch { return; }
                 var path = context.Request.Url.AbsolutePath;
-                lock (Requested) Requested.Add(path);
+                lock (Requested) { Requested.Add(path); UserAgents.Add(context.Request.UserAgent); }
                 var name = path.Substring(path.LastIndexOf('/') + 1);
                 string body = $"<html><head><title>{name}</title></head><body><img src=\"/other/pic.png\"></body></html>";
                 context.Response.ContentType = "text/html";

@@ -53,6 +53,20 @@ namespace TeltaNia.Tests.P006
         }
 
         [Fact]
+        public void UserAgentSwitching_SendsThePrimaryUserAgentForAUrlMatchingThePrimaryPattern()
+        {
+            Browsers.Configure(Browsers.ClientPathOnly(), "BrowserWindow-UserAgentSwitching-Enabled=True", "BrowserWindow-UserAgentSwitching-PrimaryUrlPattern=/start\\.html$");
+            Config.UserAgentStringPrimary = "Primary/1.0";
+            Config.UserAgentStringSecondary = "Secondary/1.0";
+            using (var site = new Site())
+            using (var web = Browsers.Create(new List<string>()))
+            {
+                Assert.True(web.LoadUrlAsync(site.Root + "/DalneNorClient/start.html").Result.Success);
+                Assert.Equal("Primary/1.0", site.UserAgents[0]);
+            }
+        }
+
+        [Fact]
         public void PopupsDownloadsContextMenuJsDialogsAndPermissionPrompts_AreRefused()
         {
             Browsers.Configure(Browsers.ClientPathOnly(), "BrowserWindow-CustomDownloadHandler-OnBeforeDownload-ExecuteCallbackContinue=True");
