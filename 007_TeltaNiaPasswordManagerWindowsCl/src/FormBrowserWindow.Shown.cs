@@ -362,9 +362,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.BrowserMain {
 
                                 if (requestContext.HasPreference("download_restrictions")) {
                                     string error;
-                                    // A refused setting is logged and otherwise ignored, as with
-                                    // the proxy.
-                                    if (requestContext.SetPreference("download_restrictions", 5, out error)) {
+                                    // 3 blocks all downloads. A refused setting is logged and
+                                    // otherwise ignored, as with the proxy.
+                                    if (requestContext.SetPreference("download_restrictions", 3, out error)) {
                                         Logger.Debug(/* "LogId": "3147f303b73548bd884c6d7c87a21396" */
                                         "Succeeded to set download_restrictions.");
                                     }
