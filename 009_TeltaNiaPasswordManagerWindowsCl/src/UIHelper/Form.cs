@@ -493,11 +493,11 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                                             locationX = int.Parse(Config.WindowsClientConfigOptions[configId + "-LocationX"]);
                                         }
 
-                                        // The centre is measured from 0, not from screenBounds.X.
-                                        // For example, screen 1920, margins 10/10, width 800: 10 +
-                                        // (1920 − 10 − 800 − 10) / 2 = 560, plus the offset. Odd
-                                        // remainders are truncated.
-                                        int newX = 0 + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
+                                        // The centre is measured from the screen's left edge,
+                                        // screenBounds.X. For example, screen at 0, 1920 wide,
+                                        // margins 10/10, width 800: 10 + (1920 − 10 − 800 − 10) / 2
+                                        // = 560, plus the offset. Odd remainders are truncated.
+                                        int newX = screenBounds.X + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
 
                                         // Only X changes here. Y is kept and set separately below.
                                         form.Location = new System.Drawing.Point(newX, form.Location.Y);
@@ -519,9 +519,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                                             locationX = int.Parse(Config.WindowsClientConfigOptions[configId + "-LocationX"]);
                                         }
 
-                                        // Left-aligned: the left margin plus the offset. For
-                                        // example, 10 + 0 = 10.
-                                        int newX = 0 + form.Margin.Left + locationX;
+                                        // Left-aligned: the screen's left edge plus the left
+                                        // margin plus the offset. For example, 0 + 10 + 0 = 10.
+                                        int newX = System.Windows.Forms.Screen.FromControl(form).Bounds.X + form.Margin.Left + locationX;
 
                                         form.Location = new System.Drawing.Point(newX, form.Location.Y);
                                     }
@@ -545,7 +545,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                                         // Right-aligned: the right edge minus the right margin.
                                         // For example, 1920 − 10 − 800 = 1110, plus the offset. A
                                         // negative offset moves the window further left.
-                                        int newX = 0 + (screenBounds.Width - form.Margin.Right - form.Width) + locationX;
+                                        int newX = screenBounds.X + (screenBounds.Width - form.Margin.Right - form.Width) + locationX;
 
                                         form.Location = new System.Drawing.Point(newX, form.Location.Y);
                                     }
@@ -568,7 +568,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
 
                                         // No horizontal anchor centres the window the same way as
                                         // Left+Right.
-                                        int newX = 0 + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
+                                        int newX = screenBounds.X + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
 
                                         form.Location = new System.Drawing.Point(newX, form.Location.Y);
                                     }
@@ -599,7 +599,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                                         }
 
                                         // Only Y changes, and X set above is kept.
-                                        int newY = 0 + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
+                                        int newY = screenBounds.Y + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
 
                                         form.Location = new System.Drawing.Point(form.Location.X, newY);
                                     }
@@ -618,8 +618,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                                             locationY = int.Parse(Config.WindowsClientConfigOptions[configId + "-LocationY"]);
                                         }
 
-                                        // Top-aligned: the top margin plus the offset.
-                                        int newY = 0 + form.Margin.Top + locationY;
+                                        // Top-aligned: the screen's top edge plus the top margin
+                                        // plus the offset.
+                                        int newY = System.Windows.Forms.Screen.FromControl(form).Bounds.Y + form.Margin.Top + locationY;
 
                                         form.Location = new System.Drawing.Point(form.Location.X, newY);
                                     }
@@ -642,7 +643,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
 
                                         // Bottom-aligned: for example, 1080 − 10 − 600 = 470, plus
                                         // the offset.
-                                        int newY = 0 + (screenBounds.Height - form.Margin.Bottom - form.Height) + locationY;
+                                        int newY = screenBounds.Y + (screenBounds.Height - form.Margin.Bottom - form.Height) + locationY;
 
                                         form.Location = new System.Drawing.Point(form.Location.X, newY);
                                     }
@@ -665,7 +666,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
 
                                         // No vertical anchor centres the window the same way as
                                         // Top+Bottom.
-                                        int newY = 0 + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
+                                        int newY = screenBounds.Y + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
 
                                         form.Location = new System.Drawing.Point(form.Location.X, newY);
                                     }
@@ -755,9 +756,9 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                         locationX = int.Parse(Config.WindowsClientConfigOptions[configId + "-LocationX"]);
                     }
 
-                    // Centred between the margins, starting at 0. For example, (1920 − 10 − 800 −
-                    // 10) / 2 + 10 = 560.
-                    int newX = 0 + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
+                    // Centred between the margins, from the screen's left edge. For example, on a
+                    // screen at 0: (1920 − 10 − 800 − 10) / 2 + 10 = 560.
+                    int newX = screenBounds.X + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
 
                     form.Location = new System.Drawing.Point(newX, form.Location.Y);
                 }
@@ -777,8 +778,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                         locationX = int.Parse(Config.WindowsClientConfigOptions[configId + "-LocationX"]);
                     }
 
-                    // Left-aligned at the left margin plus the offset.
-                    int newX = 0 + form.Margin.Left + locationX;
+                    // Left-aligned at the left margin plus the offset, from the screen's left edge.
+                    int newX = System.Windows.Forms.Screen.FromControl(form).Bounds.X + form.Margin.Left + locationX;
 
                     form.Location = new System.Drawing.Point(newX, form.Location.Y);
                 }
@@ -800,7 +801,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                     }
 
                     // Right-aligned. For example, 1920 − 10 − 800 = 1110, plus the offset.
-                    int newX = 0 + (screenBounds.Width - form.Margin.Right - form.Width) + locationX;
+                    int newX = screenBounds.X + (screenBounds.Width - form.Margin.Right - form.Width) + locationX;
 
                     form.Location = new System.Drawing.Point(newX, form.Location.Y);
                 }
@@ -822,7 +823,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                     }
 
                     // No horizontal anchor centres the window, the same as Left+Right.
-                    int newX = 0 + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
+                    int newX = screenBounds.X + form.Margin.Left + (screenBounds.Width - form.Margin.Left - form.Width - form.Margin.Right) / 2 + locationX;
 
                     form.Location = new System.Drawing.Point(newX, form.Location.Y);
                 }
@@ -848,7 +849,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
 
                     // Centred vertically. For example, 10 + (1080 − 10 − 600 − 10) / 2 = 240, plus
                     // the offset.
-                    int newY = 0 + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
+                    int newY = screenBounds.Y + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
 
                     form.Location = new System.Drawing.Point(form.Location.X, newY);
                 }
@@ -867,8 +868,8 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                         locationY = int.Parse(Config.WindowsClientConfigOptions[configId + "-LocationY"]);
                     }
 
-                    // Top-aligned at the top margin plus the offset.
-                    int newY = 0 + form.Margin.Top + locationY;
+                    // Top-aligned at the top margin plus the offset, from the screen's top edge.
+                    int newY = System.Windows.Forms.Screen.FromControl(form).Bounds.Y + form.Margin.Top + locationY;
 
                     form.Location = new System.Drawing.Point(form.Location.X, newY);
                 }
@@ -890,7 +891,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                     }
 
                     // Bottom-aligned. For example, 1080 − 10 − 600 = 470, plus the offset.
-                    int newY = 0 + (screenBounds.Height - form.Margin.Bottom - form.Height) + locationY;
+                    int newY = screenBounds.Y + (screenBounds.Height - form.Margin.Bottom - form.Height) + locationY;
 
                     form.Location = new System.Drawing.Point(form.Location.X, newY);
                 }
@@ -912,7 +913,7 @@ namespace TeltaNia.PasswordManager.WindowsClient.Common.UIHelper
                     }
 
                     // No vertical anchor centres the window, the same as Top+Bottom.
-                    int newY = 0 + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
+                    int newY = screenBounds.Y + form.Margin.Top + (screenBounds.Height - form.Margin.Top - form.Height - form.Margin.Bottom) / 2 + locationY;
 
                     form.Location = new System.Drawing.Point(form.Location.X, newY);
                 }
