@@ -65,14 +65,19 @@ namespace TeltaNia.InstallerTools.TextFileModifier
             // instead of being thrown.
             try
             {
-                // Open the file, replace the strings and write it back out
-                var str1 = System.IO.File.ReadAllText(filePath);
+                // Open the file, replace the strings and write it back out. A byte order mark
+                // names the encoding; a file without one is read as UTF-8 when it is valid UTF-8,
+                // else (a legacy code page) byte for byte as Latin-1, so that every byte outside
+                // the replaced text is written back unchanged.
+                System.Text.Encoding encoding = new System.Text.UTF8Encoding(false, true);
+                String str1;
+                try { using (var reader = new System.IO.StreamReader(filePath, encoding, true)) { str1 = reader.ReadToEnd(); encoding = reader.CurrentEncoding; } }
+                catch (System.Text.DecoderFallbackException) { encoding = System.Text.Encoding.GetEncoding(28591); str1 = System.IO.File.ReadAllText(filePath, encoding); }
                 // InvariantCultureIgnoreCase treats "Foo", "FOO" and "foo" as the same match. The
                 // matched text is removed, so its original casing is lost.
                 var str2 = StringExtension.Replace(str1, searchString, replaceString, StringComparison.InvariantCultureIgnoreCase);
-                // The file is rewritten even when nothing matched. ReadAllText and WriteAllText
-                // pick their own encoding, so the output encoding can differ from the input's.
-                System.IO.File.WriteAllText(filePath, str2);
+                // The file is rewritten even when nothing matched, in the encoding it was read in.
+                System.IO.File.WriteAllText(filePath, str2, encoding);
 
                 // If we are here then report that we succeeded
                 success = true;

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Xunit;
 
 namespace TeltaNia.Tests.InstallerTools
@@ -132,6 +133,20 @@ namespace TeltaNia.Tests.InstallerTools
             Assert.Equal(0, ToolRunner.Run(exe, null, null, "RemoveStringsInFile", file, "; keep").ExitCode);
             Assert.Equal("server=new; backup=new", File.ReadAllText(file));
             Assert.Equal(2, ToolRunner.Run(exe, null, null, "ReplaceStringsInFile", file).ExitCode);
+        }
+
+        [Theory]
+        [InlineData(1252)] // a legacy code page, without byte order mark
+        [InlineData(1200)] // UTF-16, with byte order mark
+        [InlineData(65001)] // UTF-8, with byte order mark
+        public void TextFileModifier_KeepsTheFilesEncoding(int codePage)
+        {
+            Encoding encoding = Encoding.GetEncoding(codePage);
+            string file = Path.Combine(ToolRunner.NewTempFolder(), "config.txt");
+            File.WriteAllText(file, "name=Müller; server=old", encoding);
+
+            Assert.Equal(0, ToolRunner.Run("TeltaNia.InstallerTools.TextFileModifier.exe", null, null, "ReplaceStringsInFile", file, "old", "new").ExitCode);
+            Assert.Equal(encoding.GetPreamble().Concat(encoding.GetBytes("name=Müller; server=new")), File.ReadAllBytes(file));
         }
     }
 }
