@@ -71,8 +71,19 @@ namespace TeltaNia.InstallerTools.TextFileModifier
                 // the replaced text is written back unchanged.
                 System.Text.Encoding encoding = new System.Text.UTF8Encoding(false, true);
                 String str1;
-                try { using (var reader = new System.IO.StreamReader(filePath, encoding, true)) { str1 = reader.ReadToEnd(); encoding = reader.CurrentEncoding; } }
-                catch (System.Text.DecoderFallbackException) { encoding = System.Text.Encoding.GetEncoding(28591); str1 = System.IO.File.ReadAllText(filePath, encoding); }
+                try
+                {
+                    using (var reader = new System.IO.StreamReader(filePath, encoding, true))
+                    {
+                        str1 = reader.ReadToEnd();
+                        encoding = reader.CurrentEncoding;
+                    }
+                }
+                catch (System.Text.DecoderFallbackException)
+                {
+                    encoding = System.Text.Encoding.GetEncoding(28591);
+                    str1 = System.IO.File.ReadAllText(filePath, encoding);
+                }
                 // InvariantCultureIgnoreCase treats "Foo", "FOO" and "foo" as the same match. The
                 // matched text is removed, so its original casing is lost.
                 var str2 = StringExtension.Replace(str1, searchString, replaceString, StringComparison.InvariantCultureIgnoreCase);
